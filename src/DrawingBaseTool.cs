@@ -25,6 +25,7 @@ namespace IXVOTEC.OIMS.Drawing
         protected IElementView m_ElementView;
         protected object m_objSave = null;
         protected bool m_IsRemainSele = false;
+        protected IElementView CurrPlanElement;
 
         #region 属性
 

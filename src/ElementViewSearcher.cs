@@ -7,8 +7,6 @@ using IXVOTEC.OIMS.MetadataLib;
 
 namespace IXVOTEC.OIMS.Drawing
 {
-    public delegate void EVENT_FeatureSelected(IOIMSFeature pSelectFea);
-
     public class ElementViewSearcher
     {
         #region Varible
