@@ -1,6 +1,7 @@
 using IXVOTEC.MSRP.SystemConfig;
 using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.GuiAnalysis;
+using IXVOTEC.OIMS.ActiveXControl;
 using IXVOTEC.OIMS.MetadataLib;
 using System;
 using System.ComponentModel;
@@ -1248,7 +1249,7 @@ namespace IXVOTEC.OIMS.Drawing
         {
             try
             {
-                CtlDaYangTu targetObject = new CtlDaYangTu();
+                CtlDaYangImage targetObject = new CtlDaYangImage();
                 targetObject.InitParameter(this.m_SelectWorkFace);
                 Control pControl = targetObject;
                 this.AddControlToUI(ref pControl);

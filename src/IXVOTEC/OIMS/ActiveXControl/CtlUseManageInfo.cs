@@ -26,7 +26,7 @@ namespace IXVOTEC.OIMS.ActiveXControl
         private ToolStripButton BtSaveUseInfo;
         private SplitContainer splitContainer1;
         private DataGridView GridUseList;
-        private OIMSPropertyGrid UseProInfo;
+        private IXVOTEC.OIMS.Drawing.OIMSPropertyGrid UseProInfo;
 
         /// <summary>
         /// 当前系统中的用户列表
@@ -300,7 +300,7 @@ namespace IXVOTEC.OIMS.ActiveXControl
             this.toolStripContainer1 = new System.Windows.Forms.ToolStripContainer();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.GridUseList = new System.Windows.Forms.DataGridView();
-            this.UseProInfo = new IXVOTEC.OIMS.ActiveXControl.OIMSPropertyGrid();
+            this.UseProInfo = new IXVOTEC.OIMS.Drawing.OIMSPropertyGrid();
             this.toolStrip1.SuspendLayout();
             this.toolStripContainer1.ContentPanel.SuspendLayout();
             this.toolStripContainer1.TopToolStripPanel.SuspendLayout();
