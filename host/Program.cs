@@ -6,12 +6,15 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.Drawing;
 
 namespace IXVOTEC.OIMS.Host
 {
     static class Program
     {
+        private static string m_WorkFaceCode = "";
+
         [STAThread]
         static void Main(string[] args)
         {
@@ -55,19 +58,37 @@ namespace IXVOTEC.OIMS.Host
                 return "set";
             }
             string[] strParts = strCall.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            MethodInfo pMethod = pType.GetMethods().First(m => m.Name == strParts[0] && m.GetParameters().Length == strParts.Length - 1
-                && m.GetParameters().All(p => !p.ParameterType.IsInterface && !p.ParameterType.IsByRef));
+            // Overloads are named as COM names them for a page: Name, Name_2, Name_3 in the order declared.
+            string strName = strParts[0];
+            int nOverload = 1;
+            int nMark = strName.LastIndexOf('_');
+            if (nMark > 0 && int.TryParse(strName.Substring(nMark + 1), out nOverload)) strName = strName.Substring(0, nMark);
+            else nOverload = 1;
+            MethodInfo pMethod = pType.GetMethods().Where(m => m.Name == strName).Skip(nOverload - 1)
+                .First(m => m.GetParameters().Length == strParts.Length - 1);
             ParameterInfo[] pParas = pMethod.GetParameters();
+            if (strName == "InitParameter" && strParts.Length == 2) m_WorkFaceCode = strParts[1];
             object[] pValues = new object[pParas.Length];
             for (int i = 0; i < pParas.Length; i++)
-                pValues[i] = FunConvert(strParts[i + 1], pParas[i].ParameterType);
+                pValues[i] = FunConvert(strParts[i + 1], pParas[i].ParameterType.IsByRef ? pParas[i].ParameterType.GetElementType() : pParas[i].ParameterType);
             object pResult = pMethod.Invoke(pTarget, pValues);
-            return pMethod.ReturnType == typeof(void) ? "done" : pResult;
+            // A ref argument is shown with the value that the call gave back.
+            string strRefs = string.Concat(pParas.Where(p => p.ParameterType.IsByRef).Select(p => " " + p.Name + "=" + pValues[p.Position]));
+            return (pMethod.ReturnType == typeof(void) ? "done" : Convert.ToString(pResult)) + strRefs;
         }
 
         private static object FunConvert(string strValue, Type pType)
         {
             if (pType.IsEnum) return Enum.Parse(pType, strValue);
+            if (pType == typeof(Guid)) return new Guid(strValue);
+            // A page hands over the objects it got from the control: here a drawing is given by its
+            // ID, and a bore group by "GroupID,CirLogID" of the work face last chosen.
+            if (pType.IsAssignableFrom(typeof(OIMSDrawing))) return new OIMSDrawing(strValue);
+            if (pType == typeof(FVCInfo))
+            {
+                string[] strIDs = strValue.Split(',');
+                return new FVCInfo(int.Parse(strIDs[0]), int.Parse(strIDs[1]), new WorkFaceBase(m_WorkFaceCode));
+            }
             return Convert.ChangeType(strValue, pType);
         }
     }

@@ -1,0 +1,352 @@
+-- Schema of the OIMS database (T-SQL). Each table is named after its EnumLayerName member.
+-- Members that stand for one table (ZipClassName maps them to the name on the left):
+--   OIMSDrillBore           <- 钻孔信息层, 钻孔数据, OIMSDrilling, 工作面测量布置钻孔位置, DrillSite, 剪切钻孔
+--   EOutburstDugGeneralInfo <- e_UIOrderGeneralReport
+--   EOutburstDugSheet       <- e_SaftyFVCReportSheet
+--   EOutburstDraftInfo      <- e_DraftSaftyFVC
+--   EOutburstDraftSheet     <- e_DraftSaftyFVCSheet
+--   EOutburstDugRoadValue   <- e_UIBorePointGuiData, 钻孔瓦斯指标数据
+--   TransLog                <- CoalPlateFaceInfo
+--   RequestSurveyBoe        <- 剪切信息数据
+-- The drawing, view, shape, fault-attribute and shift tables are in 30-Drawings.sql.
+-- Columns read with (int)/GetInt32 are INT, with (double)/GetDouble FLOAT, dates DATETIME.
+
+-- bores (Drill)
+CREATE TABLE OIMSDrillBore (
+  BoreID INT IDENTITY(1,1) PRIMARY KEY,
+  BoreName NVARCHAR(50) NOT NULL DEFAULT '',
+  BoreDate DATETIME NOT NULL,
+  OperationLogID INT NOT NULL DEFAULT 0,
+  FaceID VARCHAR(50) NOT NULL,
+  GroupNum INT NOT NULL DEFAULT 0,
+  BoreNum INT NOT NULL DEFAULT 0,
+  BoreUseType INT NOT NULL DEFAULT 0,
+  BoreAngleType INT NOT NULL DEFAULT 0,
+  BoreFW FLOAT NOT NULL DEFAULT 0,
+  BoreJJ FLOAT NOT NULL DEFAULT 0,
+  BoreJJDirection INT NOT NULL DEFAULT 0,
+  BoreQJ FLOAT NOT NULL DEFAULT 0,
+  BoreWZ1 FLOAT NOT NULL DEFAULT 0,
+  BoreWZ2 FLOAT NOT NULL DEFAULT 0,
+  BoreWZ3 FLOAT NOT NULL DEFAULT 0,
+  BoreWZ4 FLOAT NOT NULL DEFAULT 0,
+  BoreDepth FLOAT NOT NULL DEFAULT 0,
+  BoreD FLOAT NOT NULL DEFAULT 0,
+  BoreSpace FLOAT NOT NULL DEFAULT 0,
+  ViewPoint FLOAT NOT NULL DEFAULT 0,
+  Class NVARCHAR(20) NOT NULL DEFAULT '',
+  MTunnDirection INT NOT NULL DEFAULT 0,
+  CoalBoreDirection INT NOT NULL DEFAULT 0,
+  OperatorID VARCHAR(50) NOT NULL DEFAULT '',
+  RcdTime DATETIME NOT NULL DEFAULT (GETDATE()),
+  Remark NVARCHAR(255) NULL);
+
+-- drilling cycles (FVCManager)
+CREATE TABLE FVCManage (
+  OperLogID INT IDENTITY(1,1) PRIMARY KEY,
+  FaceID VARCHAR(50) NOT NULL,
+  ProDate DATETIME NULL,
+  BeginWorkDate DATETIME NULL,
+  EndWorkDate DATETIME NULL,
+  DugLength FLOAT NOT NULL DEFAULT 0,
+  MTunLength FLOAT NOT NULL DEFAULT 0,
+  WTunLength FLOAT NOT NULL DEFAULT 0,
+  TotalLength FLOAT NOT NULL DEFAULT 0,
+  MTunTotalLength FLOAT NOT NULL DEFAULT 0,
+  WTunTotalLength FLOAT NOT NULL DEFAULT 0,
+  PermitDis FLOAT NOT NULL DEFAULT 0,
+  LimitDis FLOAT NOT NULL DEFAULT 0,
+  CoalThick FLOAT NOT NULL DEFAULT 0,
+  SoftCoalThick FLOAT NOT NULL DEFAULT 0);
+
+-- bore groups of a cycle (FVCInfo)
+CREATE TABLE CirInfo (
+  GroupID INT IDENTITY(1,1) PRIMARY KEY,
+  FaceID VARCHAR(50) NOT NULL,
+  OperationLogID INT NOT NULL,
+  BoreUseType INT NOT NULL,
+  GaugerDate DATETIME NULL,
+  PerDis FLOAT NOT NULL DEFAULT 0,
+  LimitDis FLOAT NOT NULL DEFAULT 0,
+  EffectRadius FLOAT NOT NULL DEFAULT 0,
+  CtrlDisLeftM FLOAT NOT NULL DEFAULT 0,
+  CtrlDisRightW FLOAT NOT NULL DEFAULT 0,
+  UseLogID VARCHAR(50) NULL,
+  Measure NVARCHAR(2000) NULL,
+  Image IMAGE NULL);
+
+-- measure groups (FVCMeaInfo, FVCMeaBoreFyInfo)
+CREATE TABLE TransLog (
+  MeaGroupID INT IDENTITY(1,1) PRIMARY KEY,
+  FaceID VARCHAR(50) NOT NULL,
+  MeaType INT NOT NULL,
+  GaugerDate DATETIME NULL,
+  OperLogID INT NOT NULL DEFAULT 0,
+  BoreUseType INT NOT NULL DEFAULT 0,
+  GroupID INT NOT NULL DEFAULT 0,
+  LimitDis FLOAT NOT NULL DEFAULT 0,
+  PerDis FLOAT NOT NULL DEFAULT 0,
+  CoalThickness FLOAT NOT NULL DEFAULT 0,
+  EffectRadius FLOAT NOT NULL DEFAULT 0,
+  CtrlDisLeftM FLOAT NOT NULL DEFAULT 0,
+  CtrlDisRightW FLOAT NOT NULL DEFAULT 0,
+  CoalDis FLOAT NOT NULL DEFAULT 0,
+  MeaPosition INT NOT NULL DEFAULT 0,
+  HasBoreFy INT NOT NULL DEFAULT 0,
+  BoreFyID INT NOT NULL DEFAULT 0,
+  BoreFyName NVARCHAR(50) NULL,
+  BoreFyHeight FLOAT NOT NULL DEFAULT 0,
+  BoreFyWidth FLOAT NOT NULL DEFAULT 0,
+  BoreFyDepth FLOAT NOT NULL DEFAULT 0,
+  BoreFySpace FLOAT NOT NULL DEFAULT 0,
+  BoreFyQieYDis FLOAT NOT NULL DEFAULT 0,
+  BoreFyCutDis FLOAT NOT NULL DEFAULT 0,
+  BoreFyIsLeft INT NOT NULL DEFAULT 0,
+  BoreFyIsLast INT NOT NULL DEFAULT 0,
+  ReMark NVARCHAR(2000) NULL,
+  UseLogID VARCHAR(50) NULL,
+  Image IMAGE NULL);
+
+-- face advance logs
+CREATE TABLE AirPath (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  CoalFaceID VARCHAR(50) NOT NULL,
+  CoalDate DATETIME NOT NULL,
+  TotalMLength FLOAT NOT NULL DEFAULT 0,
+  TotalWLength FLOAT NOT NULL DEFAULT 0);
+CREATE TABLE Footpath (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  DugFaceID VARCHAR(50) NOT NULL,
+  DugDate DATETIME NOT NULL,
+  TotalLength FLOAT NOT NULL DEFAULT 0);
+
+CREATE TABLE DS_GDS_1_4_TunnelDesign (
+  EleID INT IDENTITY(1,1) PRIMARY KEY);
+
+CREATE TABLE RequestSurveyBoe (
+  OperationLogID INT NULL,
+  DrawingID VARCHAR(50) NULL,
+  FaceID VARCHAR(50) NULL);
+
+-- outburst-prediction report headers, dug and coal faces (GENERAL)
+CREATE TABLE EOutburstDugGeneralInfo (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  OperationLogID INT NOT NULL DEFAULT 0,
+  FaceID VARCHAR(50) NOT NULL,
+  BoreUseType INT NOT NULL DEFAULT 0,
+  BoreCount INT NOT NULL DEFAULT 0,
+  GroupID INT NOT NULL DEFAULT 0,
+  WorkFaceCoalThickness FLOAT NOT NULL DEFAULT 0,
+  DistanceToRefPoint FLOAT NOT NULL DEFAULT 0,
+  Measures VARCHAR(2000) NULL,
+  GaugerName VARCHAR(50) NULL,
+  GaugerDate SMALLDATETIME NULL,
+  OperatorID VARCHAR(50) NULL,
+  RcdTime DATETIME NOT NULL,
+  HasTable INT NOT NULL DEFAULT 0);
+
+-- report sheets (REPORTSHEET)
+CREATE TABLE EOutburstDugSheet (
+  SheetRID INT IDENTITY(1,1) PRIMARY KEY,
+  GeneralRID INT NOT NULL,
+  SheetType INT NOT NULL,
+  SheetNum INT NOT NULL,
+  CurBoreCount INT NOT NULL DEFAULT 0,
+  CurBoreIDList VARCHAR(MAX) NOT NULL DEFAULT '',
+  SourceSheet IMAGE NULL,
+  RcdTime DATETIME NULL);
+
+-- index readings per bore and depth (POINTGUI)
+CREATE TABLE EOutburstDugRoadValue (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  GeneralRID INT NOT NULL DEFAULT 0,
+  BoreID INT NOT NULL DEFAULT 0,
+  Depth INT NOT NULL DEFAULT 0,
+  GuiID INT NOT NULL DEFAULT 0,
+  OperationLogID INT NOT NULL DEFAULT 0,
+  GuiDate SMALLDATETIME NULL,
+  GuiSrcValue FLOAT NULL,
+  GaugerName VARCHAR(50) NULL,
+  OperatorID VARCHAR(50) NULL,
+  RcdTime DATETIME NULL,
+  Remark VARCHAR(255) NULL);
+
+CREATE TABLE e_UIGuiData (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  GeneralRID INT NOT NULL DEFAULT 0,
+  FaceID VARCHAR(50) NULL,
+  GuiID INT NOT NULL DEFAULT 0,
+  OperationLogID INT NOT NULL DEFAULT 0,
+  GuiDate SMALLDATETIME NULL,
+  GuiSrcValue FLOAT NULL,
+  GaugerName VARCHAR(50) NULL,
+  OperatorID VARCHAR(50) NULL,
+  RcdTime DATETIME NULL,
+  Remark VARCHAR(255) NULL);
+
+CREATE TABLE e_UIBoreGuiData (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  GeneralRID INT NOT NULL DEFAULT 0,
+  BoreID INT NOT NULL DEFAULT 0,
+  GuiID INT NOT NULL DEFAULT 0,
+  OperationLogID INT NOT NULL DEFAULT 0,
+  GuiDate SMALLDATETIME NULL,
+  GuiSrcValue FLOAT NULL,
+  GaugerName VARCHAR(50) NULL,
+  OperatorID VARCHAR(50) NULL,
+  RcdTime DATETIME NULL,
+  Remark VARCHAR(255) NULL);
+
+-- report drafts (DRAFTINFO) and their sheets (DRAFTSHEET)
+CREATE TABLE EOutburstDraftInfo (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  DraftName VARCHAR(100) NULL,
+  FaceID VARCHAR(50) NOT NULL,
+  OperationLogID INT NOT NULL DEFAULT 0,
+  BoreUseType INT NOT NULL DEFAULT 0,
+  BoreCount INT NOT NULL DEFAULT 0,
+  BoreIDList VARCHAR(MAX) NULL,
+  GroupID INT NOT NULL DEFAULT 0,
+  SerialNum INT NOT NULL,
+  SheetCount INT NOT NULL DEFAULT 0,
+  SaveMode INT NOT NULL DEFAULT 0,
+  OperatorID VARCHAR(50) NULL,
+  RcdTime DATETIME NULL);
+
+CREATE TABLE EOutburstDraftSheet (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  DraftRID INT NOT NULL,
+  FaceID VARCHAR(50) NULL,
+  SheetType INT NOT NULL,
+  SheetNum INT NOT NULL,
+  CurBoreCount INT NOT NULL,
+  CurBoreIDList VARCHAR(MAX) NOT NULL DEFAULT '',
+  SourceSheet IMAGE NULL,
+  InputCellList VARCHAR(MAX) NULL,
+  NoInputRange VARCHAR(MAX) NULL,
+  RcdTime DATETIME NULL);
+
+-- older sheet layout (migration helpers only)
+CREATE TABLE VALL_OutburstSheet (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  FaceID VARCHAR(50) NOT NULL,
+  OperationLogID INT NOT NULL DEFAULT 0,
+  BoreUseType INT NOT NULL DEFAULT 0,
+  GroupID INT NOT NULL DEFAULT 0,
+  BoreCount1 INT NOT NULL DEFAULT 0,
+  BoreCount2 INT NOT NULL DEFAULT 0,
+  SourceSheet1 IMAGE NULL,
+  SourceSheet2 IMAGE NULL,
+  InputCell1 VARCHAR(MAX) NULL,
+  InputCell2 VARCHAR(MAX) NULL,
+  NoInputRange1 VARCHAR(MAX) NULL,
+  NoInputRange2 VARCHAR(MAX) NULL,
+  RcdTime DATETIME NOT NULL);
+CREATE TABLE VALL_OutburstDetailSheet (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  DraftRID INT NOT NULL DEFAULT 0,
+  SheetType INT NOT NULL DEFAULT 0,
+  SheetNum INT NOT NULL DEFAULT 0,
+  CurBoreCount INT NOT NULL DEFAULT 0,
+  SourceSheet IMAGE NULL,
+  InputCellList VARCHAR(MAX) NULL,
+  NoInputRange VARCHAR(MAX) NULL,
+  RcdTime DATETIME NULL);
+CREATE TABLE VALL_OutburstSheetDraft (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  FaceID VARCHAR(50) NOT NULL,
+  SourceSheet1 IMAGE NULL,
+  SourceSheet2 IMAGE NULL,
+  RcdTime DATETIME NOT NULL,
+  BoreCount INT NULL);
+CREATE TABLE VALL_OutburstDetailDraft (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  GeneralRID INT NOT NULL DEFAULT 0,
+  SheetType INT NOT NULL DEFAULT 0,
+  SheetNum INT NOT NULL DEFAULT 0,
+  CurBoreCount INT NOT NULL DEFAULT 0,
+  SourceSheet IMAGE NULL,
+  RcdTime DATETIME NULL);
+
+-- report templates (TempName = file name, TempSoc = FlexCell XML bytes)
+CREATE TABLE VALL_OutSetTemplet (
+  TempName VARCHAR(200) NOT NULL PRIMARY KEY,
+  TempSoc IMAGE NULL);
+
+-- users (UserBaseInfo); UserType 0 = edit, 1 = browse, 9 = admin
+CREATE TABLE UserDefine (
+  LoginID VARCHAR(50) NOT NULL PRIMARY KEY,
+  LoginName NVARCHAR(50) NOT NULL DEFAULT '',
+  Name NVARCHAR(50) NOT NULL DEFAULT '',
+  UserType INT NOT NULL DEFAULT 1,
+  EmployeeCode NVARCHAR(50) NULL,
+  Telephone VARCHAR(50) NULL,
+  EMail VARCHAR(100) NULL,
+  RegistDate DATETIME NULL);
+
+
+-- work faces (WorkFaceBase, OIMSDugFaceInfo, OIMSCoalBaseInfo)
+CREATE TABLE WorkFace (
+  WorkFaceCode VARCHAR(50) NOT NULL PRIMARY KEY,
+  WorkFaceName NVARCHAR(100) NOT NULL DEFAULT '',
+  WorkFaceType INT NOT NULL DEFAULT 0,
+  State INT NOT NULL DEFAULT 0,
+  DrawingID VARCHAR(50) NOT NULL DEFAULT '',
+  LeftHeiht FLOAT NOT NULL DEFAULT 0,
+  RightHeiht FLOAT NOT NULL DEFAULT 0,
+  TopWidth FLOAT NOT NULL DEFAULT 0,
+  BottomWith FLOAT NOT NULL DEFAULT 0,
+  StartX FLOAT NOT NULL DEFAULT 0,
+  StartY FLOAT NOT NULL DEFAULT 0,
+  FaceCutType INT NOT NULL DEFAULT 0,
+  ConstructTunID INT NOT NULL DEFAULT 0,
+  DesignTunnID INT NOT NULL DEFAULT 0,
+  DesignTunName NVARCHAR(100) NOT NULL DEFAULT '',
+  FaceWidth FLOAT NOT NULL DEFAULT 0,
+  FaceHeight FLOAT NOT NULL DEFAULT 0,
+  BevelLength FLOAT NOT NULL DEFAULT 0,
+  CoalObliquity FLOAT NOT NULL DEFAULT 0,
+  WindTunID VARCHAR(20) NOT NULL DEFAULT '',
+  MachineTunID VARCHAR(20) NOT NULL DEFAULT '',
+  CutLineID VARCHAR(20) NOT NULL DEFAULT '',
+  WindTunnlName NVARCHAR(100) NOT NULL DEFAULT '',
+  MachineTunnName NVARCHAR(100) NOT NULL DEFAULT '',
+  WindTunnlSide INT NOT NULL DEFAULT 0,
+  MachineTunnlSide INT NOT NULL DEFAULT 0);
+CREATE TABLE WorkFaceBottomTunnel (
+  WorkFaceCode VARCHAR(50) NOT NULL,
+  ObjID VARCHAR(20) NOT NULL,
+  PRIMARY KEY (WorkFaceCode, ObjID));
+CREATE TABLE FVCMultiImage (
+  WorkFaceCode VARCHAR(50) NOT NULL,
+  LoginUserID VARCHAR(50) NOT NULL,
+  Image IMAGE NULL,
+  PRIMARY KEY (WorkFaceCode, LoginUserID));
+
+-- indices (IGuiBase), the indices of a face, and the face's alert record (OIMSWorkFaceAlertInfo)
+CREATE TABLE Gui (
+  GuiID INT NOT NULL PRIMARY KEY,
+  GuiEnName NVARCHAR(20) NOT NULL,
+  GuiName NVARCHAR(50) NOT NULL DEFAULT '');
+CREATE TABLE WorkFaceGui (
+  WorkFaceCode VARCHAR(50) NOT NULL,
+  GuiID INT NOT NULL,
+  IsCommon INT NOT NULL DEFAULT 1,
+  IsQuan INT NOT NULL DEFAULT 1,
+  PRIMARY KEY (WorkFaceCode, GuiID));
+CREATE TABLE WorkFaceGuiAlert (
+  RID INT IDENTITY(1,1) PRIMARY KEY,
+  FaceID VARCHAR(50) NOT NULL,
+  OperLogID INT NOT NULL DEFAULT 0,
+  GuiID INT NOT NULL DEFAULT 0,
+  MaxValue FLOAT NOT NULL DEFAULT 0,
+  MinValue FLOAT NOT NULL DEFAULT 0,
+  GuiDate DATETIME NULL);
+
+-- tunnel profiles (TunnlProInfo)
+CREATE TABLE TunnelProfile (
+  DrawingID INT NOT NULL,
+  ObjID INT NOT NULL,
+  BottomWidth FLOAT NOT NULL DEFAULT 0,
+  LeftHeight FLOAT NOT NULL DEFAULT 0,
+  PRIMARY KEY (DrawingID, ObjID));
