@@ -25,7 +25,6 @@ namespace IXVOTEC.OIMS.Drawing
         protected IElementView m_ElementView;
         protected object m_objSave = null;
         protected bool m_IsRemainSele = false;
-        protected IElementView CurrPlanElement;
 
         #region 属性
 

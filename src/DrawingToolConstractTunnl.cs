@@ -87,9 +87,9 @@ namespace IXVOTEC.OIMS.Drawing
                 //巷道平面图工具
                 m_CurrentTunnlElementView = new ConstractTunnelPlanformElement(m_strElementID, m_View, m_CurrLyrCol, ref m_Map, m_IsCreateNew);
 
-                // Only the plan-view element is exposed through CurrPlanElement; the cross-section
+                // Only the plan-view element is exposed through EleVieProp; the cross-section
                 // element is not.
-                CurrPlanElement = m_CurrentTunnlElementView as ConstractTunnelPlanformElement;
+                EleVieProp = m_CurrentTunnlElementView as ConstractTunnelPlanformElement;
             }
         }
 

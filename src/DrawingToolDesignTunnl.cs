@@ -40,7 +40,7 @@ namespace IXVOTEC.OIMS.Drawing
             if (m_View.DrawingViewType == EnumDrawingViewType.PlanformView)
             {
                 m_ElementView = new DesignTunnlPlanformElement(-1, m_View, m_TunlLayerList, ref m_Map,m_IsCreateNew);
-                m_CurrentElement = m_ElementView;
+                EleVieProp = m_ElementView;
             }
         }
         public override void ControlDraw()
