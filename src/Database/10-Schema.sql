@@ -73,6 +73,7 @@ CREATE TABLE CirInfo (
   CtrlDisRightW FLOAT NOT NULL DEFAULT 0,
   UseLogID VARCHAR(50) NULL,
   Measure NVARCHAR(2000) NULL,
+  DrawingID VARCHAR(50) NULL,
   Image IMAGE NULL);
 
 -- measure groups (FVCMeaInfo, FVCMeaBoreFyInfo)
@@ -105,6 +106,7 @@ CREATE TABLE TransLog (
   BoreFyIsLast INT NOT NULL DEFAULT 0,
   ReMark NVARCHAR(2000) NULL,
   UseLogID VARCHAR(50) NULL,
+  DrawingID VARCHAR(50) NULL,
   Image IMAGE NULL);
 
 -- face advance logs
