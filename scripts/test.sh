@@ -7,7 +7,7 @@ export MONO_IOMAP=all DISPLAY=${DISPLAY:-:99}
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q || exit 1
 dotnet build tests/Tests.csproj -nologo -v q || exit 1
 dotnet build host/Host.csproj -nologo -v q || exit 1
-pgrep -x Xvfb >/dev/null || { Xvfb "$DISPLAY" -screen 0 1280x1024x24 >/dev/null 2>&1 & sleep 1; }
+[ -e "/tmp/.X11-unix/X${DISPLAY#:}" ] || { Xvfb "$DISPLAY" -screen 0 1280x1024x24 >/dev/null 2>&1 & sleep 1; }
 bash scripts/sqlserver.sh /tmp/oims-test.db new
 trap 'kill $(cat /tmp/oims-sqlserver.pid) 2>/dev/null' EXIT
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
