@@ -16,7 +16,7 @@ namespace IXVOTEC.OIMS.Drawing
     public class OIMSActiveXMain : UserControl, IObjectSafety
     {
         private const string _IID_IDispatch = "{00020400-0000-0000-C000-000000000046}";
-        private const string _IID_IDispatchEx = "{a6ef9860-c720-11d0-9337-00a0c90dcaa9}";
+        private const string _IID_IDispatchEx = "{A6EF9860-C720-11D0-9337-00A0C90DCAA9}";
         private const string _IID_IPersistPropertyBag = "{37D84F60-42CB-11CE-8135-00AA004BB851}";
         private const string _IID_IPersistStorage = "{0000010A-0000-0000-C000-000000000046}";
         private const string _IID_IPersistStream = "{00000109-0000-0000-C000-000000000046}";
@@ -100,7 +100,7 @@ namespace IXVOTEC.OIMS.Drawing
         public int GetInterfaceSafetyOptions(ref System.Guid riid, ref int pdwSupportedOptions, ref int pdwEnabledOptions)
         {
             int num = E_FAIL;
-            string str = riid.ToString("B");
+            string str = riid.ToString("B").ToUpper();
             pdwSupportedOptions = INTERFACESAFE_FOR_UNTRUSTED_CALLER | INTERFACESAFE_FOR_UNTRUSTED_DATA;
             switch (str)
             {
@@ -135,7 +135,7 @@ namespace IXVOTEC.OIMS.Drawing
         public int SetInterfaceSafetyOptions(ref System.Guid riid, int dwOptionSetMask, int dwEnabledOptions)
         {
             int num = E_FAIL;
-            string str = riid.ToString("B");
+            string str = riid.ToString("B").ToUpper();
             switch (str)
             {
                 case _IID_IDispatch:
