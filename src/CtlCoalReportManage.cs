@@ -2273,6 +2273,7 @@ namespace IXVOTEC.OIMS.Drawing
                 string strReportName = Cel.Text;
                 saveDlg.FileName = strReportName;
                 saveDlg.Title = "导出工作面突出预测表单";
+                saveDlg.Filter = "Excel文件(*.xls)|*.xls|Adobe PDF文件(*.pdf)|*.pdf|HTML文件(*.htm)|*.htm";
                 if (saveDlg.ShowDialog() != DialogResult.OK) return false;
 
                 // FilterIndex is 1-based: 1 gives Excel, 2 gives PDF, 3 gives HTML. Any other
