@@ -18,6 +18,8 @@ namespace IXVOTEC.OIMS.Host
         [STAThread]
         static void Main(string[] args)
         {
+            // The page runs in the Chinese browser of the mine's machines; dates are read in its culture.
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("zh-CN");
             Application.EnableVisualStyles();
             Form pForm = new Form();
             pForm.Text = "OIMS";

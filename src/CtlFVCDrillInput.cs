@@ -838,9 +838,9 @@ namespace IXVOTEC.OIMS.Drawing
                     }
                 }
 
-                // A new entry row is appended only when the last row is blank and the grid has at
-                // least one row past the 4 header rows.
-                if (LastRowIsBlank && !(InputGrid.Rows == CStartBoreRowIdx))
+                // A new entry row is appended when the last row is blank, or when the sheet has
+                // only its 4 header rows (a new group), so the first bore can be typed in.
+                if (LastRowIsBlank || InputGrid.Rows == CStartBoreRowIdx)
                 {
                     InputGrid.Rows = InputGrid.Rows + 1;
                     //设置新增加行的背景色和保护
@@ -858,10 +858,10 @@ namespace IXVOTEC.OIMS.Drawing
                 #endregion
 
                 #region 添加未填写行的数据
-                // With no existing holes, numbering starts at 0 in this overload. Otherwise it
-                // starts at the highest existing number plus 1. For example, existing numbers 1, 2
-                // and 5 give new rows 6, 7 and so on.
-                int MaxFvcNum = 0;
+                // With no existing holes, numbering starts at 1, as in the overload that adds a
+                // row. Otherwise it starts at the highest existing number plus 1. For example,
+                // existing numbers 1, 2 and 5 give new rows 6, 7 and so on.
+                int MaxFvcNum = 1;
 
                 if (m_ExistsBoreInfoList.Count > 0 )
                 {

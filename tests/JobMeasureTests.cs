@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using IXVOTEC.OIMS.Base;
+using IXVOTEC.OIMS.Drawing;
+using IXVOTEC.OIMS.MetadataLib;
+using Xunit;
+
+namespace IXVOTEC.OIMS.Tests
+{
+    /// <summary>
+    /// The measure-bore jobs (new / modify / delete), the bore drawing of a measure group, the
+    /// bore-layout sheets and the detail drawing, run through OIMSActiveXMain as the page calls
+    /// them. Each test works on a face of its own. The tests run with the Chinese culture of the
+    /// page's machine: the bore sheet copies dates as yy/MM/dd and parses them with it.
+    /// </summary>
+    public class JobMeasureTests : IDisposable
+    {
+        private const BindingFlags CAll = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+        private const int CMeaType = (int)EnumBoreMeaType.ChuoSiHangBangSheJi;
+        private readonly CultureInfo m_Culture = Thread.CurrentThread.CurrentCulture;
+
+        public JobMeasureTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = m_Culture;
+        }
+
+        private static OIMSActiveXMain FunNewMain(out string strCode)
+        {
+            strCode = "M" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            OIMSDugFaceInfo pFace = new OIMSDugFaceInfo(strCode);
+            pFace.WorkFaceName = "措施测试面";
+            pFace.BottomWith = 4;
+            pFace.TopWidth = 3.6;
+            pFace.LeftHeiht = 3;
+            pFace.RightHeiht = 3;
+            pFace.Save();
+            OIMSActiveXMain pMain = new OIMSActiveXMain();
+            pMain.UserID = "admin";
+            pMain.InitParameter(strCode);
+            return pMain;
+        }
+
+        private static Control ContentOf(OIMSActiveXMain pMain)
+        {
+            return ((ToolStripContainer)pMain.Controls[0]).ContentPanel.Controls[0];
+        }
+
+        private static T FunField<T>(object pObj, string strName)
+        {
+            return (T)pObj.GetType().GetField(strName, CAll).GetValue(pObj);
+        }
+
+        private static void FunClick(object pObj, string strHandler)
+        {
+            pObj.GetType().GetMethod(strHandler, CAll).Invoke(pObj, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs pCall and closes every modal window it opens (the message boxes).
+        /// </summary>
+        private static void FunAnswer(Action pCall)
+        {
+            using (System.Windows.Forms.Timer pTimer = new System.Windows.Forms.Timer())
+            {
+                pTimer.Interval = 100;
+                pTimer.Tick += delegate
+                {
+                    foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        pForm.Close();
+                };
+                pTimer.Start();
+                pCall();
+            }
+        }
+
+        /// <summary>
+        /// Types one bore into a row of the roadway bore sheet (the number is the sheet's own).
+        /// </summary>
+        private static void FunFillRow(FlexCell.Grid pGrid, int nRow, string strName, string strAngle, string strToCenter)
+        {
+            string[] pValues = { DateTime.Today.ToString("yyyy-MM-dd"), pGrid.ComboBox(2).Items[0].ToString(), strName, "42", "10", "3", strAngle, strToCenter, "1.2", "" };
+            for (int i = 0; i < pValues.Length; i++)
+                pGrid.Cell(nRow, i + 1).Text = pValues[i];
+        }
+
+        /// <summary>
+        /// Types bore "1#" into the entry row of a new group, adds a row as the context menu does
+        /// and makes it bore "2#" on the other side.
+        /// </summary>
+        private static void FunEnterTwoBores(CtlFVCDrillInput pInput)
+        {
+            FlexCell.Grid pGrid = FunField<FlexCell.Grid>(pInput, "InputGrid");
+            // a new group shows one entry row, numbered 1
+            Assert.Equal(5, pGrid.Rows);
+            Assert.Equal("1", pGrid.Cell(4, 12).Text);
+            FunFillRow(pGrid, 4, "1#", "5", "0.5");
+            pGrid.Cell(4, 3).SetFocus();
+            FunAnswer(delegate { FunClick(pInput, "ctmAddBore_Click"); });
+            Assert.Equal(6, pGrid.Rows);
+            Assert.Equal("2", pGrid.Cell(5, 12).Text);
+            pGrid.Cell(5, 3).Text = "2#";
+            pGrid.Cell(5, 7).Text = "-5";
+            pGrid.Cell(5, 8).Text = "-0.5";
+        }
+
+        /// <summary>
+        /// FunAddNewMea, the drill-site values in the property grid, "钻孔参数", two bores, save.
+        /// </summary>
+        private static int FunNewMeasure(OIMSActiveXMain pMain)
+        {
+            pMain.FunAddNewMea(-1, (int)EnumBoreUseType.YuCe, CMeaType);
+            CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)ContentOf(pMain);
+            OIMSPropertyGrid pGrid = FunField<OIMSPropertyGrid>(pMeaInput, "ProGridBaseInfo");
+            pGrid.ProItemCol["HasBoreFy"].Value = 1;
+            pGrid.ProItemCol["BoreFyName"].Value = "1号钻场";
+            pGrid.ProItemCol["BoreFyCutDis"].Value = 10.0;
+            pGrid.ProItemCol["BoreFyHeight"].Value = 2.5;
+            pGrid.ProItemCol["BoreFyWidth"].Value = 3.0;
+            pGrid.ProItemCol["BoreFyDepth"].Value = 4.0;
+            pGrid.ProItemCol["LimitDis"].Value = 5.0;
+            pGrid.ProItemCol["ReMark"].Value = "排放措施";
+            FunAnswer(delegate { FunClick(pMeaInput, "BtInputDrill_Click"); });
+            FunEnterTwoBores(FunField<CtlFVCDrillInput>(pMeaInput, "m_FVCDrillInput"));
+            FunAnswer(pMain.SaveFVCReport);
+            return FunField<FVCMeaInfo>(pMeaInput, "m_FVCMeaInfo").MeaGroupID;
+        }
+
+        private static int FunRowOf(FlexCell.Grid pSheet, string strText)
+        {
+            for (int r = 1; r < pSheet.Rows; r++)
+                if (pSheet.Cell(r, 1).Text == strText)
+                    return r;
+            return -1;
+        }
+
+        [Fact]
+        public void MeasureIsAddedChangedAndDeletedFromThePage()
+        {
+            string strCode;
+            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            WorkFaceBase pFace = new WorkFaceBase(strCode);
+            EnumBoreMeaType pType = (EnumBoreMeaType)CMeaType;
+
+            // new: the measure row, its site and its two bores
+            int nMeaGroup = FunNewMeasure(pMain);
+            FVCMeaInfo pSaved = new FVCMeaInfo(pFace, pType, nMeaGroup);
+            Assert.Equal(EnumBoreUseType.FDCBore, pSaved.BoreUseType);
+            Assert.True(pSaved.HasBoreFy);
+            Assert.Equal("1号钻场", pSaved.BoreFyName);
+            Assert.Equal(5, pSaved.LimitDis);
+            Assert.Equal("排放措施", pSaved.ReMark);
+            Assert.Equal(new[] { 1, 2 }, pSaved.DrillList.Keys.ToArray());
+            Assert.Equal(new[] { "1#", "2#" }, pSaved.DrillList.Values.Select(d => d.BoreName).ToArray());
+            Assert.Equal(-5, pSaved.DrillList[2].BoreJJ);
+
+            // modify: the site is locked, the limit distance changes and a third bore is added
+            pMain.FunModifyMea(CMeaType, nMeaGroup);
+            CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)ContentOf(pMain);
+            OIMSPropertyGrid pProGrid = FunField<OIMSPropertyGrid>(pMeaInput, "ProGridBaseInfo");
+            Assert.True(pProGrid.ProItemCol["BoreFyName"].ReadOnly);
+            pProGrid.ProItemCol["LimitDis"].Value = 8.0;
+            FunAnswer(delegate { FunClick(pMeaInput, "BtInputDrill_Click"); });
+            CtlFVCDrillInput pInput = FunField<CtlFVCDrillInput>(pMeaInput, "m_FVCDrillInput");
+            FlexCell.Grid pGrid = FunField<FlexCell.Grid>(pInput, "InputGrid");
+            Assert.Equal(6, pGrid.Rows);
+            pGrid.Cell(5, 3).SetFocus();
+            FunAnswer(delegate { FunClick(pInput, "ctmAddBore_Click"); });
+            pGrid.Cell(6, 3).Text = "3#";
+            pGrid.Cell(6, 5).Text = "12";
+            FunAnswer(pMain.SaveFVCReport);
+            FVCMeaInfo pChanged = new FVCMeaInfo(pFace, pType, nMeaGroup);
+            Assert.Equal(8, pChanged.LimitDis);
+            Assert.Equal(new[] { 1, 2, 3 }, pChanged.DrillList.Keys.ToArray());
+            Assert.Equal(12, pChanged.DrillList[3].BoreDepth);
+
+            // delete the open measure: its row, its group and its bores are gone
+            int nBoreID = pChanged.DrillList[3].BoreID;
+            FunAnswer(pMain.DeleteFVCReport);
+            Assert.Equal(-1, new FVCMeaInfo(pFace, pType, nMeaGroup).MeaGroupID);
+            Assert.Equal(-1, new Drill(nBoreID).BoreID);
+
+            // delete another measure without opening it
+            int nOther = FunNewMeasure(pMain);
+            nBoreID = new FVCMeaInfo(pFace, pType, nOther).DrillList[1].BoreID;
+            FunAnswer(delegate { pMain.FunDeleteMea(strCode, CMeaType, nOther); });
+            Assert.Equal(-1, new FVCMeaInfo(pFace, pType, nOther).MeaGroupID);
+            Assert.Equal(-1, new Drill(nBoreID).BoreID);
+            pMain.Dispose();
+        }
+
+        [Fact]
+        public void MeasureDrawingShowsItsBores()
+        {
+            string strCode;
+            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            int nMeaGroup = FunNewMeasure(pMain);
+            pMain.FunShowMeaImage(CMeaType, nMeaGroup);
+            CtlDrawingEditor pEditor = (CtlDrawingEditor)ContentOf(pMain);
+            Assert.Equal(nMeaGroup, pEditor.ProFVCMeaInfo.MeaGroupID);
+            DataTable pBores = (DataTable)FunField<DataGridView>(pEditor, "GridBorePara").DataSource;
+            Assert.Equal(new[] { "1#", "2#" }, pBores.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+            Assert.Equal("左5", pBores.Rows[1][4].ToString());
+            pMain.Dispose();
+        }
+
+        [Fact]
+        public void BoreLayoutSheetsShowTheBoresAndPictures()
+        {
+            string strCode;
+            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            // a forecast group entered on a new cycle (LoadInput 0)
+            pMain.FunSetFVCPara((int)EnumBoreUseType.YuCe, -1, -1, "admin");
+            pMain.LoadInput(0);
+            CtlFVCDrillInput pInput = (CtlFVCDrillInput)ContentOf(pMain);
+            FunEnterTwoBores(pInput);
+            FunAnswer(pMain.SaveFVCReport);
+            int nCycle = FunField<int>(pInput, "m_CircleLogID");
+            int nGroup = FunField<int>(pInput, "m_BoreGroupID");
+
+            pMain.FunViewBoreImage(nCycle, nGroup);
+            FlexCell.Grid pSheet = FunField<FlexCell.Grid>(ContentOf(pMain), "BoreImageGrid");
+            Assert.Equal("措施测试面预测钻孔布置图", pSheet.Cell(1, 1).Text);
+            // a roadway face has no side view, so the bore table follows the pictures
+            int nRow = FunRowOf(pSheet, "钻孔名称");
+            Assert.Equal("1#", pSheet.Cell(nRow + 1, 1).Text);
+            Assert.Equal("2#", pSheet.Cell(nRow + 2, 1).Text);
+            Assert.NotNull(pSheet.Images.Item("CutView"));
+
+            int nMeaGroup = FunNewMeasure(pMain);
+            pMain.FunViewMeaBoreImage(CMeaType, nMeaGroup);
+            pSheet = FunField<FlexCell.Grid>(ContentOf(pMain), "BoreImageGrid");
+            Assert.Equal("措施测试面排放钻孔布置图", pSheet.Cell(1, 1).Text);
+            nRow = FunRowOf(pSheet, "钻孔名称");
+            Assert.Equal("1#", pSheet.Cell(nRow + 1, 1).Text);
+            Assert.Equal("左5", pSheet.Cell(nRow + 2, 5).Text);
+            Assert.NotNull(pSheet.Images.Item("CutView"));
+            pMain.Dispose();
+        }
+
+        [Fact]
+        public void DetailDrawingListsTheForecastBoresOfToday()
+        {
+            string strCode;
+            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            pMain.FunSetFVCPara((int)EnumBoreUseType.YuCe, -1, -1, "admin");
+            pMain.LoadInput(0);
+            FunEnterTwoBores((CtlFVCDrillInput)ContentOf(pMain));
+            FunAnswer(pMain.SaveFVCReport);
+
+            foreach (Action pOpen in new Action[] { pMain.FunViewImageDaYang, pMain.FunViewDaYangImage })
+            {
+                pOpen();
+                FlexCell.Grid pSheet = FunField<FlexCell.Grid>((CtlDaYangImage)ContentOf(pMain), "GridDaYang");
+                List<string> pTexts = new List<string>();
+                for (int r = 1; r < pSheet.Rows; r++)
+                    for (int c = 1; c < pSheet.Cols; c++)
+                        pTexts.Add(pSheet.Cell(r, c).Text);
+                Assert.Contains("措施测试面大样图", pTexts);
+                Assert.Contains("1#", pTexts);
+                Assert.Contains("2#", pTexts);
+            }
+            pMain.Dispose();
+        }
+    }
+}
