@@ -58,8 +58,7 @@ namespace IXVOTEC.OIMS.Drawing
         private void FunLoadFace(IWorkFace pWorkFace)
         {
             m_WorkFace = pWorkFace;
-            object pObj = pWorkFace;
-            FacePropertyGrid.SetObject(ref pObj);
+            FunRefreshGrid();
             if (pWorkFace.WorkFaceType == EnumWorkFaceType.CoalFace)
             {
                 CtlCoalFaceDefine pDefine = new CtlCoalFaceDefine();
@@ -70,32 +69,47 @@ namespace IXVOTEC.OIMS.Drawing
             FunRefreshPreView();
         }
 
+        /// <summary>
+        /// 属性窗口重新装入工作面(显示保存后的图件号及工具条设定的巷道关联)
+        /// </summary>
+        private void FunRefreshGrid()
+        {
+            object pObj = m_WorkFace;
+            FacePropertyGrid.SetObject(ref pObj);
+        }
+
         private void FunRefreshPreView()
         {
             PreViewPanel.Controls.Clear();
             if (m_WorkFace.OIMSDrawing == null) return;
             foreach (EnumDrawingViewType ViewType in new EnumDrawingViewType[] { EnumDrawingViewType.Planform, EnumDrawingViewType.Cut })
             {
+                GroupBox pBox = new GroupBox();
+                pBox.Text = ViewType == EnumDrawingViewType.Planform ? "平面图" : "断面图";
+                pBox.Width = 330;
+                pBox.Height = 260;
                 CtlPreviewPic pPreView = new CtlPreviewPic();
-                pPreView.Width = 320;
-                pPreView.Height = 240;
+                pPreView.Dock = DockStyle.Fill;
+                pBox.Controls.Add(pPreView);
+                PreViewPanel.Controls.Add(pBox);
                 pPreView.InitParameter(m_WorkFace.OIMSDrawing, ViewType, m_IsCreateNew);
                 EnumDrawingViewType pType = ViewType;
                 pPreView.DoubleClick += delegate { ModifyView(pType); };
-                PreViewPanel.Controls.Add(pPreView);
             }
         }
 
         /// <summary>
-        /// 保存工作面属性; 新工作面第一次保存时创建其图件
+        /// 保存工作面属性; 新工作面第一次保存时创建其图件。
+        /// 属性窗口只在主页面显示时写回工作面, 编辑视图时工具条对工作面的修改不被覆盖
         /// </summary>
         public bool Save()
         {
             try
             {
-                WorkFaceBase pFace = (WorkFaceBase)FacePropertyGrid.GetObject();
-                pFace.Save();
-                m_WorkFace = pFace;
+                if (!spcEditor.Panel1Collapsed)
+                    FacePropertyGrid.GetObject();
+                ((WorkFaceBase)m_WorkFace).Save();
+                FunRefreshGrid();
                 FunRefreshPreView();
                 return true;
             }
@@ -117,7 +131,8 @@ namespace IXVOTEC.OIMS.Drawing
         }
 
         /// <summary>
-        /// 在全图中编辑工作面图件的一个视图
+        /// 在全图中编辑工作面图件的一个视图(离开主页面时属性窗口先写回工作面)。视图先放入面板再装载,
+        /// 地图按其实际大小显示视图范围; 图件的工作面即本编辑器的工作面, 工具条设定的巷道关联写入同一对象
         /// </summary>
         public void ModifyView(EnumDrawingViewType ViewType)
         {
@@ -127,11 +142,18 @@ namespace IXVOTEC.OIMS.Drawing
                 MessageBox.Show("请先保存工作面");
                 return;
             }
+            if (!spcEditor.Panel1Collapsed)
+                FacePropertyGrid.GetObject();
+            pDrawing.ProWorkFace = m_WorkFace;
+            bool IsLoadEditStrip = m_ViewLoader == null || m_ViewLoader.IsLoadDrawingEditToolStrip;
             FunDisposeView();
             m_ViewLoader = new OIMSViewLoader();
-            m_ViewLoader.InitParameter(pDrawing, pDrawing.GetView(ViewType));
+            m_ViewLoader.IsLoadDrawingEditToolStrip = IsLoadEditStrip;
             m_ViewLoader.Dock = DockStyle.Fill;
+            spcEditor.Panel2Collapsed = false;
+            spcEditor.Panel1Collapsed = true;
             spcEditor.Panel2.Controls.Add(m_ViewLoader);
+            m_ViewLoader.InitParameter(pDrawing, pDrawing.GetView(ViewType));
 
             ESRI.MapObjects2.Core.AxMap pMap = m_ViewLoader.OIMSMapControl;
             CustomToolTunnlEdit pTunnlEdit = new CustomToolTunnlEdit(pDrawing, ref pMap);
@@ -141,9 +163,6 @@ namespace IXVOTEC.OIMS.Drawing
             tsTunnlEdit.Dock = DockStyle.Top;
             tsTunnlEdit.Visible = m_IsLoadToolStrip;
             spcEditor.Panel2.Controls.Add(tsTunnlEdit);
-
-            spcEditor.Panel2Collapsed = false;
-            spcEditor.Panel1Collapsed = true;
         }
 
         /// <summary>
@@ -167,6 +186,7 @@ namespace IXVOTEC.OIMS.Drawing
 
         public void ReturnToMainView()
         {
+            FunRefreshGrid();
             FunRefreshPreView();
             spcEditor.Panel1Collapsed = false;
             spcEditor.Panel2Collapsed = true;

@@ -176,7 +176,8 @@ namespace IXVOTEC.OIMS.Base
         }
 
         /// <summary>
-        /// 本图件中某类已保存图元的ObjID(升序)
+        /// 本图件中某类已保存图元的ObjID(升序)。巷道(Tunnel)包括施工巷道和设计巷道:
+        /// 两者都是巷道要素(FeaTunnl),加载者按巷道一并读取,各自按其ProApplyType登记
         /// </summary>
         public List<int> FunGetShapeListBy(EnumOIMSElementType EleType)
         {
@@ -184,9 +185,10 @@ namespace IXVOTEC.OIMS.Base
             using (SqlConnection pConn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString))
             {
                 SqlCommand pComm = new SqlCommand("SELECT ObjID FROM " + ZipClassName.GetLayerFullName(EnumLayerName.Shape) +
-                    " WHERE DrawingID=@DrawingID AND ApplyType=@ApplyType ORDER BY ObjID", pConn);
+                    " WHERE DrawingID=@DrawingID AND (ApplyType=@ApplyType OR ApplyType=@DesignType) ORDER BY ObjID", pConn);
                 pComm.Parameters.Add("@DrawingID", SqlDbType.Int).Value = Convert.ToInt32(m_DrawingCode);
                 pComm.Parameters.Add("@ApplyType", SqlDbType.Int).Value = (int)EleType;
+                pComm.Parameters.Add("@DesignType", SqlDbType.Int).Value = (int)(EleType == EnumOIMSElementType.Tunnel ? EnumOIMSElementType.ProDesignRoadway : EleType);
                 pConn.Open();
                 using (SqlDataReader pReader = pComm.ExecuteReader())
                 {

@@ -1,0 +1,296 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ESRI.MapObjects2.Core;
+using IXVOTEC.OIMS.Base;
+using IXVOTEC.OIMS.Drawing;
+using IXVOTEC.OIMS.MetadataLib;
+using Xunit;
+
+namespace IXVOTEC.OIMS.Tests
+{
+    /// <summary>
+    /// The work-face jobs run through OIMSActiveXMain as the page calls them: create a face in the
+    /// face editor, modify it and its views, set its state, draw on its map, open its drawing.
+    /// Each test works on faces of its own, in a window as on the page.
+    /// </summary>
+    public class JobFaceTests : IDisposable
+    {
+        private const BindingFlags CAll = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+        private readonly Form m_Form = new Form();
+        private readonly OIMSActiveXMain m_Main = new OIMSActiveXMain();
+
+        public JobFaceTests()
+        {
+            m_Form.Width = 1200;
+            m_Form.Height = 800;
+            m_Main.Dock = DockStyle.Fill;
+            m_Form.Controls.Add(m_Main);
+            m_Form.Show();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            m_Form.Dispose();
+        }
+
+        private static T FunField<T>(object pObj, string strName)
+        {
+            return (T)pObj.GetType().GetField(strName, CAll).GetValue(pObj);
+        }
+
+        private CtlDugFaceEditor ProEditor
+        {
+            get { return FunField<CtlDugFaceEditor>(m_Main, "m_CurrentControl"); }
+        }
+
+        /// <summary>A saved dug face with its drawing, as J1 leaves it.</summary>
+        private static OIMSDugFaceInfo FunNewFace()
+        {
+            OIMSDugFaceInfo pFace = new OIMSDugFaceInfo("JF" + Guid.NewGuid().ToString("N").Substring(0, 12));
+            pFace.WorkFaceName = "测试掘进面";
+            ((WorkFaceBase)pFace).Save();
+            return pFace;
+        }
+
+        /// <summary>Runs pCall, presses OK in each dialog it opens; returns their captions and messages.</summary>
+        private static List<string> FunAnswer(Action pCall)
+        {
+            List<string> pSeen = new List<string>();
+            using (Timer pTimer = new Timer())
+            {
+                pTimer.Interval = 100;
+                pTimer.Tick += delegate
+                {
+                    foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        // Mono's message box keeps its message in a field of its own.
+                        FieldInfo pText = pForm.GetType().GetField("msgbox_text", CAll);
+                        pSeen.Add((pForm.Text + " " + (pText == null ? "" : pText.GetValue(pForm))).Trim());
+                        if (pForm.AcceptButton != null) pForm.AcceptButton.PerformClick(); else pForm.Close();
+                    }
+                };
+                pTimer.Start();
+                pCall();
+            }
+            return pSeen;
+        }
+
+        /// <summary>Enters a text into the row of the editor's property grid as the user does.</summary>
+        private void FunEdit(string strLabel, string strText)
+        {
+            Application.DoEvents();
+            PropertyGrid pView = FunField<OIMSPropertyGrid>(ProEditor, "FacePropertyGrid").Controls[0].Controls.OfType<PropertyGrid>().First();
+            GridItem pItem = pView.SelectedGridItem;
+            while (pItem.Parent != null) pItem = pItem.Parent;
+            pItem = pItem.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == strLabel);
+            TypeConverter pConverter = pItem.PropertyDescriptor.Converter;
+            pItem.PropertyDescriptor.SetValue(pView.SelectedObject, pConverter.ConvertFromString(null, CultureInfo.InvariantCulture, strText));
+        }
+
+        /// <summary>A mouse press (two for the second press of a double click) on the map.</summary>
+        private static void FunMouse(AxMap pMap, string strWhat, int x, int y, int nClicks = 1)
+        {
+            typeof(AxMap).GetMethod(strWhat, CAll).Invoke(pMap, new object[] { new MouseEventArgs(MouseButtons.Left, nClicks, x, y, 0) });
+        }
+
+        [Fact]
+        public void J1_NewDugAndCoalFacesAreSavedFromTheEditorGrid()
+        {
+            string strCode = "JD" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            m_Main.NewWorkFace(0);
+            FunEdit("工作面编码", strCode);
+            FunEdit("工作面名称", "新掘进面");
+            FunEdit("下宽", "3.5");
+            Assert.Equal(new[] { "友情提示 工作面保存成功" }, FunAnswer(m_Main.SaveWorkFaceInfo));
+
+            string strCoal = "JC" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            m_Main.NewWorkFace(2);
+            FunEdit("工作面编码", strCoal);
+            FunEdit("工作面名称", "新回采面");
+            FunEdit("工作面宽度", "150");
+            Assert.Equal(new[] { "友情提示 工作面保存成功" }, FunAnswer(m_Main.SaveWorkFaceInfo));
+
+            // Found again by its code, and opened in the editor with its drawing.
+            m_Main.InitParameter(strCode);
+            m_Main.ModiWorkFace();
+            OIMSDugFaceInfo pDug = FunField<OIMSDugFaceInfo>(ProEditor, "m_WorkFace");
+            Assert.Equal(EnumWorkFaceType.DugFace, pDug.WorkFaceType);
+            Assert.Equal("新掘进面", pDug.WorkFaceName);
+            Assert.Equal(3.5, pDug.BottomWith);
+            Assert.Equal(strCode, pDug.OIMSDrawing.WKFaceID);
+            OIMSCoalBaseInfo pCoal = new OIMSCoalBaseInfo(strCoal);
+            Assert.Equal(EnumWorkFaceType.CoalFace, new WorkFaceBase(strCoal).WorkFaceType);
+            Assert.Equal("新回采面", pCoal.WorkFaceName);
+            Assert.Equal(150, pCoal.FaceWidth);
+        }
+
+        [Fact]
+        public void J1_FaceWithoutCodeIsNotSaved()
+        {
+            m_Main.NewDugFace();
+            FunEdit("工作面名称", "无编码");
+            List<string> pSeen = FunAnswer(m_Main.SaveWorkFaceInfo);
+            Assert.Equal(2, pSeen.Count);
+            Assert.Contains("报表保存失败", pSeen[1]);
+        }
+
+        [Fact]
+        public void J2_FaceEditorOpensViewsAndStoresMapStartParameters()
+        {
+            OIMSDugFaceInfo pFace = FunNewFace();
+            m_Main.InitParameter(pFace.WorkFaceCode);
+            m_Main.NewWorkFace(10);
+            m_Main.IsLoadFaceEditToolStrip(true);
+            Assert.Empty(FunAnswer(() => m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform)));
+            Assert.True(FunField<ToolStripTunnlEdit>(ProEditor, "tsTunnlEdit").Visible);
+            Assert.Equal(EnumDrawingViewType.Planform, ProEditor.ViewEditor.ProView.DrawingViewType);
+
+            m_Main.SetPlatAngle(25);
+            Rectangle pExtent = ProEditor.ViewEditor.OIMSMapControl.Extent;
+            m_Main.SetMapInitParameter();
+            IViewBase pView = new OIMSDrawing(pFace.DrawingID).GetView(EnumDrawingViewType.Planform);
+            Assert.Equal(25, pView.ViewAngle);
+            Assert.Equal(pExtent.Left, pView.ViewEnvelope.MinX, 6);
+            Assert.Equal(pExtent.Top, pView.ViewEnvelope.MaxY, 6);
+            Assert.NotNull(pView.PreView);
+
+            // Back on the main page the plan preview shows the stored image; the cut view opens too.
+            m_Main.ReturnToFaceEditMain();
+            Control pPlan = FunField<FlowLayoutPanel>(ProEditor, "PreViewPanel").Controls[0];
+            Assert.Equal("平面图", pPlan.Text);
+            Assert.NotNull(pPlan.Controls[0].Controls.OfType<PictureBox>().First().Image);
+            Assert.Empty(FunAnswer(() => m_Main.ModifyFaceImage((int)EnumDrawingViewType.Cut)));
+            Assert.Equal(EnumDrawingViewType.Cut, ProEditor.ViewEditor.ProView.DrawingViewType);
+        }
+
+        [Fact]
+        public void J3_WorkFaceStateIsSetAndReadBack()
+        {
+            Assert.Equal(new[] { "请先选择工作面" }, FunAnswer(() => m_Main.SetWorkFaceState((EnumWorkFaceState)1)));
+            OIMSDugFaceInfo pFace = FunNewFace();
+            pFace.BottomWith = 4.5;
+            ((WorkFaceBase)pFace).Save();
+            m_Main.InitParameter(pFace.WorkFaceCode);
+            m_Main.ModiWorkFace();
+            m_Main.SetWorkFaceState((EnumWorkFaceState)3);
+            OIMSDugFaceInfo pRead = new OIMSDugFaceInfo(pFace.WorkFaceCode);
+            Assert.Equal(3, (int)pRead.State);
+            Assert.Equal(4.5, pRead.BottomWith);
+        }
+
+        [Fact]
+        public void J4_DesignTunnelDrawnWithTheMouseIsSavedAndShownAfterReopening()
+        {
+            OIMSDugFaceInfo pFace = FunNewFace();
+            m_Main.InitParameter(pFace.WorkFaceCode);
+            m_Main.ModiWorkFace();
+            m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform);
+            AxMap pMap = ProEditor.ViewEditor.OIMSMapControl;
+            m_Main.FullExt();
+            FunMouse(pMap, "OnMouseDown", 10, 10);
+            m_Main.ZoomOut();
+            FunMouse(pMap, "OnMouseDown", 200, 200);
+            m_Main.Pan();
+            m_Main.SelectEle();
+            m_Main.DrawDesignTunnl();
+            Point pStart = pMap.ToMapPoint(100, 100);
+            FunMouse(pMap, "OnMouseDown", 100, 100);
+            FunMouse(pMap, "OnMouseMove", 250, 160);
+            FunMouse(pMap, "OnMouseDown", 250, 160);
+            FunMouse(pMap, "OnMouseMove", 400, 120);
+            FunMouse(pMap, "OnMouseDown", 400, 120);
+            FunMouse(pMap, "OnMouseDown", 400, 120, 2);
+            Assert.Equal(new[] { "友情提示 保存图形成功" }, FunAnswer(m_Main.SaveMap));
+
+            // Stored in the shape table as a design roadway of the face's drawing.
+            List<int> pIDs = new OIMSDrawing(pFace.DrawingID).FunGetShapeListBy(EnumOIMSElementType.ProDesignRoadway);
+            Assert.Single(pIDs);
+            AxMap pNoMap = null;
+            FeaTunnl pStored = new FeaTunnl(ref pNoMap, Convert.ToInt32(pFace.DrawingID), pIDs[0]);
+            Assert.Equal(EnumOIMSElementType.ProDesignRoadway, pStored.ProApplyType);
+            Points pPoints = (Points)((Line)pStored.Shape).Parts.Item(0);
+            Assert.True(pPoints.Count >= 3);
+            Assert.Equal(pStart.X, pPoints.Item(0).X, 6);
+            Assert.Equal(pStart.Y, pPoints.Item(0).Y, 6);
+
+            // Opened again by another page: the tunnel is loaded with the drawing and drawn on the map.
+            using (OIMSActiveXMain pMain = new OIMSActiveXMain())
+            {
+                pMain.Dock = DockStyle.Fill;
+                m_Form.Controls.Add(pMain);
+                pMain.BringToFront();
+                pMain.InitParameter(pFace.WorkFaceCode);
+                pMain.ModiWorkFace();
+                pMain.ModifyFaceImage((int)EnumDrawingViewType.Planform);
+                IOIMSDrawing pDrawing = FunField<IDrawingEditor>(pMain, "m_DrawingEditor").ViewEditor.ProView.OIMSDrawing;
+                object pShown = pDrawing.FunGetFeature(pIDs[0], EnumOIMSElementType.ProDesignRoadway);
+                Assert.NotNull(pShown);
+                GeoEvent pEvent = FunField<GeoEvent>(pShown, "m_ShapeEvent");
+                Assert.True(pEvent.index >= 0);
+                Assert.Equal(pPoints.Count, ((Points)((Line)pEvent.shape).Parts.Item(0)).Count);
+            }
+        }
+
+        [Fact]
+        public void J4_TunnelRoleSetOnTheMapIsKeptWhenTheFaceIsSaved()
+        {
+            OIMSDugFaceInfo pFace = FunNewFace();
+            AxMap pNoMap = null;
+            FeaTunnl pTunnel = new FeaTunnl(ref pNoMap, Convert.ToInt32(pFace.DrawingID));
+            pTunnel.ProApplyType = EnumOIMSElementType.ProDesignRoadway;
+            pTunnel.GeoName = "设计巷A";
+            Line pLine = new LineClass();
+            Points pPoints = new PointsClass();
+            pPoints.Add(new PointClass { X = 39514000, Y = 3713000 });
+            pPoints.Add(new PointClass { X = 39514300, Y = 3713100 });
+            pLine.Parts.Add(pPoints);
+            pTunnel.Shape = pLine;
+            pTunnel.Save();
+            m_Main.InitParameter(pFace.WorkFaceCode);
+            m_Main.ModiWorkFace();
+            m_Main.IsLoadFaceEditToolStrip(true);
+            m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform);
+
+            // The tunnel chosen in the vertex panel is made the face's tunnel from the tool strip.
+            TabControl pTabs = (TabControl)ProEditor.ViewEditor.ProUserControl;
+            ((CtlVerticModify)pTabs.TabPages[0].Controls[0]).ProEditFea = pTunnel;
+            ToolStripTunnlEdit pStrip = FunField<ToolStripTunnlEdit>(ProEditor, "tsTunnlEdit");
+            MethodInfo pClicked = typeof(ToolStripTunnlEdit).GetMethod("OnItemClicked", CAll);
+            Assert.Single(FunAnswer(() => pClicked.Invoke(pStrip, new object[] { new ToolStripItemClickedEventArgs(pStrip.Items["tsbCstTunnlRel"]) })));
+            Assert.Single(FunAnswer(m_Main.SaveWorkFaceInfo));
+            m_Main.ReturnToFaceEditMain();
+            Assert.Single(FunAnswer(m_Main.SaveWorkFaceInfo));
+
+            OIMSDugFaceInfo pRead = new OIMSDugFaceInfo(pFace.WorkFaceCode);
+            Assert.Equal(pTunnel.ObjID, pRead.DesignTunnID);
+            Assert.Equal("设计巷A", pRead.DesignTunName);
+        }
+
+        [Fact]
+        public void J5_DrawingEditorOpensTheFaceDrawing()
+        {
+            OIMSDugFaceInfo pFace = FunNewFace();
+            m_Main.InitParameter(pFace.WorkFaceCode);
+            m_Main.ModifyDrawing(new OIMSDrawing(pFace.DrawingID));
+            CtlDrawingEditor pEditor = FunField<CtlDrawingEditor>(m_Main, "m_CurrentControl");
+            pEditor.ModiView(EnumDrawingViewType.Planform);
+            Assert.Equal(pFace.DrawingID, pEditor.ViewEditor.ProView.DrawingID);
+            m_Main.SetPlatAngle(15);
+            Assert.Equal(15, m_Main.GetPlatAngle());
+            m_Main.ZoomOut();
+            FunMouse(pEditor.ViewEditor.OIMSMapControl, "OnMouseDown", 150, 120);
+            Rectangle pExtent = pEditor.ViewEditor.OIMSMapControl.Extent;
+            m_Main.UploadView();
+            IViewBase pView = new OIMSDrawing(pFace.DrawingID).GetView(EnumDrawingViewType.Planform);
+            Assert.Equal(pExtent.Left, pView.ViewEnvelope.MinX, 6);
+            Assert.Equal(pExtent.Bottom, pView.ViewEnvelope.MinY, 6);
+            Assert.NotNull(pView.PreView);
+        }
+    }
+}
