@@ -1,7 +1,8 @@
 // The page's part: shows OIMSActiveXMain in a Form and makes the calls that a page's script makes,
 // given on the command line in order, one call or property setting to an argument, for example
 //   OIMSHost.exe "UserID=admin" "InitParameter F001" "FunSetFVCPara 0 1 1 admin" "LoadInput 10"
-// The user then works in the window as on the page.
+// The user then works in the window as on the page; further calls are read one a line from the
+// standard input.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -31,19 +32,33 @@ namespace IXVOTEC.OIMS.Host
             pForm.Shown += delegate
             {
                 foreach (string strCall in args)
+                    FunCallAndShow(pMain, strCall);
+                // Later calls, as the page's buttons make them while the user works, come one a line
+                // on the standard input.
+                new System.Threading.Thread(delegate ()
                 {
-                    try
+                    string strLine;
+                    while ((strLine = Console.ReadLine()) != null)
                     {
-                        Console.WriteLine(strCall + " -> " + FunCall(pMain, strCall));
+                        string strCall = strLine.Trim();
+                        if (strCall != "") pForm.BeginInvoke((MethodInvoker)delegate { FunCallAndShow(pMain, strCall); });
                     }
-                    catch (Exception ex)
-                    {
-                        Exception pInner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
-                        Console.WriteLine(strCall + " -> " + pInner.GetType().Name + ": " + pInner.Message);
-                    }
-                }
+                }) { IsBackground = true }.Start();
             };
             Application.Run(pForm);
+        }
+
+        private static void FunCallAndShow(object pTarget, string strCall)
+        {
+            try
+            {
+                Console.WriteLine(strCall + " -> " + FunCall(pTarget, strCall));
+            }
+            catch (Exception ex)
+            {
+                Exception pInner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
+                Console.WriteLine(strCall + " -> " + pInner.GetType().Name + ": " + pInner.Message);
+            }
         }
 
         /// <summary>
