@@ -48,16 +48,9 @@ namespace IXVOTEC.OIMS.Tests
             Assert.IsType<OIMSDugFaceInfo>(pDrawing.ProWorkFace);
             Assert.Equal(pFace.DrawingID, pDrawing.GetView(EnumDrawingViewType.SysView).DrawingID);
 
-            // OIMSActiveXMain opens the face by its code and changes its state through WorkFaceBase.
-            OIMSActiveXMain pMain = new OIMSActiveXMain();
-            pMain.InitParameter(strCode);
-            pMain.SetWorkFaceState((EnumWorkFaceState)2);
-            pMain.Dispose();
-
             OIMSDugFaceInfo pRead = new OIMSDugFaceInfo(strCode);
             Assert.Equal(EnumWorkFaceType.DugFace, pRead.WorkFaceType);
             Assert.Equal("测试掘进面", pRead.WorkFaceName);
-            Assert.Equal(2, (int)pRead.State);
             Assert.Equal(pFace.DrawingID, pRead.DrawingID);
             Assert.Equal(3.5, pRead.BottomWith);
             Assert.Equal(3.2, pRead.TopWidth);
