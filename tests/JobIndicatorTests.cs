@@ -43,7 +43,7 @@ namespace IXVOTEC.OIMS.Tests
             pMain.GuiRelation();
             CtlWorkFaceGuiRelation pRelation = (CtlWorkFaceGuiRelation)ContentOf(pMain);
             CheckedListBox pList = (CheckedListBox)pRelation.Controls[0];
-            Assert.Equal(0, pList.CheckedIndices.Count);
+            Assert.Empty(pList.CheckedIndices);
             pList.SetItemChecked(1, true);
             pRelation.SaveRelation();
 
