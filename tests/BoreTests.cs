@@ -5,12 +5,12 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using ESRI.MapObjects2.Core;
 using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.MetadataLib;
 using Xunit;
+using static IXVOTEC.OIMS.Tests.TestSetup;
 
 namespace IXVOTEC.OIMS.Tests
 {
@@ -20,19 +20,9 @@ namespace IXVOTEC.OIMS.Tests
     /// </summary>
     public class BoreTests
     {
-        private const BindingFlags CAll = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
         private static string FunNewFace()
         {
-            string strCode = "B" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            OIMSDugFaceInfo pFace = new OIMSDugFaceInfo(strCode);
-            pFace.WorkFaceName = "钻孔测试面";
-            pFace.WorkFaceType = EnumWorkFaceType.开切眼;
-            pFace.LeftHeiht = 3;
-            pFace.TopWidth = 4;
-            pFace.BottomWith = 4;
-            pFace.Save();
-            return strCode;
+            return FunNewDugFace("B", "钻孔测试面", EnumWorkFaceType.开切眼, 4, 4, 3).WorkFaceCode;
         }
 
         /// <summary>
@@ -43,49 +33,6 @@ namespace IXVOTEC.OIMS.Tests
             MethodInfo pMethod = pObj.GetType().GetMethods(CAll).First(m => m.Name == strName && m.GetParameters().Length == pArgs.Length
                 && m.GetParameters().Select((p, i) => pArgs[i] == null || p.ParameterType.IsByRef || p.ParameterType.IsInstanceOfType(pArgs[i])).All(b => b));
             return pMethod.Invoke(pObj, pArgs);
-        }
-
-        private static T FunField<T>(object pObj, string strName)
-        {
-            return (T)pObj.GetType().GetField(strName, CAll).GetValue(pObj);
-        }
-
-        /// <summary>
-        /// Runs pCall and closes every modal window it opens; returns the texts shown.
-        /// </summary>
-        private static List<string> FunAnswer(Action pCall)
-        {
-            List<string> pSeen = new List<string>();
-            using (Timer pTimer = new Timer())
-            {
-                pTimer.Interval = 100;
-                pTimer.Tick += delegate
-                {
-                    foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        pSeen.Add(pForm.Text);
-                        pForm.Close();
-                    }
-                };
-                pTimer.Start();
-                pCall();
-            }
-            return pSeen;
-        }
-
-        /// <summary>
-        /// Fills the entry row of a roadway bore sheet (date, shift, name, diameter, depth, angle,
-        /// angle to the centre line, distance to the centre line, to the floor, to the back-sight)
-        /// and the hidden bore number.
-        /// </summary>
-        private static void FunFillRow(FlexCell.Grid pGrid, int nRow, int nBoreNum, string strDate, string strDepth)
-        {
-            if (pGrid.Rows <= nRow)
-                pGrid.Rows = nRow + 1;
-            string[] pValues = { strDate, pGrid.ComboBox(2).Items[0].ToString(), nBoreNum + "#", "42", strDepth, "3", "5", "0.5", "1.2", "2" };
-            for (int i = 0; i < pValues.Length; i++)
-                pGrid.Cell(nRow, i + 1).Text = pValues[i];
-            pGrid.Cell(nRow, 12).Text = nBoreNum.ToString();
         }
 
         [Fact]
@@ -183,16 +130,14 @@ namespace IXVOTEC.OIMS.Tests
         public void BoreEntrySavesTheGroupAndItsDrawings()
         {
             string strCode = FunNewFace();
-            OIMSActiveXMain pMain = new OIMSActiveXMain();
-            pMain.UserID = "admin";
-            pMain.InitParameter(strCode);
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             pMain.pBoreType = (int)EnumBoreUseType.YuCe;
             pMain.LoadInput(0);
-            CtlFVCDrillInput pInput = (CtlFVCDrillInput)((ToolStripContainer)pMain.Controls[0]).ContentPanel.Controls[0];
+            CtlFVCDrillInput pInput = (CtlFVCDrillInput)FunContentOf(pMain);
             FlexCell.Grid pGrid = FunField<FlexCell.Grid>(pInput, "InputGrid");
             int nCycle = FunField<int>(pInput, "m_CircleLogID");
             int nGroup = FunField<int>(pInput, "m_BoreGroupID");
-            FunFillRow(pGrid, 4, 1, "2024-03-05", "12");
+            FunFillRow(pGrid, 4, "2024-03-05", "1#", "12", "5", "0.5", "2", 1);
 
             bool bSaved = false;
             FunAnswer(delegate { bSaved = pInput.GridSave(); });
@@ -261,7 +206,7 @@ namespace IXVOTEC.OIMS.Tests
             FunAnswer(delegate { FunCall(pMeaInput, "BtInputDrill_Click", null, EventArgs.Empty); });
             CtlFVCDrillInput pInput = FunField<CtlFVCDrillInput>(pMeaInput, "m_FVCDrillInput");
             Assert.NotNull(pInput);
-            FunFillRow(FunField<FlexCell.Grid>(pInput, "InputGrid"), 4, 1, DateTime.Today.ToString("yyyy-MM-dd"), "9");
+            FunFillRow(FunField<FlexCell.Grid>(pInput, "InputGrid"), 4, DateTime.Today.ToString("yyyy-MM-dd"), "1#", "9", "5", "0.5", "2", 1);
             bool bSaved = false;
             FunAnswer(delegate { bSaved = pMeaInput.Save(); });
             Assert.True(bSaved);

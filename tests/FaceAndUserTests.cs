@@ -9,6 +9,7 @@ using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.MetadataLib;
 using Xunit;
+using static IXVOTEC.OIMS.Tests.TestSetup;
 
 namespace IXVOTEC.OIMS.Tests
 {
@@ -18,15 +19,10 @@ namespace IXVOTEC.OIMS.Tests
     /// </summary>
     public class FaceAndUserTests
     {
-        private static string NewCode(string pPrefix)
-        {
-            return pPrefix + Guid.NewGuid().ToString("N").Substring(0, 12);
-        }
-
         [Fact]
         public void DugFaceIsSavedAndReadBack()
         {
-            string strCode = NewCode("D");
+            string strCode = FunNewCode("D");
             OIMSDugFaceInfo pFace = new OIMSDugFaceInfo(strCode);
             Assert.Equal("", pFace.DrawingID);
             pFace.WorkFaceName = "测试掘进面";
@@ -66,7 +62,7 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void CoalFaceLinksAndIndicesAreReadBack()
         {
-            string strCode = NewCode("C");
+            string strCode = FunNewCode("C");
             OIMSCoalBaseInfo pFace = new OIMSCoalBaseInfo(strCode);
             pFace.WorkFaceName = "测试回采面";
             pFace.FaceWidth = 150;
@@ -118,7 +114,7 @@ namespace IXVOTEC.OIMS.Tests
 
             // Add: a new user gets its code when it is saved.
             UserBaseInfo pNew = new UserBaseInfo();
-            pNew.LoginName = NewCode("u");
+            pNew.LoginName = FunNewCode("u");
             pNew.Name = "张三";
             pNew.UserType = EnumUseType.EDITDATA;
             pNew.EmployeeCode = "通风科";

@@ -11,6 +11,7 @@ using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.MetadataLib;
 using NPOI.HSSF.UserModel;
 using Xunit;
+using static IXVOTEC.OIMS.Tests.TestSetup;
 
 namespace IXVOTEC.OIMS.Tests
 {
@@ -21,40 +22,12 @@ namespace IXVOTEC.OIMS.Tests
     /// </summary>
     public class JobBoreTests
     {
-        private const BindingFlags CAll = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
         /// <summary>
-        /// A new opening-cut face chosen by the page, with the user set.
+        /// A new opening-cut face.
         /// </summary>
-        private static OIMSActiveXMain FunNewMain(out string strCode)
+        private static string FunNewFace()
         {
-            strCode = "J" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            OIMSDugFaceInfo pFace = new OIMSDugFaceInfo(strCode);
-            pFace.WorkFaceName = "钻孔录入面";
-            pFace.WorkFaceType = EnumWorkFaceType.开切眼;
-            pFace.LeftHeiht = 3;
-            pFace.TopWidth = 4;
-            pFace.BottomWith = 4;
-            pFace.Save();
-            OIMSActiveXMain pMain = new OIMSActiveXMain();
-            pMain.UserID = "admin";
-            pMain.InitParameter(strCode);
-            return pMain;
-        }
-
-        private static Control ContentOf(OIMSActiveXMain pMain)
-        {
-            return ((ToolStripContainer)pMain.Controls[0]).ContentPanel.Controls[0];
-        }
-
-        private static T FunField<T>(object pObj, string strName)
-        {
-            for (Type pType = pObj.GetType(); pType != null; pType = pType.BaseType)
-            {
-                FieldInfo pField = pType.GetField(strName, CAll);
-                if (pField != null) return (T)pField.GetValue(pObj);
-            }
-            throw new MissingFieldException(strName);
+            return FunNewDugFace("J", "钻孔录入面", EnumWorkFaceType.开切眼, 4, 4, 3).WorkFaceCode;
         }
 
         /// <summary>
@@ -64,59 +37,23 @@ namespace IXVOTEC.OIMS.Tests
         private static List<string> FunEnterBore(OIMSActiveXMain pMain, int nLoad, string strDate, string strName, out int nCycle, out int nGroup)
         {
             pMain.LoadInput(nLoad);
-            CtlFVCDrillInput pInput = (CtlFVCDrillInput)ContentOf(pMain);
+            CtlFVCDrillInput pInput = (CtlFVCDrillInput)FunContentOf(pMain);
             nCycle = FunField<int>(pInput, "m_CircleLogID");
             nGroup = FunField<int>(pInput, "m_BoreGroupID");
             FlexCell.Grid pGrid = FunField<FlexCell.Grid>(pInput, "InputGrid");
             // a new group shows one entry row after the 4 header rows, its bore numbered 1
             Assert.Equal(5, pGrid.Rows);
             Assert.Equal("1", pGrid.Cell(4, 12).Text);
-            string[] pValues = { strDate, pGrid.ComboBox(2).Items[0].ToString(), strName, "42", "12", "3", "5", "0.5", "1.2", "2" };
-            for (int i = 0; i < pValues.Length; i++)
-                pGrid.Cell(4, i + 1).Text = pValues[i];
+            FunFillRow(pGrid, 4, strDate, strName, "12", "5", "0.5", "2");
             return FunAnswer(pMain.SaveFVCReport, null);
-        }
-
-        /// <summary>
-        /// Makes a page call and answers the windows it opens: a save dialog is given strFile and
-        /// saved, any other window is closed. Returns the kinds of window answered, in order.
-        /// </summary>
-        private static List<string> FunAnswer(Action pCall, string strFile)
-        {
-            List<string> pSeen = new List<string>();
-            HashSet<Form> pDone = new HashSet<Form>();
-            using (Timer pTimer = new Timer())
-            {
-                pTimer.Interval = 100;
-                pTimer.Tick += delegate
-                {
-                    foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !pDone.Contains(f)).ToList())
-                    {
-                        pDone.Add(pForm);
-                        ComboBox pName = pForm.Controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
-                        if (pName == null || strFile == null)
-                        {
-                            pSeen.Add(pForm.GetType().Name == "MessageBoxForm" ? "MessageBox" : pForm.GetType().Name);
-                            pForm.Close();
-                            continue;
-                        }
-                        pSeen.Add("SaveFileDialog");
-                        pName.Text = strFile;
-                        pForm.AcceptButton.PerformClick();
-                    }
-                };
-                pTimer.Start();
-                pCall();
-            }
-            return pSeen;
         }
 
         [Fact]
         public void BoresTypedIntoTwoGroupsOfOneCycleAreSavedReopenedAndExported()
         {
-            string strCode;
+            string strCode = FunNewFace();
             int nCycle, nCycle2, nGroup, nGroup2;
-            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             pMain.FunSetFVCPara((int)EnumBoreUseType.YuCe, -1, -1, "admin");
             Assert.Equal(new[] { "MessageBox" }, FunEnterBore(pMain, 0, "2024-03-05", "Y1", out nCycle, out nGroup));
             // LoadInput 1: a new effect-check group in the same cycle
@@ -139,7 +76,7 @@ namespace IXVOTEC.OIMS.Tests
             // LoadInput 2 reopens the group with its bore; exporting writes the sheet
             pMain.FunSetFVCPara(0, nCycle, nGroup2, "admin");
             pMain.LoadInput(2);
-            FlexCell.Grid pGrid = FunField<FlexCell.Grid>(ContentOf(pMain), "InputGrid");
+            FlexCell.Grid pGrid = FunField<FlexCell.Grid>(FunContentOf(pMain), "InputGrid");
             Assert.Equal("效检", pGrid.Cell(4, 11).Text);
             string strFile = Path.Combine(Path.GetTempPath(), "oims-bores-" + Guid.NewGuid().ToString("N") + ".xls");
             Assert.Equal(new[] { "SaveFileDialog", "MessageBox" }, FunAnswer(pMain.ExportFVCReport, strFile));
@@ -152,9 +89,9 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void SavedGroupGetsThePreviewsOfAllItsViewsWithoutAnErrorBox()
         {
-            string strCode;
+            string strCode = FunNewFace();
             int nCycle, nGroup;
-            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             pMain.FunSetFVCPara((int)EnumBoreUseType.YuCe, -1, -1, "admin");
             // the save shows its own message only: the cut view draws its grid without '加载断面形状出错'
             Assert.Equal(new[] { "MessageBox" }, FunEnterBore(pMain, 0, "2024-03-05", "Y1", out nCycle, out nGroup));
@@ -169,14 +106,14 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void BoreParametersShowTheGroupsBoresSummaryAndPreviews()
         {
-            string strCode;
+            string strCode = FunNewFace();
             int nCycle, nGroup;
-            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             pMain.FunSetFVCPara((int)EnumBoreUseType.YuCe, -1, -1, "admin");
             FunEnterBore(pMain, 0, "2024-03-05", "Y1", out nCycle, out nGroup);
 
             pMain.FunGetFVCInfo(new FVCInfo(nGroup, nCycle, new WorkFaceBase(strCode)));
-            CtlBorePare pPare = (CtlBorePare)ContentOf(pMain);
+            CtlBorePare pPare = (CtlBorePare)FunContentOf(pMain);
             Assert.Equal("钻孔录入面预测循环钻孔参数布置图", FunField<Button>(pPare, "BtTxt").Text);
             DataTable pBores = (DataTable)FunField<DataGridView>(pPare, "GridBorePara").DataSource;
             Assert.Equal(new object[] { "Y1", "42", "12", "3", "右5", "1.2" }, pBores.Rows[0].ItemArray.Take(6).ToArray());

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -10,6 +8,7 @@ using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.MetadataLib;
 using Xunit;
+using static IXVOTEC.OIMS.Tests.TestSetup;
 
 namespace IXVOTEC.OIMS.Tests
 {
@@ -20,7 +19,6 @@ namespace IXVOTEC.OIMS.Tests
     /// </summary>
     public class JobFaceTests : IDisposable
     {
-        private const BindingFlags CAll = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
         private readonly Form m_Form = new Form();
         private readonly OIMSActiveXMain m_Main = new OIMSActiveXMain();
 
@@ -39,58 +37,16 @@ namespace IXVOTEC.OIMS.Tests
             m_Form.Dispose();
         }
 
-        private static T FunField<T>(object pObj, string strName)
-        {
-            return (T)pObj.GetType().GetField(strName, CAll).GetValue(pObj);
-        }
-
         private CtlDugFaceEditor ProEditor
         {
             get { return FunField<CtlDugFaceEditor>(m_Main, "m_CurrentControl"); }
-        }
-
-        /// <summary>A saved dug face with its drawing, as J1 leaves it.</summary>
-        private static OIMSDugFaceInfo FunNewFace()
-        {
-            OIMSDugFaceInfo pFace = new OIMSDugFaceInfo("JF" + Guid.NewGuid().ToString("N").Substring(0, 12));
-            pFace.WorkFaceName = "测试掘进面";
-            ((WorkFaceBase)pFace).Save();
-            return pFace;
-        }
-
-        /// <summary>Runs pCall, presses OK in each dialog it opens; returns their captions and messages.</summary>
-        private static List<string> FunAnswer(Action pCall)
-        {
-            List<string> pSeen = new List<string>();
-            using (Timer pTimer = new Timer())
-            {
-                pTimer.Interval = 100;
-                pTimer.Tick += delegate
-                {
-                    foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        // Mono's message box keeps its message in a field of its own.
-                        FieldInfo pText = pForm.GetType().GetField("msgbox_text", CAll);
-                        pSeen.Add((pForm.Text + " " + (pText == null ? "" : pText.GetValue(pForm))).Trim());
-                        if (pForm.AcceptButton != null) pForm.AcceptButton.PerformClick(); else pForm.Close();
-                    }
-                };
-                pTimer.Start();
-                pCall();
-            }
-            return pSeen;
         }
 
         /// <summary>Enters a text into the row of the editor's property grid as the user does.</summary>
         private void FunEdit(string strLabel, string strText)
         {
             Application.DoEvents();
-            PropertyGrid pView = FunField<OIMSPropertyGrid>(ProEditor, "FacePropertyGrid").Controls[0].Controls.OfType<PropertyGrid>().First();
-            GridItem pItem = pView.SelectedGridItem;
-            while (pItem.Parent != null) pItem = pItem.Parent;
-            pItem = pItem.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == strLabel);
-            TypeConverter pConverter = pItem.PropertyDescriptor.Converter;
-            pItem.PropertyDescriptor.SetValue(pView.SelectedObject, pConverter.ConvertFromString(null, CultureInfo.InvariantCulture, strText));
+            TestSetup.FunEdit(FunField<OIMSPropertyGrid>(ProEditor, "FacePropertyGrid").Controls[0].Controls.OfType<PropertyGrid>().First(), strLabel, strText);
         }
 
         /// <summary>A mouse press (two for the second press of a double click) on the map.</summary>
@@ -102,19 +58,19 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void J1_NewDugAndCoalFacesAreSavedFromTheEditorGrid()
         {
-            string strCode = "JD" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string strCode = FunNewCode("JD");
             m_Main.NewWorkFace(0);
             FunEdit("工作面编码", strCode);
             FunEdit("工作面名称", "新掘进面");
             FunEdit("下宽", "3.5");
-            Assert.Equal(new[] { "友情提示 工作面保存成功" }, FunAnswer(m_Main.SaveWorkFaceInfo));
+            Assert.Equal(new[] { "友情提示 工作面保存成功" }, FunAnswerTexts(m_Main.SaveWorkFaceInfo));
 
-            string strCoal = "JC" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string strCoal = FunNewCode("JC");
             m_Main.NewWorkFace(2);
             FunEdit("工作面编码", strCoal);
             FunEdit("工作面名称", "新回采面");
             FunEdit("工作面宽度", "150");
-            Assert.Equal(new[] { "友情提示 工作面保存成功" }, FunAnswer(m_Main.SaveWorkFaceInfo));
+            Assert.Equal(new[] { "友情提示 工作面保存成功" }, FunAnswerTexts(m_Main.SaveWorkFaceInfo));
 
             // Found again by its code, and opened in the editor with its drawing.
             m_Main.InitParameter(strCode);
@@ -135,7 +91,7 @@ namespace IXVOTEC.OIMS.Tests
         {
             m_Main.NewDugFace();
             FunEdit("工作面名称", "无编码");
-            List<string> pSeen = FunAnswer(m_Main.SaveWorkFaceInfo);
+            List<string> pSeen = FunAnswerTexts(m_Main.SaveWorkFaceInfo);
             Assert.Equal(2, pSeen.Count);
             Assert.Contains("报表保存失败", pSeen[1]);
         }
@@ -143,11 +99,11 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void J2_FaceEditorOpensViewsAndStoresMapStartParameters()
         {
-            OIMSDugFaceInfo pFace = FunNewFace();
+            OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             m_Main.InitParameter(pFace.WorkFaceCode);
             m_Main.NewWorkFace(10);
             m_Main.IsLoadFaceEditToolStrip(true);
-            Assert.Empty(FunAnswer(() => m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform)));
+            Assert.Empty(FunAnswerTexts(() => m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform)));
             Assert.True(FunField<ToolStripTunnlEdit>(ProEditor, "tsTunnlEdit").Visible);
             Assert.Equal(EnumDrawingViewType.Planform, ProEditor.ViewEditor.ProView.DrawingViewType);
 
@@ -165,15 +121,15 @@ namespace IXVOTEC.OIMS.Tests
             Control pPlan = FunField<FlowLayoutPanel>(ProEditor, "PreViewPanel").Controls[0];
             Assert.Equal("平面图", pPlan.Text);
             Assert.NotNull(pPlan.Controls[0].Controls.OfType<PictureBox>().First().Image);
-            Assert.Empty(FunAnswer(() => m_Main.ModifyFaceImage((int)EnumDrawingViewType.Cut)));
+            Assert.Empty(FunAnswerTexts(() => m_Main.ModifyFaceImage((int)EnumDrawingViewType.Cut)));
             Assert.Equal(EnumDrawingViewType.Cut, ProEditor.ViewEditor.ProView.DrawingViewType);
         }
 
         [Fact]
         public void J3_WorkFaceStateIsSetAndReadBack()
         {
-            Assert.Equal(new[] { "请先选择工作面" }, FunAnswer(() => m_Main.SetWorkFaceState((EnumWorkFaceState)1)));
-            OIMSDugFaceInfo pFace = FunNewFace();
+            Assert.Equal(new[] { "请先选择工作面" }, FunAnswerTexts(() => m_Main.SetWorkFaceState((EnumWorkFaceState)1)));
+            OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             pFace.BottomWith = 4.5;
             ((WorkFaceBase)pFace).Save();
             m_Main.InitParameter(pFace.WorkFaceCode);
@@ -187,7 +143,7 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void J4_DesignTunnelDrawnWithTheMouseIsSavedAndShownAfterReopening()
         {
-            OIMSDugFaceInfo pFace = FunNewFace();
+            OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             m_Main.InitParameter(pFace.WorkFaceCode);
             m_Main.ModiWorkFace();
             m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform);
@@ -206,7 +162,7 @@ namespace IXVOTEC.OIMS.Tests
             FunMouse(pMap, "OnMouseMove", 400, 120);
             FunMouse(pMap, "OnMouseDown", 400, 120);
             FunMouse(pMap, "OnMouseDown", 400, 120, 2);
-            Assert.Equal(new[] { "友情提示 保存图形成功" }, FunAnswer(m_Main.SaveMap));
+            Assert.Equal(new[] { "友情提示 保存图形成功" }, FunAnswerTexts(m_Main.SaveMap));
 
             // Stored in the shape table as a design roadway of the face's drawing.
             List<int> pIDs = new OIMSDrawing(pFace.DrawingID).FunGetShapeListBy(EnumOIMSElementType.ProDesignRoadway);
@@ -240,7 +196,7 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void J4_TunnelRoleSetOnTheMapIsKeptWhenTheFaceIsSaved()
         {
-            OIMSDugFaceInfo pFace = FunNewFace();
+            OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             AxMap pNoMap = null;
             FeaTunnl pTunnel = new FeaTunnl(ref pNoMap, Convert.ToInt32(pFace.DrawingID));
             pTunnel.ProApplyType = EnumOIMSElementType.ProDesignRoadway;
@@ -262,10 +218,10 @@ namespace IXVOTEC.OIMS.Tests
             ((CtlVerticModify)pTabs.TabPages[0].Controls[0]).ProEditFea = pTunnel;
             ToolStripTunnlEdit pStrip = FunField<ToolStripTunnlEdit>(ProEditor, "tsTunnlEdit");
             MethodInfo pClicked = typeof(ToolStripTunnlEdit).GetMethod("OnItemClicked", CAll);
-            Assert.Single(FunAnswer(() => pClicked.Invoke(pStrip, new object[] { new ToolStripItemClickedEventArgs(pStrip.Items["tsbCstTunnlRel"]) })));
-            Assert.Single(FunAnswer(m_Main.SaveWorkFaceInfo));
+            Assert.Single(FunAnswerTexts(() => pClicked.Invoke(pStrip, new object[] { new ToolStripItemClickedEventArgs(pStrip.Items["tsbCstTunnlRel"]) })));
+            Assert.Single(FunAnswerTexts(m_Main.SaveWorkFaceInfo));
             m_Main.ReturnToFaceEditMain();
-            Assert.Single(FunAnswer(m_Main.SaveWorkFaceInfo));
+            Assert.Single(FunAnswerTexts(m_Main.SaveWorkFaceInfo));
 
             OIMSDugFaceInfo pRead = new OIMSDugFaceInfo(pFace.WorkFaceCode);
             Assert.Equal(pTunnel.ObjID, pRead.DesignTunnID);
@@ -275,7 +231,7 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void J5_DrawingEditorOpensTheFaceDrawing()
         {
-            OIMSDugFaceInfo pFace = FunNewFace();
+            OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             m_Main.InitParameter(pFace.WorkFaceCode);
             m_Main.ModifyDrawing(new OIMSDrawing(pFace.DrawingID));
             CtlDrawingEditor pEditor = FunField<CtlDrawingEditor>(m_Main, "m_CurrentControl");

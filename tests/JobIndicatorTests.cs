@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using IXVOTEC.MSRP.SystemConfig;
 using IXVOTEC.OIMS.Base;
@@ -10,6 +9,7 @@ using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.GuiAnalysis;
 using IXVOTEC.OIMS.MetadataLib;
 using Xunit;
+using static IXVOTEC.OIMS.Tests.TestSetup;
 
 namespace IXVOTEC.OIMS.Tests
 {
@@ -19,29 +19,13 @@ namespace IXVOTEC.OIMS.Tests
     /// </summary>
     public class JobIndicatorTests
     {
-        private static OIMSActiveXMain NewMainOnNewFace(out string strCode)
-        {
-            strCode = "G" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            OIMSDugFaceInfo pFace = new OIMSDugFaceInfo(strCode);
-            pFace.WorkFaceName = "指标测试面";
-            pFace.Save();
-            OIMSActiveXMain pMain = new OIMSActiveXMain();
-            pMain.InitParameter(strCode);
-            return pMain;
-        }
-
-        private static Control ContentOf(OIMSActiveXMain pMain)
-        {
-            return ((ToolStripContainer)pMain.Controls[0]).ContentPanel.Controls[0];
-        }
-
         [Fact]
         public void CheckedIndicatorsBecomeTheFaceIndicatorsOfTheReports()
         {
-            string strCode;
-            OIMSActiveXMain pMain = NewMainOnNewFace(out strCode);
+            string strCode = FunNewDugFace("G", "指标测试面").WorkFaceCode;
+            OIMSActiveXMain pMain = FunNewMain(strCode, null);
             pMain.GuiRelation();
-            CtlWorkFaceGuiRelation pRelation = (CtlWorkFaceGuiRelation)ContentOf(pMain);
+            CtlWorkFaceGuiRelation pRelation = (CtlWorkFaceGuiRelation)FunContentOf(pMain);
             CheckedListBox pList = (CheckedListBox)pRelation.Controls[0];
             Assert.Empty(pList.CheckedIndices);
             pList.SetItemChecked(1, true);
@@ -53,7 +37,7 @@ namespace IXVOTEC.OIMS.Tests
 
             // Opening the job again shows the saved relation, and saving it unchecked removes it.
             pMain.GuiRelation();
-            pRelation = (CtlWorkFaceGuiRelation)ContentOf(pMain);
+            pRelation = (CtlWorkFaceGuiRelation)FunContentOf(pMain);
             pList = (CheckedListBox)pRelation.Controls[0];
             Assert.Equal(new[] { 1 }, pList.CheckedIndices.Cast<int>());
             pList.SetItemChecked(1, false);
@@ -65,10 +49,10 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void CurvesShowTheDailyMaximumOfTheFaceIndicators()
         {
-            string strCode;
-            OIMSActiveXMain pMain = NewMainOnNewFace(out strCode);
+            string strCode = FunNewDugFace("G", "指标测试面").WorkFaceCode;
+            OIMSActiveXMain pMain = FunNewMain(strCode, null);
             pMain.GuiRelation();
-            CtlWorkFaceGuiRelation pRelation = (CtlWorkFaceGuiRelation)ContentOf(pMain);
+            CtlWorkFaceGuiRelation pRelation = (CtlWorkFaceGuiRelation)FunContentOf(pMain);
             ((CheckedListBox)pRelation.Controls[0]).SetItemChecked(0, true);
             pRelation.SaveRelation();
             int GuiID = new WorkFaceBase(strCode).GetAllCommonGuiInfo(true)[0].GuiID;
@@ -90,9 +74,8 @@ namespace IXVOTEC.OIMS.Tests
             }
 
             pMain.FunViewGuiSpline();
-            CtlGuiAnalysis pAnalysis = (CtlGuiAnalysis)ContentOf(pMain);
-            SortedList<string, SortedList<DateTime, double>> pCurves = (SortedList<string, SortedList<DateTime, double>>)
-                typeof(CtlGuiAnalysis).GetField("m_Curves", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pAnalysis);
+            CtlGuiAnalysis pAnalysis = (CtlGuiAnalysis)FunContentOf(pMain);
+            SortedList<string, SortedList<DateTime, double>> pCurves = FunField<SortedList<string, SortedList<DateTime, double>>>(pAnalysis, "m_Curves");
             // Only the face's indicator has a curve; the value of the unrelated one is not shown.
             Assert.Single(pCurves);
             Assert.Equal(new[] { new DateTime(2026, 3, 1), new DateTime(2026, 3, 4) }, pCurves.Values[0].Keys);

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.MetadataLib;
 using Xunit;
+using static IXVOTEC.OIMS.Tests.TestSetup;
 
 namespace IXVOTEC.OIMS.Tests
 {
@@ -21,7 +21,6 @@ namespace IXVOTEC.OIMS.Tests
     /// </summary>
     public class JobMeasureTests : IDisposable
     {
-        private const BindingFlags CAll = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
         private const int CMeaType = (int)EnumBoreMeaType.ChuoSiHangBangSheJi;
         private readonly CultureInfo m_Culture = Thread.CurrentThread.CurrentCulture;
 
@@ -35,63 +34,14 @@ namespace IXVOTEC.OIMS.Tests
             Thread.CurrentThread.CurrentCulture = m_Culture;
         }
 
-        private static OIMSActiveXMain FunNewMain(out string strCode)
+        private static string FunNewFace()
         {
-            strCode = "M" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            OIMSDugFaceInfo pFace = new OIMSDugFaceInfo(strCode);
-            pFace.WorkFaceName = "措施测试面";
-            pFace.BottomWith = 4;
-            pFace.TopWidth = 3.6;
-            pFace.LeftHeiht = 3;
-            pFace.RightHeiht = 3;
-            pFace.Save();
-            OIMSActiveXMain pMain = new OIMSActiveXMain();
-            pMain.UserID = "admin";
-            pMain.InitParameter(strCode);
-            return pMain;
-        }
-
-        private static Control ContentOf(OIMSActiveXMain pMain)
-        {
-            return ((ToolStripContainer)pMain.Controls[0]).ContentPanel.Controls[0];
-        }
-
-        private static T FunField<T>(object pObj, string strName)
-        {
-            return (T)pObj.GetType().GetField(strName, CAll).GetValue(pObj);
+            return FunNewDugFace("M", "措施测试面", EnumWorkFaceType.DugFace, 4, 3.6, 3, 3).WorkFaceCode;
         }
 
         private static void FunClick(object pObj, string strHandler)
         {
             pObj.GetType().GetMethod(strHandler, CAll).Invoke(pObj, new object[] { null, EventArgs.Empty });
-        }
-
-        /// <summary>
-        /// Runs pCall and closes every modal window it opens (the message boxes).
-        /// </summary>
-        private static void FunAnswer(Action pCall)
-        {
-            using (System.Windows.Forms.Timer pTimer = new System.Windows.Forms.Timer())
-            {
-                pTimer.Interval = 100;
-                pTimer.Tick += delegate
-                {
-                    foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                        pForm.Close();
-                };
-                pTimer.Start();
-                pCall();
-            }
-        }
-
-        /// <summary>
-        /// Types one bore into a row of the roadway bore sheet (the number is the sheet's own).
-        /// </summary>
-        private static void FunFillRow(FlexCell.Grid pGrid, int nRow, string strName, string strAngle, string strToCenter)
-        {
-            string[] pValues = { DateTime.Today.ToString("yyyy-MM-dd"), pGrid.ComboBox(2).Items[0].ToString(), strName, "42", "10", "3", strAngle, strToCenter, "1.2", "" };
-            for (int i = 0; i < pValues.Length; i++)
-                pGrid.Cell(nRow, i + 1).Text = pValues[i];
         }
 
         /// <summary>
@@ -104,7 +54,7 @@ namespace IXVOTEC.OIMS.Tests
             // a new group shows one entry row, numbered 1
             Assert.Equal(5, pGrid.Rows);
             Assert.Equal("1", pGrid.Cell(4, 12).Text);
-            FunFillRow(pGrid, 4, "1#", "5", "0.5");
+            FunFillRow(pGrid, 4, DateTime.Today.ToString("yyyy-MM-dd"), "1#", "10", "5", "0.5", "");
             pGrid.Cell(4, 3).SetFocus();
             FunAnswer(delegate { FunClick(pInput, "ctmAddBore_Click"); });
             Assert.Equal(6, pGrid.Rows);
@@ -120,7 +70,7 @@ namespace IXVOTEC.OIMS.Tests
         private static int FunNewMeasure(OIMSActiveXMain pMain)
         {
             pMain.FunAddNewMea(-1, (int)EnumBoreUseType.YuCe, CMeaType);
-            CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)ContentOf(pMain);
+            CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)FunContentOf(pMain);
             OIMSPropertyGrid pGrid = FunField<OIMSPropertyGrid>(pMeaInput, "ProGridBaseInfo");
             pGrid.ProItemCol["HasBoreFy"].Value = 1;
             pGrid.ProItemCol["BoreFyName"].Value = "1号钻场";
@@ -147,8 +97,8 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void MeasureIsAddedChangedAndDeletedFromThePage()
         {
-            string strCode;
-            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            string strCode = FunNewFace();
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             WorkFaceBase pFace = new WorkFaceBase(strCode);
             EnumBoreMeaType pType = (EnumBoreMeaType)CMeaType;
 
@@ -166,7 +116,7 @@ namespace IXVOTEC.OIMS.Tests
 
             // modify: the site is locked, the limit distance changes and a third bore is added
             pMain.FunModifyMea(CMeaType, nMeaGroup);
-            CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)ContentOf(pMain);
+            CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)FunContentOf(pMain);
             OIMSPropertyGrid pProGrid = FunField<OIMSPropertyGrid>(pMeaInput, "ProGridBaseInfo");
             Assert.True(pProGrid.ProItemCol["BoreFyName"].ReadOnly);
             pProGrid.ProItemCol["LimitDis"].Value = 8.0;
@@ -202,11 +152,11 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void MeasureDrawingShowsItsBores()
         {
-            string strCode;
-            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            string strCode = FunNewFace();
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             int nMeaGroup = FunNewMeasure(pMain);
             pMain.FunShowMeaImage(CMeaType, nMeaGroup);
-            CtlDrawingEditor pEditor = (CtlDrawingEditor)ContentOf(pMain);
+            CtlDrawingEditor pEditor = (CtlDrawingEditor)FunContentOf(pMain);
             Assert.Equal(nMeaGroup, pEditor.ProFVCMeaInfo.MeaGroupID);
             DataTable pBores = (DataTable)FunField<DataGridView>(pEditor, "GridBorePara").DataSource;
             Assert.Equal(new[] { "1#", "2#" }, pBores.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
@@ -217,19 +167,19 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void BoreLayoutSheetsShowTheBoresAndPictures()
         {
-            string strCode;
-            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            string strCode = FunNewFace();
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             // a forecast group entered on a new cycle (LoadInput 0)
             pMain.FunSetFVCPara((int)EnumBoreUseType.YuCe, -1, -1, "admin");
             pMain.LoadInput(0);
-            CtlFVCDrillInput pInput = (CtlFVCDrillInput)ContentOf(pMain);
+            CtlFVCDrillInput pInput = (CtlFVCDrillInput)FunContentOf(pMain);
             FunEnterTwoBores(pInput);
             FunAnswer(pMain.SaveFVCReport);
             int nCycle = FunField<int>(pInput, "m_CircleLogID");
             int nGroup = FunField<int>(pInput, "m_BoreGroupID");
 
             pMain.FunViewBoreImage(nCycle, nGroup);
-            FlexCell.Grid pSheet = FunField<FlexCell.Grid>(ContentOf(pMain), "BoreImageGrid");
+            FlexCell.Grid pSheet = FunField<FlexCell.Grid>(FunContentOf(pMain), "BoreImageGrid");
             Assert.Equal("措施测试面预测钻孔布置图", pSheet.Cell(1, 1).Text);
             // a roadway face has no side view, so the bore table follows the pictures
             int nRow = FunRowOf(pSheet, "钻孔名称");
@@ -239,7 +189,7 @@ namespace IXVOTEC.OIMS.Tests
 
             int nMeaGroup = FunNewMeasure(pMain);
             pMain.FunViewMeaBoreImage(CMeaType, nMeaGroup);
-            pSheet = FunField<FlexCell.Grid>(ContentOf(pMain), "BoreImageGrid");
+            pSheet = FunField<FlexCell.Grid>(FunContentOf(pMain), "BoreImageGrid");
             Assert.Equal("措施测试面排放钻孔布置图", pSheet.Cell(1, 1).Text);
             nRow = FunRowOf(pSheet, "钻孔名称");
             Assert.Equal("1#", pSheet.Cell(nRow + 1, 1).Text);
@@ -251,17 +201,17 @@ namespace IXVOTEC.OIMS.Tests
         [Fact]
         public void DetailDrawingListsTheForecastBoresOfToday()
         {
-            string strCode;
-            OIMSActiveXMain pMain = FunNewMain(out strCode);
+            string strCode = FunNewFace();
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             pMain.FunSetFVCPara((int)EnumBoreUseType.YuCe, -1, -1, "admin");
             pMain.LoadInput(0);
-            FunEnterTwoBores((CtlFVCDrillInput)ContentOf(pMain));
+            FunEnterTwoBores((CtlFVCDrillInput)FunContentOf(pMain));
             FunAnswer(pMain.SaveFVCReport);
 
             foreach (Action pOpen in new Action[] { pMain.FunViewImageDaYang, pMain.FunViewDaYangImage })
             {
                 pOpen();
-                FlexCell.Grid pSheet = FunField<FlexCell.Grid>((CtlDaYangImage)ContentOf(pMain), "GridDaYang");
+                FlexCell.Grid pSheet = FunField<FlexCell.Grid>((CtlDaYangImage)FunContentOf(pMain), "GridDaYang");
                 List<string> pTexts = new List<string>();
                 for (int r = 1; r < pSheet.Rows; r++)
                     for (int c = 1; c < pSheet.Cols; c++)

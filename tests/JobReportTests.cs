@@ -15,6 +15,7 @@ using IXVOTEC.OIMS.GuiAnalysis;
 using IXVOTEC.OIMS.MetadataLib;
 using NPOI.HSSF.UserModel;
 using Xunit;
+using static IXVOTEC.OIMS.Tests.TestSetup;
 
 namespace IXVOTEC.OIMS.Tests
 {
@@ -32,17 +33,15 @@ namespace IXVOTEC.OIMS.Tests
         /// </summary>
         private static OIMSActiveXMain FunNewReportJob(bool bCoalFace, int nBores, out string strCode, out int nCirLogID, out int nGroupID)
         {
-            strCode = (bCoalFace ? "RC" : "RD") + Guid.NewGuid().ToString("N").Substring(0, 12);
+            strCode = FunNewCode(bCoalFace ? "RC" : "RD");
             WorkFaceBase pFace = bCoalFace ? (WorkFaceBase)new OIMSCoalBaseInfo(strCode) : new OIMSDugFaceInfo(strCode);
             if (bCoalFace) ((OIMSCoalBaseInfo)pFace).WorkFaceName = "报告回采面";
             else ((OIMSDugFaceInfo)pFace).WorkFaceName = "报告掘进面";
             pFace.Save();
 
-            OIMSActiveXMain pMain = new OIMSActiveXMain();
-            pMain.UserID = "admin";
-            pMain.InitParameter(strCode);
+            OIMSActiveXMain pMain = FunNewMain(strCode);
             pMain.GuiRelation();
-            CtlWorkFaceGuiRelation pRelation = (CtlWorkFaceGuiRelation)ContentOf(pMain);
+            CtlWorkFaceGuiRelation pRelation = (CtlWorkFaceGuiRelation)FunContentOf(pMain);
             ((CheckedListBox)pRelation.Controls[0]).SetItemChecked(0, true);
             ((CheckedListBox)pRelation.Controls[0]).SetItemChecked(1, true);
             pRelation.SaveRelation();
@@ -74,60 +73,6 @@ namespace IXVOTEC.OIMS.Tests
             nGroupID = pGroup.GroupID;
             pMain.FunSetFVCPara(0, nCirLogID, nGroupID, "admin");
             return pMain;
-        }
-
-        private static Control ContentOf(OIMSActiveXMain pMain)
-        {
-            return ((ToolStripContainer)pMain.Controls[0]).ContentPanel.Controls[0];
-        }
-
-        private static List<T> FunFind<T>(Control pParent) where T : Control
-        {
-            List<T> pFound = new List<T>();
-            foreach (Control pChild in pParent.Controls)
-            {
-                if (pChild is T) pFound.Add((T)pChild);
-                pFound.AddRange(FunFind<T>(pChild));
-            }
-            return pFound;
-        }
-
-        /// <summary>
-        /// Makes a page call and answers the windows it opens: a save dialog is given strFile with
-        /// the file type of its extension and saved, any other window (message, preview, page
-        /// setup) is closed. Returns the kinds of window answered, in order.
-        /// </summary>
-        private static List<string> FunAnswer(Action pCall, string strFile)
-        {
-            List<string> pSeen = new List<string>();
-            HashSet<Form> pDone = new HashSet<Form>();
-            using (Timer pTimer = new Timer())
-            {
-                pTimer.Interval = 100;
-                pTimer.Tick += delegate
-                {
-                    foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !pDone.Contains(f)).ToList())
-                    {
-                        pDone.Add(pForm);
-                        List<ComboBox> pCombos = pForm.Controls.OfType<ComboBox>().ToList();
-                        ComboBox pType = pCombos.FirstOrDefault(c => c.Items.Cast<object>().Any(o => o.ToString().Contains("*.xls")));
-                        if (pType == null || strFile == null)
-                        {
-                            pSeen.Add(pForm.GetType().Name == "MessageBoxForm" ? "MessageBox" : pForm.GetType().Name);
-                            pForm.Close();
-                            continue;
-                        }
-                        pSeen.Add("SaveFileDialog");
-                        string strExt = "*" + Path.GetExtension(strFile);
-                        pType.SelectedIndex = pType.Items.Cast<object>().ToList().FindIndex(o => o.ToString().Contains(strExt));
-                        pCombos.First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strFile;
-                        pForm.AcceptButton.PerformClick();
-                    }
-                };
-                pTimer.Start();
-                pCall();
-            }
-            return pSeen;
         }
 
         private static DataTable FunQuery(string strSql, params object[] pParas)
@@ -187,7 +132,7 @@ namespace IXVOTEC.OIMS.Tests
             string strCode; int nCirLogID, nGroupID;
             OIMSActiveXMain pMain = FunNewReportJob(false, 2, out strCode, out nCirLogID, out nGroupID);
             pMain.LoadInput(10);
-            Grid pGrid = FunFind<Grid>(ContentOf(pMain)).Single();
+            Grid pGrid = FunFind<Grid>(FunContentOf(pMain)).Single();
             Assert.Equal("报告掘进面", pGrid.Cell(3, 2).Text);
             Assert.Equal("2#", pGrid.Cell(6, 2).Text);
             // K1 on a bore's first row at depth col-5, S on its second row at depth col-7.
@@ -216,7 +161,7 @@ namespace IXVOTEC.OIMS.Tests
             OIMSActiveXMain pMain = FunNewReportJob(true, 15, out strCode, out nCirLogID, out nGroupID);
             pMain.LoadInput(12);
             // More than nine bores: a head sheet of 13 bores and a foot sheet for the rest.
-            List<Grid> pGrids = FunFind<Grid>(ContentOf(pMain));
+            List<Grid> pGrids = FunFind<Grid>(FunContentOf(pMain));
             Assert.Equal(2, pGrids.Count);
             Assert.Equal("1#", pGrids[0].Cell(20, 2).Text);
             Assert.Equal("14#", pGrids[1].Cell(4, 2).Text);
@@ -239,11 +184,11 @@ namespace IXVOTEC.OIMS.Tests
             string strCode; int nCirLogID, nGroupID;
             OIMSActiveXMain pMain = FunNewReportJob(true, 3, out strCode, out nCirLogID, out nGroupID);
             pMain.LoadInput(12);
-            FunFind<Grid>(ContentOf(pMain))[0].Cell(22, 8).Text = "0.47";
+            FunFind<Grid>(FunContentOf(pMain))[0].Cell(22, 8).Text = "0.47";
             FunAnswer(pMain.SaveFVCReport, null);
 
             pMain.LoadInput(100);
-            TabControl pTabs = FunFind<TabControl>(ContentOf(pMain)).Single();
+            TabControl pTabs = FunFind<TabControl>(FunContentOf(pMain)).Single();
             Assert.Equal(new[] { "表单一" }, pTabs.TabPages.Cast<TabPage>().Select(p => p.Text));
             Grid pGrid = FunFind<Grid>(pTabs).Single();
             Assert.Equal("0.47", pGrid.Cell(22, 8).Text);
@@ -266,7 +211,7 @@ namespace IXVOTEC.OIMS.Tests
             string strCode; int nCirLogID, nGroupID;
             OIMSActiveXMain pMain = FunNewReportJob(false, 1, out strCode, out nCirLogID, out nGroupID);
             pMain.LoadInput(10);
-            Grid pGrid = FunFind<Grid>(ContentOf(pMain)).Single();
+            Grid pGrid = FunFind<Grid>(FunContentOf(pMain)).Single();
             pGrid.Cell(4, 7).Text = "0.5";
 
             // No printer is installed: printing fails and says so; setup and preview show their windows.
@@ -292,12 +237,12 @@ namespace IXVOTEC.OIMS.Tests
             string strCode; int nCirLogID, nGroupID;
             OIMSActiveXMain pMain = FunNewReportJob(false, 1, out strCode, out nCirLogID, out nGroupID);
             pMain.LoadInput(10);
-            FunFind<Grid>(ContentOf(pMain)).Single().Cell(4, 7).Text = "0.35";
+            FunFind<Grid>(FunContentOf(pMain)).Single().Cell(4, 7).Text = "0.35";
             FunAnswer(pMain.SaveFVCReport, null);
             int nRID = FunGeneralRID(strCode, nCirLogID, nGroupID);
 
             pMain.LoadInput(11);
-            Grid pGrid = FunFind<Grid>(ContentOf(pMain)).Single();
+            Grid pGrid = FunFind<Grid>(FunContentOf(pMain)).Single();
             Assert.Equal("0.35", pGrid.Cell(4, 7).Text);
             pGrid.Cell(4, 7).Text = "0.4";
             pGrid.Cell(4, 9).Text = "0.45";
@@ -316,7 +261,7 @@ namespace IXVOTEC.OIMS.Tests
             string strCode; int nCirLogID, nGroupID;
             OIMSActiveXMain pMain = FunNewReportJob(false, 1, out strCode, out nCirLogID, out nGroupID);
             pMain.LoadInput(10);
-            FunFind<Grid>(ContentOf(pMain)).Single().Cell(5, 8).Text = "abc";
+            FunFind<Grid>(FunContentOf(pMain)).Single().Cell(5, 8).Text = "abc";
             // The failure message only; no draft and no report are written.
             Assert.Equal(new[] { "MessageBox" }, FunAnswer(pMain.SaveFVCReport, null));
             Assert.Empty(FunQuery("SELECT RID FROM " + ZipClassName.GetLayerFullName(EnumLayerName.EOutburstDraftInfo)

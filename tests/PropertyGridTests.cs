@@ -1,8 +1,9 @@
 using System.ComponentModel;
-using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 using IXVOTEC.OIMS.Drawing;
 using Xunit;
+using static IXVOTEC.OIMS.Tests.TestSetup;
 
 namespace IXVOTEC.OIMS.Tests
 {
@@ -38,7 +39,7 @@ namespace IXVOTEC.OIMS.Tests
                 pGrid.ProItemCol["Kind"].Constraints.Add("乙", EnumKind.B);
                 pGrid.ProItemCol["Kind"].Constraints.Add("丙", EnumKind.C);
                 Application.DoEvents();
-                PropertyGrid pView = FunFind(pGrid);
+                PropertyGrid pView = FunFind<PropertyGrid>(pGrid).First();
 
                 Assert.Equal("钻孔1", FunEdit(pView, "名称", "钻孔2"));
                 Assert.Equal("3", FunEdit(pView, "数量", "7"));
@@ -55,34 +56,6 @@ namespace IXVOTEC.OIMS.Tests
                 Assert.Equal(EnumKind.C, pBack.Kind);
                 Assert.False(pBack.Enabled);
             }
-        }
-
-        private static PropertyGrid FunFind(Control pControl)
-        {
-            if (pControl is PropertyGrid) return (PropertyGrid)pControl;
-            foreach (Control pChild in pControl.Controls)
-            {
-                PropertyGrid pFound = FunFind(pChild);
-                if (pFound != null) return pFound;
-            }
-            return null;
-        }
-
-        /// <summary>Finds the shown row, returns its text and enters a new text as the grid does.</summary>
-        private static string FunEdit(PropertyGrid pView, string pLabel, string pText)
-        {
-            GridItem pRoot = pView.SelectedGridItem;
-            while (pRoot.Parent != null) pRoot = pRoot.Parent;
-            foreach (GridItem pCategory in pRoot.GridItems)
-                foreach (GridItem pItem in pCategory.GridItems)
-                {
-                    if (pItem.Label != pLabel) continue;
-                    TypeConverter pConverter = pItem.PropertyDescriptor.Converter;
-                    string pShown = pConverter.ConvertToString(null, CultureInfo.InvariantCulture, pItem.Value);
-                    pItem.PropertyDescriptor.SetValue(pView.SelectedObject, pConverter.ConvertFromString(null, CultureInfo.InvariantCulture, pText));
-                    return pShown;
-                }
-            return null;
         }
     }
 }
