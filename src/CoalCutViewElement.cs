@@ -207,9 +207,8 @@ namespace IXVOTEC.OIMS.Drawing
         protected override void SaveModifyInfo()
         {
             Recordset CurrRec = m_CurrLyr.Records;
-            // Goes through the same AddNew path as a new element, so every call appends a record.
-            FunSaveNewObjInfo(CurrRec, m_CoalCutViewLine, m_ViewBase.DrawingID, EnumOIMSElmentShapeType.CELP, base.strElementID
-                    , m_ViewBase.WorkFaceID, EnumDrawingViewType.COALCUTLINEVIEW, EnumOIMSElementType.COALCUTVIEW, EnumDrawingType.OTHER);
+            // Edits the existing outline record in place.
+            FunSaveEditLine(m_CoalCutViewLine, EnumOIMSElmentShapeType.CELP);
 
         }
         #endregion
