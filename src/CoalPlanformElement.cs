@@ -212,7 +212,7 @@ namespace IXVOTEC.OIMS.Drawing
         }
 
         /// <summary>
-        /// Rotates every vertex in place about the centre of its own outline's extent. The lines
+        /// Rotates every vertex in place about the centre of the inner outline's extent. The lines
         /// passed in are mutated.
         /// </summary>
         public void RotateFace(ref Line pLineInnter, ref Line pLineOuter,double Angle)
@@ -222,7 +222,7 @@ namespace IXVOTEC.OIMS.Drawing
                 Points pInnerPoints = pLineInnter.Parts[0] as Points;
                 Points pOuterPoints = pLineOuter.Parts[0] as Points;
                 Point pInnterCenter = pLineInnter.Extent.Center;
-                Point pOuterCenter = pLineOuter.Extent.Center;
+                Point pOuterCenter = pInnterCenter;
                 // Indexing follows the inner outline, so both outlines must have at least as many
                 // points as the inner one. Here each has four.
                 for (int i = 0; i < pInnerPoints.Count; i++)
