@@ -151,7 +151,7 @@ namespace IXVOTEC.OIMS.Drawing
                 ESRI.MapObjects2.Core.Points nodePts= (Points)m_NewTunnCutViewLine.Parts.Item(m_NodePartIdx);
                 nodePts.Set(m_NodePtIdx,pt);
 
-                m_NewTunnCutViewLine.Parts.Add(m_EditLinePts);
+                m_NewTunnCutViewLine.Parts.Set(m_NodePartIdx, nodePts);
 
             }
 
@@ -172,6 +172,7 @@ namespace IXVOTEC.OIMS.Drawing
 
             if (m_isNew == true)
             {
+                m_inputPt = m_Map.ToMapPoint((float)e.x, (float)e.y);
                 m_IsNearPt = FunIsNearPoint(m_NewTunnCutViewLine, m_inputPt, out m_NodePartIdx, out m_NodePtIdx, out m_NearPt);
             }
         }

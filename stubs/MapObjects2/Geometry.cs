@@ -57,6 +57,7 @@ namespace ESRI.MapObjects2.Core
         internal readonly List<Points> m_Items = new List<Points>();
 
         public void Add(Points points) { m_Items.Add(points); }
+        public void Set(int index, Points points) { m_Items[index] = points; }
         public int Count { get { return m_Items.Count; } }
         public Points Item(int index) { return m_Items[index]; }
         [IndexerName("Items")]
