@@ -113,8 +113,8 @@ namespace IXVOTEC.OIMS.Drawing
             m_TunnLine = new LineClass();
 
             // The mouse handlers and the left, right and centre lines are set up only when m_isNew
-            // is false; otherwise the centre line is loaded from the layer by ElementID instead.
-            if (!m_isNew)
+            // is true; otherwise the centre line is loaded from the layer by ElementID instead.
+            if (m_isNew)
             {
                 //绑定鼠标事件                 
                 pMap.MouseDownEvent += new MouseDownEventHandler(pMap_MouseDownEvent);
@@ -299,11 +299,13 @@ namespace IXVOTEC.OIMS.Drawing
 
                 // Only the first part of the centre line feeds the rubber band, even though
                 // AddCenterLinePoint appends to the last part.
-                Points pPts = (Points)((IMoParts)((IMoLine)m_CenterTunnLine).Parts).Item(0);
+                Points pPts = null;
+                if (m_CenterTunnLine.Parts.Count > 0)
+                    pPts = (Points)((IMoParts)((IMoLine)m_CenterTunnLine).Parts).Item(0);
 
                 // With no vertices yet, the band starts from a new, unset PointClass rather than
                 // from a clicked point.
-                if (pPts.Count >= 1)
+                if (pPts != null && pPts.Count >= 1)
                 {
                     pTheSPt = pPts.Item(pPts.Count - 1);
                 }
@@ -656,6 +658,7 @@ namespace IXVOTEC.OIMS.Drawing
         /// <param name="Layers">要视图图层列表</param>
         public override void CopyElementCutViewToLayers(SortedList<string, MapLayer> Layers)
         {
+            string strOrigElementID = m_ElementID;
             try
             {
                 // All three lines are appended to the target layer's PlanformViewLine recordset,
@@ -664,8 +667,7 @@ namespace IXVOTEC.OIMS.Drawing
                 //添加左右边线
                 FunSaveNewObjInfo(CurrRec, m_LeftTunnLine, m_ViewBase.DrawingID, EnumOIMSElmentShapeType.enumTuLeft, m_ViewBase.WorkFaceID, "巷道左帮", EnumDrawingViewType.enumPlanView, EnumOIMSElementType.enumTunnel, m_ViewBase.DrawingType);
                 FunSaveNewObjInfo(CurrRec, m_RightTunnLine, m_ViewBase.DrawingID, EnumOIMSElmentShapeType.enumTuRight, m_ViewBase.WorkFaceID, "巷道右帮", EnumDrawingViewType.enumPlanView, EnumOIMSElementType.enumTunnel, m_ViewBase.DrawingType);
-                // The centre line is saved last, so m_ElementID afterwards holds the centre line's
-                // ID.
+                // The centre line is saved last; the element's own ID is restored afterwards.
                 FunSaveNewObjInfo(CurrRec, m_CenterTunnLine, m_ViewBase.DrawingID, EnumOIMSElmentShapeType.enumTuCenterMLine, m_ViewBase.WorkFaceID, "巷道中线", EnumDrawingViewType.enumPlanView, EnumOIMSElementType.enumTunnel, m_ViewBase.DrawingType);
 
                 //重绘图层
@@ -674,6 +676,10 @@ namespace IXVOTEC.OIMS.Drawing
             catch (Exception ex)
             {
                 throw new Exception(ex.Message);
+            }
+            finally
+            {
+                m_ElementID = strOrigElementID;
             }
         }
         
@@ -795,8 +801,10 @@ namespace IXVOTEC.OIMS.Drawing
                     #endregion
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message);
+            }
         }
 
         /// <summary>

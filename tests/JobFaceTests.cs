@@ -194,6 +194,26 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
+        public void J4_ConstructionTunnelTakesTheClickedVertices()
+        {
+            OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
+            m_Main.InitParameter(pFace.WorkFaceCode);
+            m_Main.ModiWorkFace();
+            m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform);
+            AxMap pMap = ProEditor.ViewEditor.OIMSMapControl;
+            m_Main.DrawConstractTunnl();
+            FunMouse(pMap, "OnMouseMove", 60, 60);
+            FunMouse(pMap, "OnMouseDown", 100, 100);
+            FunMouse(pMap, "OnMouseDown", 250, 160);
+            FunMouse(pMap, "OnMouseDown", 250, 160, 2);
+            object pTool = FunField<object>(ProEditor.ViewEditor.CsToolEleDrawing, "m_CurrentTool");
+            Line pLine = FunField<ConstractTunnelPlanformElement>(pTool, "m_CurrentTunnlElementView").CenterTunnLineProp;
+            Points pPoints = (Points)pLine.Parts.Item(0);
+            Assert.Equal(2, pPoints.Count);
+            Assert.Equal(pMap.ToMapPoint(250, 160).X, pPoints.Item(1).X, 6);
+        }
+
+        [Fact]
         public void J4_TunnelRoleSetOnTheMapIsKeptWhenTheFaceIsSaved()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
