@@ -257,12 +257,10 @@ namespace IXVOTEC.OIMS.Drawing
                         if (cDrill.BoreJJ < 0)
                         {
                             strLeft = "左";
-                            // This writes the absolute value back into the drill object itself, so
-                            // after this method the sign is lost for anyone else reading BoreJJ.
-                            cDrill.BoreJJ = Math.Abs(cDrill.BoreJJ);
+                            // Only the displayed text is unsigned; the drill object keeps its sign.
                         }
                         else if (cDrill.BoreJJ == 0) strLeft = "";
-                        nCell.Text = strLeft + cDrill.BoreJJ.ToString("0.##");
+                        nCell.Text = strLeft + Math.Abs(cDrill.BoreJJ).ToString("0.##");
                         nCell.Locked = true;
 
                         nCell = BoreImageGrid.Cell(CFirstBoreRow + i, 6);
@@ -484,11 +482,10 @@ namespace IXVOTEC.OIMS.Drawing
                         if (cDrill.BoreJJ < 0)
                         {
                             strLeft = "左";
-                            // Also overwrites BoreJJ with its absolute value in the drill object.
-                            cDrill.BoreJJ = Math.Abs(cDrill.BoreJJ);
+                            // The value is shown unsigned; the drill object keeps its sign.
                         }
                         else if (cDrill.BoreJJ == 0) strLeft = "";
-                        nCell.Text = strLeft + cDrill.BoreJJ.ToString("0.##");
+                        nCell.Text = strLeft + Math.Abs(cDrill.BoreJJ).ToString("0.##");
                         nCell.Locked = true;
 
                         nCell = BoreImageGrid.Cell(CFirstBoreRow + i, 6);
@@ -792,7 +789,7 @@ namespace IXVOTEC.OIMS.Drawing
                     nCell.SetImage(CPlatImageKey);
                     nCell.BackColor = Color.White;
 
-                    if (m_WorkFace.WorkFaceType != EnumWorkFaceType.TunnellingFace)
+                    if (m_WorkFace.WorkFaceType != EnumWorkFaceType.TunnellingFace || m_FVCMeaInfo.MeasureType == EnumBoreMeaType.DrillCrem)
                     {
                         mImage = m_FVCMeaInfo.OIMSDrawing.GetView(EnumDrawingViewType.eSectionView).PreView;
                         mImage = OIMSAPI.ZoomToImage(CBoreImageHeight, CBoreImageWidth, mImage);
