@@ -150,6 +150,7 @@ namespace IXVOTEC.OIMS.Drawing
         {
             //得到输入者的用户信息
             m_UserBaseInfo = new UserBaseInfo(UserLoginID);
+            m_UserLoginID = UserLoginID;
 
 
             m_CurWorkFaceInfo = new WorkFaceBase(strWorkFaceCode);
@@ -436,8 +437,8 @@ namespace IXVOTEC.OIMS.Drawing
             {
                 return false;
             }
-            // With no draft row nRID stays -1. The overload then finds no sheets, yet still
-            // returns true.
+            // With no draft row nRID stays -1, and the load is reported as failed.
+            if (nRID == -1) return false;
             return LoadDraftSheetFromDB(nRID);
         }
 
@@ -939,12 +940,13 @@ namespace IXVOTEC.OIMS.Drawing
                         }
                         catch
                         {
+                            throw;
                         }
                         //保存次指标
                         try
                         {
-                            // With fewer than two indexes this line throws. The empty catch then
-                            // skips the secondary index, and the commit still runs.
+                            // With fewer than two indexes this line throws. The catch then skips
+                            // the secondary index, and the commit still runs.
                             IGuiBase CurSecGui = m_CurUsedGuiInfoList.Values[1];
                             CmdDelete.Parameters["@GuiID"].Value = CurSecGui.GuiID;
 
@@ -981,6 +983,7 @@ namespace IXVOTEC.OIMS.Drawing
                         }
                         catch
                         {
+                            if (m_CurUsedGuiInfoList.Count > 1) throw;
                         }
 
                         CurTransaction.Commit();
@@ -988,9 +991,10 @@ namespace IXVOTEC.OIMS.Drawing
                     }
                     catch (Exception)
                     {
-                        // After a rollback the method still returns true, so the caller's error
-                        // message for this step is not shown.
+                        // After a rollback the method returns false, so the caller shows its
+                        // error message for this step.
                         CurTransaction.Rollback(); conn.Close();
+                        return false;
                     }
                 }
                 return true;
@@ -1403,9 +1407,9 @@ namespace IXVOTEC.OIMS.Drawing
                                 CurMidBore = CMidMaxBoreCount;
                             else
                             {
-                                // The last mid sheet gets 23 modulo the bores still unassigned.
-                                // With 60 bores, 23 % (60 - 39) = 2. With 81 bores, 23 % 42 = 23.
-                                CurMidBore = CMidMaxBoreCount % (BoreCount - nSumBoreCount);
+                                // The last mid sheet gets the bores still unassigned less the
+                                // foot sheet's 19. With 60 bores, 21 - 19 = 2. With 81 bores, 42 - 19 = 23.
+                                CurMidBore = BoreCount - nSumBoreCount - CFootMaxBoreCount;
                             }
                             pGrid = FunNewGrid(strSheetFixTitle);
                             m_SheetBoreAllotList.Add(CurHeadSheetCount + CurMidIdx,
@@ -1470,10 +1474,12 @@ namespace IXVOTEC.OIMS.Drawing
                 // Bore rows are two grid rows apart, so either row of a bore maps to the same
                 // position. On a head sheet, row 24 or 25 gives (24 - 20) / 2 = 2.
                 int CurRowIdx = (FullRowIdx - CurTopRow) / 2;
-                // The offset is the sheet index times 13 for every sheet type. The result indexes
-                // the BoreIDs in ascending order. Sheet 1, position 2 gives the 16th smallest
-                // BoreID. Past the end, the method returns -1.
-                int CurBoreIdx = CurSheetIdx * CHeadMaxBoreCount + CurRowIdx;
+                // The offset is the sum of the bore counts on the earlier sheets. The result
+                // indexes the BoreIDs in ascending order. With 13 bores on sheet 0, sheet 1,
+                // position 2 gives the 16th smallest BoreID. Past the end, the method returns -1.
+                int CurBoreIdx = CurRowIdx;
+                for (int k = 0; k < CurSheetIdx; k++)
+                    CurBoreIdx += m_SheetBoreAllotList.Values[k].Key;
                 if (CurBoreIdx < m_BoreSheetAllotList.Count)
                 {
                     return m_BoreSheetAllotList.Keys[CurBoreIdx];

@@ -179,6 +179,26 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
+        public void CoalReportWithAMidSheetGivesTheFootSheetItsNineteenBores()
+        {
+            string strCode; int nCirLogID, nGroupID;
+            OIMSActiveXMain pMain = FunNewReportJob(true, 48, out strCode, out nCirLogID, out nGroupID);
+            pMain.LoadInput(12);
+            List<Grid> pGrids = FunFind<Grid>(FunContentOf(pMain));
+            Assert.Equal(4, pGrids.Count);
+            Assert.Equal("30#", pGrids[3].Cell(4, 2).Text);
+            pGrids[3].Cell(4, 10).Text = "0.29";
+            Assert.Equal(new[] { "MessageBox" }, FunAnswer(pMain.SaveFVCReport, null));
+
+            int nRID = FunGeneralRID(strCode, nCirLogID, nGroupID);
+            Assert.Equal(new[] { "30/4/K1=0.29" }, FunReadings(nRID));
+            DataTable pSheets = FunQuery("SELECT SheetNum,CurBoreCount FROM " + ZipClassName.GetLayerFullName(EnumLayerName.e_SaftyFVCReportSheet)
+                + " WHERE GeneralRID=@RID ORDER BY SheetNum", "@RID", nRID);
+            Assert.Equal(new[] { "0:13", "1:13", "2:3", "3:19" }, pSheets.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]));
+            pMain.Dispose();
+        }
+
+        [Fact]
         public void SavedReportOpensReadOnlyWithItsValuesAndExports()
         {
             string strCode; int nCirLogID, nGroupID;
