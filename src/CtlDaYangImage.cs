@@ -257,13 +257,13 @@ namespace IXVOTEC.OIMS.Drawing
                 if (pBoreUseType != EnumBoreUseType.效检 && pBoreUseType != EnumBoreUseType.预测)
                 {
                     bool pBool = false;
-                    // The outer index i is never used. The body runs once per entry in
-                    // m_FVCMeaList, and only pBoreUseType's list is read each time.
+                    // The outer index i walks the entries of m_FVCMeaList. Only the entry whose
+                    // key is pBoreUseType is read.
                     for (int i = 0; i < m_FVCMeaList.Count; i++)
                     {
                         #region 添加钻孔参数
 
-                        if (!this.m_FVCMeaList.Keys.Contains(pBoreUseType))
+                        if (this.m_FVCMeaList.Keys[i] != pBoreUseType)
                         {
                             continue;
                         }
@@ -299,9 +299,9 @@ namespace IXVOTEC.OIMS.Drawing
                                 FunAddFVCHead(pBoreUseType);
                                 pStartCol = CBoreParaCol;
                                 // The new header block adds pCount rows, so its first row is Rows
-                                // - pCount. This line uses Rows - 8 - 1 for every type, and that
-                                // only matches a block whose height is CBoreParaRowCount.
-                                pStartRow = GridDaYang.Rows - CBoreParaRowCount - 1;
+                                // - pCount. This line uses Rows - CMeaBoreParaRowCout, the
+                                // height of a measure block.
+                                pStartRow = GridDaYang.Rows - CMeaBoreParaRowCout;
                             }
 
                             //添加钻孔参数
@@ -347,8 +347,8 @@ namespace IXVOTEC.OIMS.Drawing
                         pStartCol = CBoreParaCol;
                         // Same wrap rule as in the measure branch. With an 8-row header block the
                         // rows just added are Rows - 8 to Rows - 1, and this sets the start row to
-                        // Rows - 9.
-                        pStartRow = GridDaYang.Rows - CBoreParaRowCount - 1;
+                        // Rows - 8.
+                        pStartRow = GridDaYang.Rows - CBoreParaRowCount;
                     }
 
                     //添加钻孔参数
