@@ -161,14 +161,15 @@ namespace IXVOTEC.OIMS.Drawing
         }
         /// <summary>
         /// Clears the full-size area and leaves panel 2 empty and visible, and it does not create a
-        /// new loader. m_ViewLoader still refers to the disposed loader afterwards, so the toolbar
-        /// handlers that check it for null still call it.
+        /// new loader. m_ViewLoader is cleared afterwards, so the toolbar handlers that check it
+        /// for null do nothing until ModiView runs again.
         /// </summary>
         public void ModiViewParameter()
         {
             if (m_ViewLoader != null)
             {
                 m_ViewLoader.DisposeControl();
+                m_ViewLoader = null;
             }
             if (this.spcDrawingControl.Panel2.Controls.Count > 0)
             {
@@ -298,16 +299,16 @@ namespace IXVOTEC.OIMS.Drawing
                     row[2] = tempDrill.BoreDepth.ToString("0.##");
                     row[3] = tempDrill.BoreQJ.ToString("0.##");
                     string txt = "右";
+                    double jj = tempDrill.BoreJJ;
                     if (tempDrill.BoreJJ < 0)
                     {
-                        // BoreJJ is negated on the drill object itself, not on a copy in the row,
-                        // so after this the drill holds a non-negative angle and the side survives
-                        // only as the "左"/"右" prefix. Example: BoreJJ = -12.5 shows as "左12.5" and
-                        // the drill keeps 12.5.
-                        tempDrill.BoreJJ = -1 * tempDrill.BoreJJ;
+                        // BoreJJ is negated on a local copy for the row only, so the drill keeps
+                        // its signed angle and the side is shown as the "左"/"右" prefix. Example:
+                        // BoreJJ = -12.5 shows as "左12.5" and the drill keeps -12.5.
+                        jj = -1 * jj;
                         txt = "左";
                     }
-                    row[4] = txt + tempDrill.BoreJJ.ToString("0.##");
+                    row[4] = txt + jj.ToString("0.##");
                     row[5] = tempDrill.BoreWZ3.ToString("0.##");
                     if (m_WorkFace.WorkFaceType == EnumWorkFaceType.OpeningWorkFace)
                     {
@@ -447,14 +448,15 @@ namespace IXVOTEC.OIMS.Drawing
                     row[2] = tempDrill.BoreDepth.ToString("0.##");
                     row[3] = tempDrill.BoreQJ.ToString("0.##");
                     string txt = "右";
+                    double jj = tempDrill.BoreJJ;
                     if (tempDrill.BoreJJ < 0)
                     {
-                        // The negation is written back to the drill here too, so building the
-                        // table a second time from the same list shows every hole as "右".
-                        tempDrill.BoreJJ = -1 * tempDrill.BoreJJ;
+                        // The negation is applied to a local copy here too, so the drill keeps
+                        // its signed angle.
+                        jj = -1 * jj;
                         txt = "左";
                     }
-                    row[4] = txt + tempDrill.BoreJJ.ToString("0.##");
+                    row[4] = txt + jj.ToString("0.##");
                     row[5] = tempDrill.BoreWZ3.ToString("0.##");
                     tempdt.Rows.Add(row);
                 }

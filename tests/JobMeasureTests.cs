@@ -161,6 +161,7 @@ namespace IXVOTEC.OIMS.Tests
             DataTable pBores = (DataTable)FunField<DataGridView>(pEditor, "GridBorePara").DataSource;
             Assert.Equal(new[] { "1#", "2#" }, pBores.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
             Assert.Equal("左5", pBores.Rows[1][4].ToString());
+            Assert.Equal(-5, pEditor.ProFVCMeaInfo.DrillList[2].BoreJJ);
             pMain.Dispose();
         }
 
