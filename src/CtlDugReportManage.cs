@@ -88,6 +88,7 @@ namespace IXVOTEC.OIMS.Drawing
 		{	
 
 			m_LatestWorkLogID=pCircleID;
+			m_UserLoginID = UserLoginID;
 			m_BoreGroupID=pGroupID;            //此循环包含的所有钻孔组信息                     
 
 			//获取工作面信息
@@ -566,6 +567,7 @@ namespace IXVOTEC.OIMS.Drawing
 						}
 						catch
 						{
+							throw;
 						}
 
 						//录入指标S
@@ -606,6 +608,7 @@ namespace IXVOTEC.OIMS.Drawing
 						}
 						catch
 						{
+							if (m_CurUsedGuiInfoList.Count > 1) throw;
 						}
 
 						TempTranSql.Commit();

@@ -146,10 +146,11 @@ namespace IXVOTEC.OIMS.Tests
 
             int nRID = FunGeneralRID(strCode, nCirLogID, nGroupID);
             Assert.Equal(new[] { "1/2/K1=0.35", "1/4/K1=0.42", "1/1/S=2.8", "2/2/K1=0.31" }, FunReadings(nRID));
-            DataTable pGeneral = FunQuery("SELECT DistanceToRefPoint,BoreCount FROM " + ZipClassName.GetLayerFullName(EnumLayerName.EOutburstDugGeneralInfo)
+            DataTable pGeneral = FunQuery("SELECT DistanceToRefPoint,BoreCount,OperatorID FROM " + ZipClassName.GetLayerFullName(EnumLayerName.EOutburstDugGeneralInfo)
                 + " WHERE RID=@RID", "@RID", nRID);
             Assert.Equal(6.0, Convert.ToDouble(pGeneral.Rows[0][0]));
             Assert.Equal(2, Convert.ToInt32(pGeneral.Rows[0][1]));
+            Assert.Equal("admin", pGeneral.Rows[0][2]);
             Assert.Equal(4.0, new FVCManager(nCirLogID, strCode).DugLength);
             pMain.Dispose();
         }
