@@ -33,6 +33,8 @@ namespace IXVOTEC.OIMS.Drawing
                 tbpContent.Controls.Remove(m_FVCDrillInput);
                 m_FVCDrillInput = null;
             }
+            m_HasDrill = false;
+            m_FVCManagerInfo = null;
 
             // The incoming pBoreType is always overwritten here: YuFang and FangDian measures
             // become FVCBore, every other measure type becomes FDCBore.
@@ -55,8 +57,7 @@ namespace IXVOTEC.OIMS.Drawing
                     m_FVCManagerInfo = new FVCManager(pCircleLogID, m_WorkFace);
                 }
             }
-            // For FDCBore measures m_FVCManagerInfo is not reset here, so a manager left from an
-            // earlier FVCBore measure stays set and Save still writes to it.
+            // For FDCBore measures m_FVCManagerInfo stays null, so Save writes no cycle record.
             m_FVCMeaInfo = new FVCMeaInfo(m_WorkFace, pMeaBoreType, pBoreType, pCircleLogID);
             if (m_MessageChannel != null)
             {
@@ -75,12 +76,13 @@ namespace IXVOTEC.OIMS.Drawing
                 tbpContent.Controls.Remove(m_FVCDrillInput);
                 m_FVCDrillInput = null;
             }
+            m_HasDrill = false;
+            m_FVCManagerInfo = null;
 
             m_WorkFace = new WorkFaceBase(strWorkFaceCode);           
          
             // Opening an existing measure group loads it by MeaGroupID; no cycle record is created
-            // or loaded here, so Save writes one only if a manager is left from an earlier
-            // FunNewMeasure.
+            // or loaded here, so Save writes none.
             m_FVCMeaInfo = new FVCMeaInfo(m_WorkFace, pMeaBoreType, MeaGroupID);
             if (m_MessageChannel != null)
             {
