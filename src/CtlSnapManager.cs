@@ -302,14 +302,17 @@ namespace IXVOTEC.OIMS.Drawing
         //currPos：鼠标当前点
         public void Snap(AxMap pMap, Point CurrPos)
         {
+            m_SnapPt = null;
             foreach (MapLayer CurrLyr in m_SnapLyrCol.Values)
             {
                 SnapOneLayer(pMap, CurrLyr, CurrPos);
             }
+            if (m_SnapPt != null) { CurrPos.X = m_SnapPt.X; CurrPos.Y = m_SnapPt.Y; }
         }
 
         /// <summary>
-        /// The search starts with the pixel tolerance as a map distance. Each hit shrinks dblPPD,
+        /// The search starts with the pixel tolerance as a map distance, or with the distance to an
+        /// earlier layer's snap point if that is closer. Each hit shrinks dblPPD,
         /// so later candidates must be closer than the best one found so far, and the last one
         /// written wins.
         /// </summary>
@@ -334,18 +337,19 @@ namespace IXVOTEC.OIMS.Drawing
             List<Object> CurrFeat = GridForSnap.FunGetCurrPosGrid(CurrPos, m_Map.Extent, m_GridLen).GridObjCol;
 
             Recordset resultCallRcd = CurrLyr.SearchByDistance(CurrPos, dblPPD, "");  //返回满足查询条件的目标图层的要素集合
+            if (m_SnapPt != null) dblPPD = Math.Min(dblPPD, CurrPos.DistanceTo(m_SnapPt));
             int locateT = (int)(IXVOTEC.OIMS.MetadataLib.EnumSnapPointType.VertexSnap);
             int i = 0;
 
-            // On a point layer every object in the cell is cast to Point, whatever its mode flags
+            // On a point layer every Point object in the cell is tested, whatever its mode flags
             // say.
             if (CurrLyr.shapeType == ShapeTypeConstants.moShapeTypePoint)   //若当前图层是点图层
             {
                 #region 点
                 while (i < CurrFeat.Count)
                 {
-                    Point objPt = (Point)CurrFeat[i];
-                    if (CurrPos.DistanceTo(objPt) < dblPPD)
+                    Point objPt = CurrFeat[i] as Point;
+                    if (objPt != null && CurrPos.DistanceTo(objPt) < dblPPD)
                     {
                         dblPPD = CurrPos.DistanceTo(objPt);  //将2个逻辑点之间距离赋值给dblPPD
                         m_SnapPt = objPt;
@@ -380,7 +384,7 @@ namespace IXVOTEC.OIMS.Drawing
                     Point ptRight = new PointClass();
 
                     // Edge snap takes the foot of the perpendicular on the line, measured along
-                    // its length. It sets dblPPD to that distance without comparing it to the
+                    // its length. It sets dblPPD to that distance only when it is closer than the
                     // current best, so the vertex and end checks below must be closer than the
                     // edge to replace it.
                     if (isEdgeSnap)
@@ -391,10 +395,13 @@ namespace IXVOTEC.OIMS.Drawing
                         ptSnap = ((Points)CurrLine.ReturnPointEvents(dblMeasureAlongLine)).Item(0);
 
                         double dblDistance = CurrPos.DistanceTo(CurrLine);
-                        dblPPD = dblDistance;
-                        m_SnapPt = ptSnap;
+                        if (dblDistance < dblPPD)
+                        {
+                            dblPPD = dblDistance;
+                            m_SnapPt = ptSnap;
 
-                        locateT = (int)(IXVOTEC.OIMS.MetadataLib.EnumSnapPointType.EdgeSnap);
+                            locateT = (int)(IXVOTEC.OIMS.MetadataLib.EnumSnapPointType.EdgeSnap);
+                        }
                     }
 
                     Points LinePts = (Points)CurrLine.Parts.Item(0);
@@ -464,7 +471,7 @@ namespace IXVOTEC.OIMS.Drawing
             }
 
             // CurrPos is a parameter passed by value, so changing it here has no effect for the
-            // caller; the result is kept only in m_SnapPt.
+            // caller; Snap copies m_SnapPt into the caller's point after all layers.
             if (m_SnapPt != null) CurrPos = (Point)m_SnapPt;	//m_SnapPt：捕捉到的点
         }
 
