@@ -47,8 +47,8 @@ namespace IXVOTEC.OIMS.Drawing
         /// <summary>
         /// Called when the searcher reports a picked feature. Before the panel switches to the new
         /// feature, any pending change to the one being edited is offered for saving. The casts
-        /// assume the parameter control is a CtlVerticModify, and any exception is swallowed, so a
-        /// failed save ends silently.
+        /// assume the parameter control is a CtlVerticModify. A failed save is reported and the
+        /// panel keeps the edited feature; any other exception is swallowed.
         /// </summary>
         private void ON_FeatureSelected(IOIMSFeature pFeature)
         {
@@ -71,7 +71,15 @@ namespace IXVOTEC.OIMS.Drawing
                             {
                                 featrue.Shape = geomet;
                                 featrue.GeoName = strEditName;
-                                featrue.Save();
+                                try
+                                {
+                                    featrue.Save();
+                                }
+                                catch (Exception err)
+                                {
+                                    MessageBox.Show(err.Message, "防突管理系统", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    return;
+                                }
                             }
                         }
                     }
@@ -578,9 +586,9 @@ namespace IXVOTEC.OIMS.Drawing
                 // A plain click gives a zero-size box. In that case the current extent is enlarged
                 // 1.5 times, centred on the clicked point; a 1000-wide view becomes 1500.
                 Point pCenter = m_Map.ToMapPoint((float)e.x, (float)e.y);
-                recView = m_Map.Extent;
                 ZoomScale = 1.5;
                 m_Map.CenterAt(pCenter.X, pCenter.Y);
+                recView = m_Map.Extent;
 
             }
             recView.ScaleRectangle(ZoomScale);
