@@ -300,8 +300,9 @@ namespace IXVOTEC.OIMS.Drawing
                 m_TunInfo = new TunnlProInfo(m_ViewBase.DrawingID, Convert.ToInt32(m_ElementID));
                 m_TunInfo.Save();
             }
-            catch
+            catch (Exception ex)
             {
+                throw new Exception("保存修改巷道时出现错误:" + ex.Message, ex);
             }
         }
 
@@ -412,6 +413,7 @@ namespace IXVOTEC.OIMS.Drawing
                 TunLinePlanformViewElement.Instance.m_GeoCurrMLine.Remove("moveMLine");
             }
             TunLinePlanformViewElement.Instance.m_GeoCurrMLine.Clear();
+            m_HasSaveMLine = true;
             CreateElementDrawingInfo();
         }
 
