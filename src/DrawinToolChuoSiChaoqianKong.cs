@@ -251,15 +251,19 @@ namespace IXVOTEC.OIMS.Drawing
                         {
                             pDrillView = null;
                         }
-                        // Boreholes are keyed by BoreID. A duplicate id throws, and the catch
-                        // returns an empty result for every group.
+                        // Boreholes are keyed by BoreID. A duplicate id, or a plan-view borehole
+                        // that failed to draw, is skipped so the rest of the group is still used.
+                        if (pGroupDrillView.ContainsKey(pDrill.BoreID) ||
+                            (pDrillView == null && this.m_View.DrawingViewType == EnumDrawingViewType.主视图))
+                        {
+                            continue;
+                        }
                         pGroupDrillView.Add(pDrill.BoreID, pDrillView);
                         if (this.m_View.DrawingViewType == EnumDrawingViewType.主视图)
                         {
                             // Tracks the farthest lateral reach of any plan-view borehole end from
-                            // the centre line. The cast assumes the plan view always produced a
-                            // DrillPlanfromElement; a null element would throw and abort the whole
-                            // group.
+                            // the centre line. Null plan-view elements were skipped above, so the
+                            // cast always sees a DrillPlanfromElement.
                             double pCurY = Math.Abs((pDrillView as DrillPlanfromElement).EndY - m_CoordintaY);
                             if (pCurY > pMaxY)
                             {
