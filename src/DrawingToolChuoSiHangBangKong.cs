@@ -208,9 +208,9 @@ namespace IXVOTEC.OIMS.Drawing
                             {
                                 if (pCoalFace.WindTunnlSide == EnumSide.Right)
                                 {
-                                    // This wind-roadway test is on !BoreFyIsLeft, unlike the
-                                    // machine-roadway branch above, which tests BoreFyIsLeft.
-                                    if (!m_FVCMeaInfo.BoreFyIsLeft)
+                                    // This wind-roadway test is on BoreFyIsLeft, as in the
+                                    // machine-roadway branch above.
+                                    if (m_FVCMeaInfo.BoreFyIsLeft)
                                     {
                                         pBaseX = m_CoordinateX - CoalPlatEle.BaseSpaceWid
                                             - pCoalFace.FaceWidth / 2 - pMeaInfo.BoreFyWidth / 2;
@@ -502,9 +502,10 @@ namespace IXVOTEC.OIMS.Drawing
                             else
                             {
                                 // When the position is neither roadway, Y stays at the origin. X
-                                // is shifted from zero across the face width by the collar offset
+                                // is shifted from the origin across the face width by the collar offset
                                 // and the used distance.
                                 pDrillMpy = m_CoordinateY;
+                                pDrillMpx = m_CoordinateX;
 
                                 if (pBore.MTunnDirection==0)//顺槽钻孔
                                 {
@@ -513,8 +514,8 @@ namespace IXVOTEC.OIMS.Drawing
                                         if (pCoalFace.MachineTunnlSide == EnumSide.Right)
                                         {
                                             // With the roadway on the right, a face 100 wide, an
-                                            // offset of 3 and a base of 5, X = 0 - 50 + 3 + 5 =
-                                            // -42. The left side mirrors this.
+                                            // offset of 3 and a base of 5, X = origin - 50 + 3 + 5 =
+                                            // origin - 42. The left side mirrors this.
                                             pDrillMpx = pDrillMpx - pCoalFace.FaceWidth / 2 + StartPointY + pBore.FunGetUseDistFromBase(pCoalFace);
                                         }
                                         else
