@@ -61,9 +61,12 @@ namespace IXVOTEC.OIMS.Drawing
         /// </summary>
         public override void ControlDraw()
         {
-            // The cast assumes the plan-view element was created by UseTool; in the cross-section
-            // view the element is a different type and the cast throws InvalidCastException.
-            Line newLine = ((ConstractTunnelPlanformElement)m_CurrentTunnlElementView).CenterTunnLineProp;
+            // Only the plan-view element created by UseTool has a centre line; in the cross-section
+            // view the element is a different type and there is no line to finish.
+            ConstractTunnelPlanformElement planElement = m_CurrentTunnlElementView as ConstractTunnelPlanformElement;
+            if (planElement == null)
+                return;
+            Line newLine = planElement.CenterTunnLineProp;
             //线状视图工作
             TunLinePlanformViewElement.Instance.FunToFinishMLine(newLine, this.m_Map);
         }
