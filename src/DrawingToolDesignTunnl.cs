@@ -35,8 +35,8 @@ namespace IXVOTEC.OIMS.Drawing
             // Layers are keyed by name; see GetTunnlDrawingLayer for what happens with duplicate
             // names.
             SortedList<string,MapLayer> m_TunlLayerList = GetTunnlDrawingLayer();
-            // m_ElementView is set only in planform view. In other views the later methods that
-            // use it without a null check will throw.
+            // m_ElementView is set only in planform view. The later methods that use it check it
+            // for null.
             if (m_View.DrawingViewType == EnumDrawingViewType.PlanformView)
             {
                 m_ElementView = new DesignTunnlPlanformElement(-1, m_View, m_TunlLayerList, ref m_Map,m_IsCreateNew);
@@ -73,7 +73,8 @@ namespace IXVOTEC.OIMS.Drawing
                 ((CtlVerticModify)(this.ParameterControl)).SaveInfo();
                 ((CtlVerticModify)(this.ParameterControl)).ProEditFea.Save();
             }
-            m_ElementView.Save();
+            if (m_ElementView != null)
+                m_ElementView.Save();
         }
         public override void DisposeTool()
         {
@@ -81,8 +82,11 @@ namespace IXVOTEC.OIMS.Drawing
                 ((CtlVerticModify)(this.ParameterControl)).ClearSelectting();
             // The selection-keeping flag must be copied before DisposeObj so the element can act
             // on it while being disposed.
-            m_ElementView.IsRemainSele = IsRemainSele;
-            m_ElementView.DisposeObj();
+            if (m_ElementView != null)
+            {
+                m_ElementView.IsRemainSele = IsRemainSele;
+                m_ElementView.DisposeObj();
+            }
         }
         protected override Control GetParameterControl()
         {
