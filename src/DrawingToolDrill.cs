@@ -627,10 +627,9 @@ namespace IXVOTEC.OIMS.Drawing
                 Points _bangXianParts = new PointsClass();
                 Point _bangXianStart = new PointClass();
                 Point _bangXianEnd = new PointClass();
-                // The line is drawn at the nearest drill end itself across the full face width,
-                // but the returned value still subtracts InputDis, so here the saved distance is
-                // InputDis short of the drawn line.
-                _bangXianStart.X = CenterX - CoalWith/2; _bangXianStart.Y = CenterY + Length;
+                // The line is drawn InputDis back from the nearest drill end across the full face
+                // width, so the saved distance matches the drawn line.
+                _bangXianStart.X = CenterX - CoalWith/2; _bangXianStart.Y = CenterY + Length - InputDis;
                 _bangXianEnd.X = _bangXianStart.X + CoalWith; _bangXianEnd.Y = _bangXianStart.Y;
                 _bangXianParts.Add(_bangXianStart); _bangXianParts.Add(_bangXianEnd);
                 _bangXian.Parts.Add(_bangXianParts);
