@@ -267,13 +267,13 @@ namespace IXVOTEC.OIMS.Drawing
         {
             List<FVCMeaInfo> _MeaInfoList = new List<FVCMeaInfo>();
             string _Condition = "";
-            // Both bounds are cut to midnight. If the column holds a time of day, rows after 00:00
-            // on the max day fall outside the range.
+            // Both bounds are cut to midnight. The upper bound is the next midnight, exclusive, so
+            // rows stamped at any time on the max day stay inside the range.
             pMaxTime = pMaxTime.Date;
             pMinTime = pMinTime.Date;
             if (pMaxTime > pMinTime)
             {
-                _Condition = " And GaugerDate>=@MinTime And GaugerDate<=@MaxTime";
+                _Condition = " And GaugerDate>=@MinTime And GaugerDate<@MaxTime";
             }
             string _TabeleName = MSRP.ZipName.ZipClassName.GetLayerFullName(MSRP.ZipName.EnumLayerName.TransLog);
             // The measurement type is inserted into the SQL as its integer value. The face ID is
@@ -289,7 +289,7 @@ namespace IXVOTEC.OIMS.Drawing
                     if (_Condition != "")
                     {
                         _com.Parameters.AddWithValue("@MinTime", pMinTime);
-                        _com.Parameters.AddWithValue("@MaxTime", pMaxTime);
+                        _com.Parameters.AddWithValue("@MaxTime", pMaxTime.AddDays(1));
                     }
                     SqlDataReader _reader = _com.ExecuteReader();
                     while (_reader.Read())
@@ -417,11 +417,12 @@ namespace IXVOTEC.OIMS.Drawing
             pMinTime = pMinTime.Date;
             pMaxTime = pMaxTime.Date;
             string _Condition = "";
-            // The range is inclusive at both ends, and it applies only when the max date is a
-            // later day than the min date. Equal or reversed dates return every log for the face.
+            // The range covers both days in full, the upper bound being the next midnight, and it
+            // applies only when the max date is a later day than the min date. Equal or reversed
+            // dates return every log for the face.
             if (pMaxTime > pMinTime)
             {
-                _Condition = " And ProDate>=@MinTime And ProDate<=@MaxTime";
+                _Condition = " And ProDate>=@MinTime And ProDate<@MaxTime";
             }
             List<int> _OperLogID = new List<int>();
             try
@@ -436,7 +437,7 @@ namespace IXVOTEC.OIMS.Drawing
                     if (_Condition != "")
                     {
                         _com.Parameters.AddWithValue("@MinTime", pMinTime);
-                        _com.Parameters.AddWithValue("@MaxTime", pMaxTime);
+                        _com.Parameters.AddWithValue("@MaxTime", pMaxTime.AddDays(1));
                     }
                     SqlDataReader _reader = _com.ExecuteReader();
                     while (_reader.Read())
