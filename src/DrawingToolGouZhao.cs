@@ -95,8 +95,9 @@ namespace IXVOTEC.OIMS.Drawing
                 m_IsFinishDrawing = true;
                 m_Geo = null;
             }
-            catch
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show("断层线保存失败：" + ex.Message);
             }
         }
 
