@@ -495,9 +495,9 @@ namespace IXVOTEC.OIMS.Drawing
 		public override void CopyElementCutViewToLayers(SortedList<string, MapLayer> Layers)
 		{
 			Recordset CutViewRec = ((IMoMapLayer)(Layers["CutViewPolygon"])).Records;
-			// Passes the work face ID where the element ID is expected and an empty face ID.
-			this.FunSaveNewObjInfo(CutViewRec, this.m_DrillElip, this.m_ViewBase.DrawingID, this.m_DispText, EnumOIMSElmentShapeType.Area, this.m_ViewBase.WorkFaceID,
-					"", EnumDrawingViewType.CutPlan, EnumOIMSElementType.Drill, this.m_ViewBase.DrawingType);
+			// Passes the element ID and the work face ID of this element.
+			this.FunSaveNewObjInfo(CutViewRec, this.m_DrillElip, this.m_ViewBase.DrawingID, this.m_DispText, EnumOIMSElmentShapeType.Area, this.m_ElementID,
+					this.m_ViewBase.WorkFaceID, EnumDrawingViewType.CutPlan, EnumOIMSElementType.Drill, this.m_ViewBase.DrawingType);
 		}
 		#endregion
 
