@@ -384,7 +384,7 @@ namespace IXVOTEC.OIMS.Drawing
                         NextPoint.Y = BasePoint.Y + Math.Abs(Projection2Plane * Math.Sin(BoreJingJiao));
                     }
                 }
-                else if (Side != EnumSide.中)
+                else
                 {
                     NextPoint.X = BasePoint.X;
                     NextPoint.Y = BasePoint.Y;
@@ -807,7 +807,11 @@ namespace IXVOTEC.OIMS.Drawing
         protected override void SaveNewInfo()
         {
             // Every new bore line is stored as a line shape of 钻孔设计图 type, with display name
-            // "Bore", on the layer resolved in the first constructor.
+            // "Bore", on the bore layout layer.
+            if (m_CurrLyr == null)
+            {
+                m_CurrLyr = OIMSViewLoader.stcGetLayerByName(ZipOIMSLayerFieldsName.GetOIMSLayerName(EnumOIMSLayer.钻孔布置图层), ref m_Map);
+            }
             Recordset CurrRec = m_CurrLyr.Records;
 
             FunSaveNewObjInfo(CurrRec
