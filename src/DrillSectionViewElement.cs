@@ -130,9 +130,6 @@ namespace IXVOTEC.OIMS.Drawing
                  }
                  else
                      m_BoreWZ3 = m_Drill.BoreWZ3;
-                   // This unconditional assignment runs after the branch above, so the stored WZ3
-                   // is what reaches the drawing.
-                   m_BoreWZ3 = m_Drill.BoreWZ3;
                  m_BoreSpace = m_Drill.BoreSpace;
                  m_OpLogID = m_Drill.OperationLogID;
 
@@ -172,8 +169,6 @@ namespace IXVOTEC.OIMS.Drawing
             }
             else
                 m_BoreWZ3 = m_Drill.BoreWZ3;
-            // Overrides the branch above in every case, as in the second constructor.
-            m_BoreWZ3 = m_Drill.BoreWZ3;
             m_BoreSpace = m_Drill.BoreSpace;
             m_OpLogID = m_Drill.OperationLogID;
 
