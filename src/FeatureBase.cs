@@ -153,6 +153,7 @@ namespace IXVOTEC.OIMS.Drawing
                 {
                     if (m_ShapeType == EnumOIMSShapeType.OIMSLine)
                     {//线对象
+                        FunClearSelect();
                         m_SelectShapeEvent = SelectLine((Line)m_Shape, m_SelecttedSymbolIndex);
                     }
                     else
