@@ -99,13 +99,13 @@ namespace IXVOTEC.OIMS.Drawing
             double GridX, GridY;
             for (int i = 0; i <= MaxRow; i++)
             {
-                // Each cell at [i][j] is built with its Y taken from i and its X taken from j,
+                // Each cell at [i][j] is built with its X taken from i and its Y taken from j,
                 // starting at the extent's lower-left corner.
-                GridY = MapExt.Bottom + i * GridLenth;
+                GridX = MapExt.Left + i * GridLenth;
                 CurrMapGridCol[i] = new GridForSnap[MaxCol + 1];
                 for (int j = 0; j <= MaxCol; j++)
                 {
-                    GridX = MapExt.Left + j * GridLenth;
+                    GridY = MapExt.Bottom + j * GridLenth;
                     GridForSnap gridItem = new GridForSnap(GridLenth, GridX, GridY, MapExt);
                     CurrMapGridCol[i][j] = gridItem;
                 }
