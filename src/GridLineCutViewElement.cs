@@ -78,9 +78,9 @@ namespace IXVOTEC.OIMS.Drawing
             // not leave stale lines on the map.
             if (m_IsShowGridLine == true )
             {
-                // The old lines are cleared only when both lists are non-empty; if just one is,
-                // its events stay and new ones are still added.
-                if (m_HorGridLineEventCol.Count > 0 && m_VertGridLineEventCol.Count > 0)
+                // The old lines are cleared when either list holds entries, before new ones are
+                // added.
+                if (m_HorGridLineEventCol.Count > 0 || m_VertGridLineEventCol.Count > 0)
                 {
                     for (int i = 0; i < m_HorGridLineEventCol.Count; i++)
                     {
