@@ -131,8 +131,8 @@ namespace IXVOTEC.OIMS.Drawing
           Points mPoints = new PointsClass();
           if (pRec!=null)
           {
-              // If the layer has no records, the loop never runs and Parts is read from a new,
-              // empty line.
+              // If the layer has no records, the loop never runs and the line stays empty, so no
+              // points are read.
               pRec.MoveFirst(); 
 
              while (!pRec.EOF)
@@ -140,7 +140,8 @@ namespace IXVOTEC.OIMS.Drawing
                   mlnshape = (Line)pRec.Fields.Item("Shape").Value;
                   pRec.MoveNext();
               }
-              mPoints = (Points)mlnshape.Parts.Item(0);
+              if (mlnshape.Parts.Count > 0)
+                  mPoints = (Points)mlnshape.Parts.Item(0);
           }
 
           return mPoints;
@@ -154,7 +155,7 @@ namespace IXVOTEC.OIMS.Drawing
           Point TopLeftPt = new PointClass();
           Point BottomRightPt = new PointClass();
 
-          if (FunGetRefLinePts() != null)
+          if (FunGetRefLinePts().Count > 0)
           {
               // Point 0 is the start of the edge. Point 3 gives the far end of each horizontal
               // line. The 0–1 edge sets how many lines there are.
@@ -220,7 +221,7 @@ namespace IXVOTEC.OIMS.Drawing
           Point TopLeftPt = new PointClass();
           Point BottomRightPt = new PointClass();
 
-          if (FunGetRefLinePts() != null)
+          if (FunGetRefLinePts().Count > 0)
           {
               // For vertical lines the roles swap. The 0–3 edge sets the count, and point 1 gives
               // the far end of each line.
