@@ -68,7 +68,7 @@ namespace IXVOTEC.OIMS.ActiveXControl
                 return pCol;
 
             // The empty catch means the first bad row ends the loop, for example a duplicate 编码
-            // key or an unparsable 注册时间. Rows read before it are kept and the rest are dropped.
+            // key. Rows read before it are kept and the rest are dropped.
             try
             {
                 for (int i = 0; i < pDataTable.Rows.Count; i++)
@@ -103,9 +103,14 @@ namespace IXVOTEC.OIMS.ActiveXControl
                     CurrUseInfo.Mobilephone = CurrRow["电话"].ToString();
                     CurrUseInfo.Email = CurrRow["邮件"].ToString();
 
-                    // The date goes through ToString and is parsed again under the current
-                    // culture.
-                    CurrUseInfo.RegistDate = Convert.ToDateTime(CurrRow["注册时间"].ToString());
+                    // A DateTime value is used directly; other text is parsed under the current
+                    // culture, and an empty or unparsable value leaves the default date.
+                    object RegistValue = CurrRow["注册时间"];
+                    DateTime RegistDate;
+                    if (RegistValue is DateTime)
+                        CurrUseInfo.RegistDate = (DateTime)RegistValue;
+                    else if (DateTime.TryParse(RegistValue.ToString(), out RegistDate))
+                        CurrUseInfo.RegistDate = RegistDate;
                     pCol.Add(CurrUseInfo.LoginID, CurrUseInfo);
                 }
             }
