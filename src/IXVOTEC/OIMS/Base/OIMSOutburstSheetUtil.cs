@@ -420,6 +420,7 @@ namespace IXVOTEC.OIMS.Base
                                 CurCommand.ExecuteNonQuery();
                             }
                         }
+                        CurGISConnection.Close();
                     }
                     // The reader must be closed before Command runs the next query on the same
                     // connection.
@@ -479,6 +480,7 @@ namespace IXVOTEC.OIMS.Base
                             CurCommand.Parameters["@NoInputRange"].Value = NoInputRangeString;
                             CurCommand.ExecuteNonQuery();
                         }
+                        CurGISConnection.Close();
                     }
                 }
                 // The success message is shown only when every row was copied. Any error returns
