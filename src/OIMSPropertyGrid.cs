@@ -110,8 +110,8 @@ namespace IXVOTEC.OIMS.Drawing
                     OnItemBtnDown=null;
                 }
                 m_ProperCreator.CreatePropertyeByType(ref xProperGrid, ref pobj);
-                // A new handler is attached on every call. If the same creator raises its event
-                // each time, repeated SetObject calls make one press forward more than once.
+                // The handler is detached before attaching, so it is registered only once.
+                this.m_ProperCreator.OnItemBtnDown -= new EVENT_ItemBtnDown(ProperCreator_OnItemBtnDown);
                 this.m_ProperCreator.OnItemBtnDown += new EVENT_ItemBtnDown(ProperCreator_OnItemBtnDown);
             }
             catch
