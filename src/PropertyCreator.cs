@@ -296,7 +296,10 @@ namespace IXVOTEC.OIMS.Drawing
                     IPropertyGridItem objGridItem = m_ItemCol[objPTemp.Name];
                     if (objPTemp.PropertyType != (typeof(bool)))
                     {
-                        objPTemp.SetValue(m_CurrentObj, objGridItem.Value, null);
+                        object objValue = objGridItem.Value;
+                        if (objPTemp.PropertyType.IsEnum) objValue = Enum.ToObject(objPTemp.PropertyType, objValue);
+                        else if (objValue != null && !objPTemp.PropertyType.IsInstanceOfType(objValue)) objValue = Convert.ChangeType(objValue, objPTemp.PropertyType);
+                        objPTemp.SetValue(m_CurrentObj, objValue, null);
                     }
                     else
                     {
