@@ -91,8 +91,9 @@ namespace IXVOTEC.OIMS.Drawing
 					m_WorkFace.SaveFVCMutiDrawing(tempImg,IXVOTEC.OIMS.Base.OIMSMain.OIMSInstance.LoginUserID);
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show("保存失败：" + ex.Message);
 				 
 			}
 		}
