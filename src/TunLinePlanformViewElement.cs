@@ -331,12 +331,12 @@ namespace IXVOTEC.OIMS.Drawing
                                     //获取z值
                                     double currZ = 0;//currz-当前中线Z值
                                     double refZ = 0;//refz-另一地计线z值
-                                    // An empty Z list leaves the value at 0, so a pair without
-                                    // crossings is compared as 0 against 0 and falls into the
-                                    // shared-area branch.
-                                    if (tempinstPtCol[EyeCol.Keys[i]].Count > 0)
+                                    // A Z list with no entry for part k leaves the value at 0, so
+                                    // a pair without crossings is compared as 0 against 0 and falls
+                                    // into the shared-area branch.
+                                    if (tempinstPtCol[EyeCol.Keys[i]].Count > k)
                                         currZ = tempinstPtCol[EyeCol.Keys[i]].Values[k];//z值初值为0
-                                    if (tempinstPtCol[EyeCol.Keys[j]].Count > 0)
+                                    if (tempinstPtCol[EyeCol.Keys[j]].Count > k)
                                         refZ = tempinstPtCol[EyeCol.Keys[j]].Values[k];
                                     //获取消阴线---
                                     if ((Math.Abs(currZ - refZ) > 0.1) && (currZ > refZ))
@@ -410,17 +410,12 @@ namespace IXVOTEC.OIMS.Drawing
             {
                 string str = "";
                 string temp = this.m_IntsectAreaCol.Keys[j];
-                // Matches any key holding EID next to a dash, so an ID that is a prefix or suffix
-                // of another ID also matches (EID "1" matches "12-3"); keys from every add path
-                // carry the tunnel IDs joined by "-".
-                if ((temp.Contains(EID + "-")) || (temp.Contains("-" + EID)))//如果该交集包含EID
+                // Matches a key whose ID pair before ":" holds EID as a whole ID; keys from every
+                // add path carry the tunnel IDs joined by "-".
+                if (FunKeyHasEID(temp, EID, out str))//如果该交集包含EID
                 {
-                    int idx = temp.IndexOf(":");
-                    // The text before ":" is "idA-idB"; removing EID and the dash leaves the other
+                    // The text before ":" is "idA-idB"; the ID that is not EID is the other
                     // tunnel's ID. For "7-12:0" with EID "7", this gives "12".
-                    str = temp.Substring(0, idx);
-                    str = str.Replace(EID, "");
-                    str = str.Replace("-", "");
                     if (!TunelList.Contains(str))
                         TunelList.Add(str);//地计线面有ID
                     pMap.TrackingLayer.RemoveEvent(this.m_IntsectAreaCol[temp].index);
@@ -444,13 +439,13 @@ namespace IXVOTEC.OIMS.Drawing
                 }
                 SortedList<string, SortedList<int, double>> tempinstPtCol = FunGetInstPtsZVal(CurrMLine, EID, TempLine, sss);//交点值集合
                 Polygon TempPolygon = (Polygon)this.FunCreateTunPoly(CurrMLine, pMap).Intersect(this.FunCreateTunPoly(TempLine, pMap), pMap.FullExtent);
-                // Assumes both Z lists hold an entry for each polygon part k; Values[k] throws
-                // when there are fewer crossings than overlap parts.
-                for (int k = 0; k < TempPolygon.Parts.Count; k++)
+                // A Z list with no entry for polygon part k gives 0 for it, as in
+                // FunAddTunIntsectProc.
+                for (int k = 0; TempPolygon != null && k < TempPolygon.Parts.Count; k++)
                 {
                     Points instPts = (Points)TempPolygon.Parts.Item(k);//求交面的边线坐标和Z值
-                    double tempcurrz = tempinstPtCol[EID].Values[k];
-                    double temprefz = tempinstPtCol[sss].Values[k];
+                    double tempcurrz = tempinstPtCol[EID].Count > k ? tempinstPtCol[EID].Values[k] : 0;
+                    double temprefz = tempinstPtCol[sss].Count > k ? tempinstPtCol[sss].Values[k] : 0;
                     if (Math.Abs(tempcurrz - temprefz) < 0.1)
                     {
                         Polygon eintersect = new PolygonClass();
@@ -483,6 +478,18 @@ namespace IXVOTEC.OIMS.Drawing
             }//end of 对每一条线求交集
         }
 
+        private static bool FunKeyHasEID(string key, string EID, out string other)
+        {
+            other = "";
+            int idx = key.IndexOf(":");
+            if (idx < 0) return false;
+            string[] ids = key.Substring(0, idx).Split('-');
+            if (ids.Length != 2) return false;
+            if (ids[0] == EID) { other = ids[1]; return true; }
+            if (ids[1] == EID) { other = ids[0]; return true; }
+            return false;
+        }
+
         public void FunDelTunInsectProc(string EID, AxMap pMap)
         {
             // After a removal, j-- and then j++ leave j unchanged, so the key that moves into slot
@@ -490,7 +497,8 @@ namespace IXVOTEC.OIMS.Drawing
             for (int j = 0; j < this.m_IntsectAreaCol.Count; )
             {
                 string temp = this.m_IntsectAreaCol.Keys[j];
-                if ((temp.Contains(EID + "-")) || (temp.Contains("-" + EID)))//如果该交集包含EID
+                string other;
+                if (FunKeyHasEID(temp, EID, out other))//如果该交集包含EID
                 {
                     pMap.TrackingLayer.RemoveEvent(this.m_IntsectAreaCol[temp].index);
                     this.m_IntsectAreaCol.Remove(temp);
@@ -546,11 +554,10 @@ namespace IXVOTEC.OIMS.Drawing
                         if (k - 1 >= 0)
                         {
                             double RPtemppostion = RefLine.ReturnMeasure(RefPts.Item(k - 1));                       //当前点的前一点的距离
-                            // Linear share of the Z difference between vertices k-1 and k.
+                            // Linear interpolation of Z between vertices k-1 and k.
                             // Measures 10 and 20, a crossing at 15, and Zs 2 and 6 give
-                            // 4*(5/10)=2. It uses the absolute difference, not the Z at the
-                            // vertex.
-                            tempz = Math.Abs(RefPts.Item(k).Z - RefPts.Item(k - 1).Z) * (RPPtpostion - InstPtpostion) / (RPPtpostion - RPtemppostion);
+                            // 2+4*(5/10)=4.
+                            tempz = RefPts.Item(k - 1).Z + (RefPts.Item(k).Z - RefPts.Item(k - 1).Z) * (InstPtpostion - RPtemppostion) / (RPPtpostion - RPtemppostion);
                         }
                         tempUpZvalCol.Add(i, tempz);
                         break;
@@ -570,7 +577,7 @@ namespace IXVOTEC.OIMS.Drawing
                         if (k - 1 >= 0)
                         {
                             double RPtemppostion = anotherLine.ReturnMeasure(anotherPts.Item(k - 1));                       //当前点的前一点的距离
-                            tempz = Math.Abs(anotherPts.Item(k).Z - anotherPts.Item(k - 1).Z) * (RPPtpostion2 - InstPtpostion2) / (RPPtpostion2 - RPtemppostion);
+                            tempz = anotherPts.Item(k - 1).Z + (anotherPts.Item(k).Z - anotherPts.Item(k - 1).Z) * (InstPtpostion2 - RPtemppostion) / (RPPtpostion2 - RPtemppostion);
                         }
                         tempDownZvalCol.Add(i, tempz);
                         break;
