@@ -159,8 +159,8 @@ namespace IXVOTEC.OIMS.Drawing
             ESRI.MapObjects2.Core.Rectangle pExt = new ESRI.MapObjects2.Core.RectangleClass();
             if (m_ViewType == IXVOTEC.OIMS.MetadataLib.EnumDrawingViewType.TunnelPlan)
             {
-                pExt.Left = m_BaseX;
-                pExt.Right = m_BaseX + m_TunnlTotallong / 2;
+                pExt.Left = m_BaseX - m_TunnlLong;
+                pExt.Right = m_BaseX + m_TunnlTotallong - m_TunnlLong;
                 pExt.Top = m_BaseY + m_TunnlWith / 2;
                 pExt.Bottom = m_BaseY - m_TunnlWith / 2;
             }
