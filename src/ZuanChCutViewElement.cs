@@ -295,9 +295,17 @@ namespace IXVOTEC.OIMS.Drawing
                     pPs[2].X = BasePosX - m_OIMSDugFaceInfo.BottomWith / 2 - m_BotWid;
                     pPs[2].Y = BasePosY - m_OIMSDugFaceInfo.LeftHeiht / 2 + m_Hgt;
 
-                    // The top edge returns to the roadway's top corner at half the top width, so a
+                    // The top edge returns to the roadway's top corner: straight above the bottom
+                    // corner for a right-angled section, otherwise at half the top width, so a
                     // trapezoidal roadway closes the outline against its sloping wall.
-                    pPs[3].X = BasePosX - m_OIMSDugFaceInfo.TopWidth / 2;
+                    if (m_OIMSDugFaceInfo.FaceCutType == EnumDugFaceCutType.DFCT_ZJ)//直角断面
+                    {
+                        pPs[3].X = BasePosX - m_OIMSDugFaceInfo.BottomWith / 2;
+                    }
+                    else
+                    {
+                        pPs[3].X = BasePosX - m_OIMSDugFaceInfo.TopWidth / 2;
+                    }
                     pPs[3].Y = BasePosY - m_OIMSDugFaceInfo.LeftHeiht / 2 + m_Hgt;
                     // Same point object as pPs[0], not a copy, so the five-point line closes on
                     // the start corner.
