@@ -268,12 +268,12 @@ namespace IXVOTEC.OIMS.Drawing
             if (m_WorkFace.WorkFaceType == EnumWorkFaceType.开切眼)
             {
                 m_WorkFace = new OIMSDugFaceInfo(m_WorkFace.WorkFaceCode);
-                TunnHeadDispPlanformElement _1 = new TunnHeadDispPlanformElement(ref m_Map, m_View.DrawingViewType, m_CoordintaX, m_CoordintaY, 3, 15);
-                _1.DrawingView = m_View;
-                _1.TunnlDrawLong = 25;
-                _1.TunnlHeight = ((OIMSDugFaceInfo)m_WorkFace).LeftHeiht;
-                _1.Draw();
-                Rectangle tmpExtent = _1.GetExtend();
+                TunnHeadDispPlanformElement pTunnHead = new TunnHeadDispPlanformElement(ref m_Map, m_View.DrawingViewType, m_CoordintaX, m_CoordintaY, 3, 15);
+                pTunnHead.DrawingView = m_View;
+                pTunnHead.TunnlDrawLong = 25;
+                pTunnHead.TunnlHeight = ((OIMSDugFaceInfo)m_WorkFace).LeftHeiht;
+                pTunnHead.Draw();
+                Rectangle tmpExtent = pTunnHead.GetExtend();
                 if (m_View.DrawingViewType == EnumDrawingViewType.平面图)
                 {
                     // Each view type gets its own margin around the drawn heading: 1.8 for plan, 3
@@ -317,8 +317,8 @@ namespace IXVOTEC.OIMS.Drawing
             {
                 for (int i = 0; i < DrillCol.Count; i++)
                 {
-                    IDrill dr = (IDrill)DrillCol.Values[i];
-                    IElementView _4 = new DrillCutViewElement(Convert.ToString(dr.BoreID), m_View, m_WorkFace, ref m_Map);
+                    IDrill dr = DrillCol.Values[i];
+                    DrillCutViewElement pCutDrill = new DrillCutViewElement(Convert.ToString(dr.BoreID), m_View, m_WorkFace, ref m_Map);
                     double tmpCoordinateX1 = 0;
                     double tmpCoordinateY1 = 0;
                     if (m_WorkFace.WorkFaceType == EnumWorkFaceType.开切眼)
@@ -387,7 +387,7 @@ namespace IXVOTEC.OIMS.Drawing
                             { }
                         }
                     }
-                    ((DrillCutViewElement)_4).DrawDrillWithPara(tmpCoordinateX1, tmpCoordinateY1);
+                    pCutDrill.DrawDrillWithPara(tmpCoordinateX1, tmpCoordinateY1);
                 }
             }
             //绘制平面图钻孔
@@ -397,8 +397,8 @@ namespace IXVOTEC.OIMS.Drawing
                 double tmpMinDistY = 0;
                 for (int i = 0; i < DrillCol.Count; i++)
                 {
-                    IDrill dr = (IDrill)DrillCol.Values[i];
-                    IElementView _2 = new DrillPlanfromElement(Convert.ToString(dr.BoreID), m_View, m_WorkFace, ref m_Map);
+                    IDrill dr = DrillCol.Values[i];
+                    DrillPlanfromElement pPlanDrill = new DrillPlanfromElement(Convert.ToString(dr.BoreID), m_View, m_WorkFace, ref m_Map);
                     double tmpCoordinateX = 0;
                     double tmpCoordinateY = 0;
                     EnumSide tmpDrawingSide = EnumSide.右帮;
@@ -454,11 +454,11 @@ namespace IXVOTEC.OIMS.Drawing
                         }
 
                     }
-                    ((DrillPlanfromElement)_2).DrawInfoDrill(tmpCoordinateX, tmpCoordinateY, tmpDrawingSide);
+                    pPlanDrill.DrawInfoDrill(tmpCoordinateX, tmpCoordinateY, tmpDrawingSide);
                     //开切眼时统计钻孔终点在基点上下两侧的最大距离，用于计算控顶距离
                     if (m_WorkFace.WorkFaceType == EnumWorkFaceType.开切眼)
                     {
-                        double tmpTopDist = ((DrillPlanfromElement)_2).EndY;//获取钻孔Y坐标
+                        double tmpTopDist = pPlanDrill.EndY;//获取钻孔Y坐标
                         if (tmpTopDist > m_CoordintaY)
                         {
                             // Only the largest distance on each side of the base is kept; these
@@ -478,7 +478,7 @@ namespace IXVOTEC.OIMS.Drawing
                     }
                     // The list is keyed by BoreID, so two drills sharing a BoreID make Add throw
                     // and stop the drawing.
-                    FYResultCol.Add(dr.BoreID, _2);
+                    FYResultCol.Add(dr.BoreID, pPlanDrill);
                 }
                 if (m_WorkFace.WorkFaceType == EnumWorkFaceType.开切眼 && m_IsDrawBangXian)
                 {
@@ -542,11 +542,11 @@ namespace IXVOTEC.OIMS.Drawing
                     //绘制开切眼剖面
                     for (int i = 0; i < DrillCol.Count; i++)
                     {
-                        IDrill dr1 = (IDrill)DrillCol.Values[i];
+                        IDrill dr1 = DrillCol.Values[i];
                         double tmpCoordinateX = m_CoordintaX;
                         double tmpCoordinateY = m_CoordintaY - ((OIMSDugFaceInfo)m_WorkFace).LeftHeiht / 2 + dr1.BoreWZ3;
-                        IElementView _5 = new DrillSectionViewElement(Convert.ToString(dr1.BoreID), m_View, m_WorkFace, ref m_Map);
-                        ((DrillSectionViewElement)_5).FunDrawDrillWithPara(tmpCoordinateX, tmpCoordinateY, EnumSide.左帮);
+                        DrillSectionViewElement pSectionDrill = new DrillSectionViewElement(Convert.ToString(dr1.BoreID), m_View, m_WorkFace, ref m_Map);
+                        pSectionDrill.FunDrawDrillWithPara(tmpCoordinateX, tmpCoordinateY, EnumSide.左帮);
                     }
                 }
             }
@@ -672,27 +672,22 @@ namespace IXVOTEC.OIMS.Drawing
         /// <returns>绘制的煤层实体</returns>
         private IElementView CoalFaceDraw(ref AxMap pMap, ref OIMSCoalBaseInfo pCoalFace, IViewBase pView, double BaseX, double BaseY)
         {
-            IElementView result;
             // Only cross-section and plan views draw a coal seam; any other view returns null and
             // draws nothing.
             if (pView.DrawingViewType == EnumDrawingViewType.剖面图)
             {
-                CoalCutViewElement _2 = new CoalCutViewElement(ref pCoalFace, pView, ref pMap, BaseX, BaseY, 0);
-                result = _2;
-                return result;
+                return new CoalCutViewElement(ref pCoalFace, pView, ref pMap, BaseX, BaseY, 0);
             }
             if (pView.DrawingViewType == EnumDrawingViewType.平面图)
             {
-                CoalPlanformElement _4 = new CoalPlanformElement(pView, ref pMap, ref pCoalFace, BaseX, BaseY);
+                CoalPlanformElement pCoalPlan = new CoalPlanformElement(pView, ref pMap, ref pCoalFace, BaseX, BaseY);
                 // The planform element is drawn explicitly, while the cross-section element is
                 // only constructed here.
-                _4.CoalFaceLong = 10;
-                _4.Draw();
-                result = _4;
-                return result;
+                pCoalPlan.CoalFaceLong = 10;
+                pCoalPlan.Draw();
+                return pCoalPlan;
             }
-            result = null;
-            return result;
+            return null;
         }
 
         /// <summary>
