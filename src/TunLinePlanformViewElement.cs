@@ -425,7 +425,7 @@ namespace IXVOTEC.OIMS.Drawing
                     j++;
             }
             //对每一条线求交集
-            foreach (string sss in TunelList)
+            foreach (string OtherEID in TunelList)
             {
                 Line TempLine = new LineClass();
                 // Scans the whole recordset and keeps the last row whose ElementID matches; if
@@ -433,11 +433,11 @@ namespace IXVOTEC.OIMS.Drawing
                 CurrRec.MoveFirst();
                 while (!CurrRec.EOF)
                 {
-                    if (CurrRec.Fields.Item("ElementID").ValueAsString == sss)
+                    if (CurrRec.Fields.Item("ElementID").ValueAsString == OtherEID)
                         TempLine = (Line)CurrRec.Fields.Item("shape").Value;
                     CurrRec.MoveNext();
                 }
-                SortedList<string, SortedList<int, double>> tempinstPtCol = FunGetInstPtsZVal(CurrMLine, EID, TempLine, sss);//交点值集合
+                SortedList<string, SortedList<int, double>> tempinstPtCol = FunGetInstPtsZVal(CurrMLine, EID, TempLine, OtherEID);//交点值集合
                 Polygon TempPolygon = (Polygon)this.FunCreateTunPoly(CurrMLine, pMap).Intersect(this.FunCreateTunPoly(TempLine, pMap), pMap.FullExtent);
                 // A Z list with no entry for polygon part k gives 0 for it, as in
                 // FunAddTunIntsectProc.
@@ -445,7 +445,7 @@ namespace IXVOTEC.OIMS.Drawing
                 {
                     Points instPts = (Points)TempPolygon.Parts.Item(k);//求交面的边线坐标和Z值
                     double tempcurrz = tempinstPtCol[EID].Count > k ? tempinstPtCol[EID].Values[k] : 0;
-                    double temprefz = tempinstPtCol[sss].Count > k ? tempinstPtCol[sss].Values[k] : 0;
+                    double temprefz = tempinstPtCol[OtherEID].Count > k ? tempinstPtCol[OtherEID].Values[k] : 0;
                     if (Math.Abs(tempcurrz - temprefz) < 0.1)
                     {
                         Polygon eintersect = new PolygonClass();
@@ -454,14 +454,14 @@ namespace IXVOTEC.OIMS.Drawing
                         GeoEvent tempGeoEvU = pMap.TrackingLayer.AddEvent(eintersect, 5);
                         // Unlike FunAddTunIntsectProc, these adds do not check for an existing
                         // key, so SortedList.Add throws if the same key is already present.
-                        m_IntsectAreaCol.Add(EID + "-" + sss + ":" + k, tempGeoEvU);
+                        m_IntsectAreaCol.Add(EID + "-" + OtherEID + ":" + k, tempGeoEvU);
                         //b部分
                         Line fore = (Line)CurrMLine.Intersect(eintersect, pMap.FullExtent);
-                        string ms = EID + "-" + sss + ":" + k.ToString() + "-" + EID;
+                        string ms = EID + "-" + OtherEID + ":" + k.ToString() + "-" + EID;
                         GeoEvent tempGeoEve = pMap.TrackingLayer.AddEvent(fore, 4);
                         m_IntsectAreaCol.Add(ms, tempGeoEve);
                         //c部分
-                        ms = EID + "-" + sss + ":" + k.ToString() + "-" + sss;
+                        ms = EID + "-" + OtherEID + ":" + k.ToString() + "-" + OtherEID;
                         Line c = (Line)TempLine.Intersect(eintersect, pMap.FullExtent);
                         GeoEvent tempGeoEv = pMap.TrackingLayer.AddEvent(c, 4);
                         m_IntsectAreaCol.Add(ms, tempGeoEv);
@@ -470,10 +470,10 @@ namespace IXVOTEC.OIMS.Drawing
                     //获取消阴线---
                     else if ((Math.Abs(tempcurrz - temprefz) > 0.1) && (tempcurrz > temprefz))
                     {
-                        FunProcTunXiaoYin(instPts, EID, sss, TempLine, k, pMap);
+                        FunProcTunXiaoYin(instPts, EID, OtherEID, TempLine, k, pMap);
                     }
                     else if ((Math.Abs(tempcurrz - temprefz) > 0.1) && (tempcurrz < temprefz))
-                        FunProcTunXiaoYin(instPts, sss, EID, CurrMLine, k, pMap);
+                        FunProcTunXiaoYin(instPts, OtherEID, EID, CurrMLine, k, pMap);
                 }
             }//end of 对每一条线求交集
         }
