@@ -107,7 +107,6 @@ namespace IXVOTEC.OIMS.Drawing
                         if (Cat_Att != null) p_TCategory = m_CatologItemCol[Cat_Att.Category];
                         else p_TCategory = m_CatologItemCol["其他"];
 
-                        double test = 0.123;
                         if (objPTemp.PropertyType.IsEnum == true)
                         {
                             objGridItem = p_TCategory.AddChildItem(PropertyItemType.PropertyItemEnum, Prop_DisplayName, "");
@@ -116,7 +115,7 @@ namespace IXVOTEC.OIMS.Drawing
                         {
                             objGridItem = p_TCategory.AddChildItem(PropertyItemType.PropertyItemDate, Prop_DisplayName, "");
                         }
-                        else if (objPTemp.PropertyType == (test.GetType()))
+                        else if (objPTemp.PropertyType == (typeof(double)))
                         {
                             objGridItem = p_TCategory.AddChildItem(PropertyItemType.PropertyItemDouble, Prop_DisplayName, "");
                         }
@@ -206,7 +205,6 @@ namespace IXVOTEC.OIMS.Drawing
                             if (Cat_Att != null) p_TCategory = m_CatologItemCol[Cat_Att.Category];
                             else p_TCategory = m_CatologItemCol["其他"];
 
-                            double test = 0.123;
                             if (objPTemp.PropertyType.IsEnum == true)
                             {
                                 objGridItem = p_TCategory.AddChildItem(PropertyItemType.PropertyItemEnum, Prop_DisplayName, "");
@@ -215,7 +213,7 @@ namespace IXVOTEC.OIMS.Drawing
                             {
                                 objGridItem = p_TCategory.AddChildItem(PropertyItemType.PropertyItemDate, Prop_DisplayName, "");
                             }
-                            else if (objPTemp.PropertyType == (test.GetType()))
+                            else if (objPTemp.PropertyType == (typeof(double)))
                             {
                                 objGridItem = p_TCategory.AddChildItem(PropertyItemType.PropertyItemDouble, Prop_DisplayName, "");
                             }
