@@ -56,7 +56,7 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
-        public void J1_NewDugAndCoalFacesAreSavedFromTheEditorGrid()
+        public void NewDugAndCoalFacesAreSavedFromTheEditorGrid()
         {
             string strCode = FunNewCode("JD");
             m_Main.NewWorkFace(0);
@@ -87,7 +87,7 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
-        public void J1_FaceWithoutCodeIsNotSaved()
+        public void FaceWithoutCodeIsNotSaved()
         {
             m_Main.NewDugFace();
             FunEdit("工作面名称", "无编码");
@@ -97,7 +97,7 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
-        public void J2_FaceEditorOpensViewsAndStoresMapStartParameters()
+        public void FaceEditorOpensViewsAndStoresMapStartParameters()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             m_Main.InitParameter(pFace.WorkFaceCode);
@@ -126,7 +126,7 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
-        public void J3_WorkFaceStateIsSetAndReadBack()
+        public void WorkFaceStateIsSetAndReadBack()
         {
             Assert.Equal(new[] { "请先选择工作面" }, FunAnswerTexts(() => m_Main.SetWorkFaceState((EnumWorkFaceState)1)));
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
@@ -141,7 +141,7 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
-        public void J4_DesignTunnelDrawnWithTheMouseIsSavedAndShownAfterReopening()
+        public void DesignTunnelDrawnWithTheMouseIsSavedAndShownAfterReopening()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             m_Main.InitParameter(pFace.WorkFaceCode);
@@ -194,7 +194,7 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
-        public void J4_ConstructionTunnelTakesTheClickedVertices()
+        public void ConstructionTunnelTakesTheClickedVertices()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             m_Main.InitParameter(pFace.WorkFaceCode);
@@ -214,7 +214,7 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
-        public void J4_TunnelRoleSetOnTheMapIsKeptWhenTheFaceIsSaved()
+        public void TunnelRoleSetOnTheMapIsKeptWhenTheFaceIsSaved()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             AxMap pNoMap = null;
@@ -249,7 +249,7 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
-        public void J5_DrawingEditorOpensTheFaceDrawing()
+        public void DrawingEditorOpensTheFaceDrawing()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
             m_Main.InitParameter(pFace.WorkFaceCode);
