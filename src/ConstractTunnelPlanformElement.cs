@@ -130,7 +130,7 @@ namespace IXVOTEC.OIMS.Drawing
                 // line, so later clicks extend that same line object rather than starting a new
                 // one.
                 if (TunLinePlanformViewElement.Instance.m_GeoCurrMLine.ContainsKey("ToFinishMLine"))
-                    m_CenterTunnLine = (Line)((IMoGeoEvent)TunLinePlanformViewElement.Instance.m_GeoCurrMLine["ToFinishMLine"]).shape;
+                    m_CenterTunnLine = (Line)TunLinePlanformViewElement.Instance.m_GeoCurrMLine["ToFinishMLine"].shape;
                 else
                     m_CenterTunnLine = new LineClass();
             }
@@ -301,7 +301,7 @@ namespace IXVOTEC.OIMS.Drawing
                 // AddCenterLinePoint appends to the last part.
                 Points pPts = null;
                 if (m_CenterTunnLine.Parts.Count > 0)
-                    pPts = (Points)((IMoParts)((IMoLine)m_CenterTunnLine).Parts).Item(0);
+                    pPts = m_CenterTunnLine.Parts.Item(0);
 
                 // With no vertices yet, the band starts from a new, unset PointClass rather than
                 // from a clicked point.
@@ -408,7 +408,7 @@ namespace IXVOTEC.OIMS.Drawing
             // last record read.
             while (!pRecordset.EOF)
             {
-                m_CenterTunnLine = (Line)((IMoField)pRecordset.Fields.Item("Shape")).Value;
+                m_CenterTunnLine = (Line)pRecordset.Fields.Item("Shape").Value;
                 pRecordset.MoveNext();
             }            
         }
@@ -533,8 +533,8 @@ namespace IXVOTEC.OIMS.Drawing
             {
                 while (!pRs.EOF)
                 {
-                    if (iID <= (int)((IMoField)pRs.Fields.Item("id")).Value)
-                        iID = (int)((IMoField)pRs.Fields.Item("id")).Value + 1;
+                    if (iID <= (int)pRs.Fields.Item("id").Value)
+                        iID = (int)pRs.Fields.Item("id").Value + 1;
                     pRs.MoveNext();
                 }
             }
@@ -567,20 +567,20 @@ namespace IXVOTEC.OIMS.Drawing
             {
                 //数据入库
                 CurrRec.AddNew();
-                ((IMoField)CurrRec.Fields.Item("id")).Value = FunGetElementID();
-                ((IMoField)CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.enumShape))).Value = NewObj;
+                CurrRec.Fields.Item("id").Value = FunGetElementID();
+                CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.enumShape)).Value = NewObj;
                 // The flag is set once a non-null shape is stored. SaveNewInfo checks it before
                 // adding the tunnel line and its intersections.
-                if (((IMoField)CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.enumShape))).Value != null)
+                if (CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.enumShape)).Value != null)
                     m_HasSaveMLine = true;
-                ((IMoField)CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.enumDrawingID))).Value = strDrawingID;
-                ((IMoField)CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.enumShapeType))).Value = (int)EleShpType;
-                ((IMoField)CurrRec.Fields.Item("WKFaceID")).Value = strWKFaceID;
-                ((IMoField)CurrRec.Fields.Item("DispName")).Value = strDispName;
-                ((IMoField)CurrRec.Fields.Item("ViewType")).Value = DViewType;
-                ((IMoField)CurrRec.Fields.Item("EleType")).Value = (int)EleType;
-                ((IMoField)CurrRec.Fields.Item("DWType")).Value = DType;
-                ((IMoField)CurrRec.Fields.Item("ElementID")).Value = m_ElementID;
+                CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.enumDrawingID)).Value = strDrawingID;
+                CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.enumShapeType)).Value = (int)EleShpType;
+                CurrRec.Fields.Item("WKFaceID").Value = strWKFaceID;
+                CurrRec.Fields.Item("DispName").Value = strDispName;
+                CurrRec.Fields.Item("ViewType").Value = DViewType;
+                CurrRec.Fields.Item("EleType").Value = (int)EleType;
+                CurrRec.Fields.Item("DWType").Value = DType;
+                CurrRec.Fields.Item("ElementID").Value = m_ElementID;
                 // Update commits the new row, and StopEditing then ends the edit session on this
                 // recordset.
                 CurrRec.Update();
@@ -603,7 +603,7 @@ namespace IXVOTEC.OIMS.Drawing
             if (pRecordset.Updatable)
             {
                 pRecordset.Edit();
-                ((IMoField)pRecordset.Fields.Item("Shape")).Value = ModifyObj;
+                pRecordset.Fields.Item("Shape").Value = ModifyObj;
                 pRecordset.Update();
                 pRecordset.StopEditing();
             }
@@ -782,9 +782,9 @@ namespace IXVOTEC.OIMS.Drawing
                             if (!tmpLine.Equals(m_CenterTunnLine))
                             {
                                 //设定保存
-                                ((IMoField)pRecordset.Fields.Item("SHAPE")).Value = m_CenterTunnLine;
+                                pRecordset.Fields.Item("SHAPE").Value = m_CenterTunnLine;
                                 tmpLine = m_CenterTunnLine;
-                                ((IMoField)pRecordset.Fields.Item("DispName")).Value = m_DispText;
+                                pRecordset.Fields.Item("DispName").Value = m_DispText;
                                 pRecordset.Update();
                                 pRecordset.MoveNext();
                             }

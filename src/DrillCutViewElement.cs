@@ -164,9 +164,9 @@ namespace IXVOTEC.OIMS.Drawing
 				else
 					R=0.1;
 				pEllip = FunAddNewDrill(X, Y, R);
-				((IMoTrackingLayer)(m_Map.TrackingLayer)).AddEvent(pEllip, 12);
+				m_Map.TrackingLayer.AddEvent(pEllip, 12);
 				pEllip = FunAddNewDrill(X, Y, R*0.8);
-				((IMoTrackingLayer)(m_Map.TrackingLayer)).AddEvent(pEllip, 11);
+				m_Map.TrackingLayer.AddEvent(pEllip, 11);
 			}
 			catch
 			{ }
@@ -180,9 +180,9 @@ namespace IXVOTEC.OIMS.Drawing
 			{
 				Ellipse pEllip = null;
 				pEllip = FunAddNewDrill(X, Y, R);
-				((IMoTrackingLayer)(m_Map.TrackingLayer)).AddEvent(pEllip, 12);
+				m_Map.TrackingLayer.AddEvent(pEllip, 12);
 				pEllip = FunAddNewDrill(X, Y, R*0.8);
-				((IMoTrackingLayer)(m_Map.TrackingLayer)).AddEvent(pEllip, 11);
+				m_Map.TrackingLayer.AddEvent(pEllip, 11);
 			}
 			catch
 			{ }
@@ -421,7 +421,7 @@ namespace IXVOTEC.OIMS.Drawing
 
 			// Also fails when an Exploitation face has a use type other than 0, 2 or 3, because no
 			// ellipse was created.
-			this.DrawDrillWithPara(((IMoPoint)(((IMoEllipse)(m_DrillElip)).Center)).X, ((IMoPoint)(((IMoEllipse)(m_DrillElip)).Center)).Y);
+			this.DrawDrillWithPara(m_DrillElip.Center.X, m_DrillElip.Center.Y);
 		}
 		/// <summary>
 		/// Builds a circle as an ellipse whose bounding box spans R on each side of the centre.
@@ -429,10 +429,10 @@ namespace IXVOTEC.OIMS.Drawing
 		private Ellipse FunAddNewDrill(double BorePosX, double BorePosY, double R)
 		{
 			Ellipse pEllipObj = new EllipseClass();
-			((IMoEllipse)(pEllipObj)).Top = BorePosY + R;
-			((IMoEllipse)(pEllipObj)).Right = BorePosX + R;
-			((IMoEllipse)(pEllipObj)).Bottom = BorePosY - R;
-			((IMoEllipse)(pEllipObj)).Left = BorePosX - R;
+			pEllipObj.Top = BorePosY + R;
+			pEllipObj.Right = BorePosX + R;
+			pEllipObj.Bottom = BorePosY - R;
+			pEllipObj.Left = BorePosX - R;
 			return pEllipObj;
 		}
 		/// <summary>
@@ -443,29 +443,29 @@ namespace IXVOTEC.OIMS.Drawing
 				string strWKFaceID, EnumDrawingViewType DViewType, EnumOIMSElementType EleType, EnumDrawingType DType)
 		{
 			// Writes nothing when the recordset cannot be updated, and no error is raised.
-			if (((IMoRecordset)(CurrRec)).Updatable == true)
+			if (CurrRec.Updatable == true)
 			{
-				((IMoRecordset)(CurrRec)).AddNew();
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item(((object)(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.DrawingID)))))).Value =
+				CurrRec.AddNew();
+				CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.DrawingID)).Value =
 						strDrawingID;
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item(((object)(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.EleShpType)))))).
+				CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.EleShpType)).
 						Value = EleShpType;
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item("DispName"))).Value =
+				CurrRec.Fields.Item("DispName").Value =
 						strDispName;
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item("ElementID"))).Value =
+				CurrRec.Fields.Item("ElementID").Value =
 						strEleID;
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item("WKFaceID"))).Value =
+				CurrRec.Fields.Item("WKFaceID").Value =
 						strWKFaceID;
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item("ViewType"))).Value =
+				CurrRec.Fields.Item("ViewType").Value =
 						DViewType;
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item("EleType"))).Value =
+				CurrRec.Fields.Item("EleType").Value =
 						(int)EleType;
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item("DWType"))).Value =
+				CurrRec.Fields.Item("DWType").Value =
 						DType;
-				((IMoField)(((IMoFields)(((IMoRecordset)(CurrRec)).Fields)).Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.AreaShpFieldName)))).Value =
+				CurrRec.Fields.Item(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.AreaShpFieldName)).Value =
 						NewObj;
-				((IMoRecordset)(CurrRec)).Update();
-				((IMoRecordset)(CurrRec)).StopEditing();
+				CurrRec.Update();
+				CurrRec.StopEditing();
 			}
 		}
 		/// <summary>
@@ -478,14 +478,14 @@ namespace IXVOTEC.OIMS.Drawing
 		{
 			// Matches on element type and shape type only, so every record with that pair is
 			// affected.
-			Recordset pRec = ((IMoMapLayer)(this.m_CurrLyr)).SearchExpression(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.EleType) + "=" + (int)EleType +
+			Recordset pRec = this.m_CurrLyr.SearchExpression(ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.EleType) + "=" + (int)EleType +
 					" AND " + ZipOIMSLayerFieldsName.Instance.GetLayerFieldName(EnumShpLayerField.EleShpType) + "=" + (int)EleShpType);
-			if (((IMoRecordset)(pRec)).Updatable == true)
+			if (pRec.Updatable == true)
 			{
-				((IMoRecordset)(pRec)).Edit();
-				((IMoField)(((IMoFields)(((IMoRecordset)(pRec)).Fields)).Item("Shape"))).Value = ModifyObj;
-				((IMoRecordset)(pRec)).Update();
-				((IMoRecordset)(pRec)).StopEditing();
+				pRec.Edit();
+				pRec.Fields.Item("Shape").Value = ModifyObj;
+				pRec.Update();
+				pRec.StopEditing();
 			}
 		}
 		/// <summary>
@@ -494,7 +494,7 @@ namespace IXVOTEC.OIMS.Drawing
 		/// <param name="Layers">图元图层列表</param>
 		public override void CopyElementCutViewToLayers(SortedList<string, MapLayer> Layers)
 		{
-			Recordset CutViewRec = ((IMoMapLayer)(Layers["CutViewPolygon"])).Records;
+			Recordset CutViewRec = Layers["CutViewPolygon"].Records;
 			// Passes the element ID and the work face ID of this element.
 			this.FunSaveNewObjInfo(CutViewRec, this.m_DrillElip, this.m_ViewBase.DrawingID, this.m_DispText, EnumOIMSElmentShapeType.Area, this.m_ElementID,
 					this.m_ViewBase.WorkFaceID, EnumDrawingViewType.CutPlan, EnumOIMSElementType.Drill, this.m_ViewBase.DrawingType);
@@ -515,7 +515,7 @@ namespace IXVOTEC.OIMS.Drawing
 		}
 		protected override void SaveNewInfo()
 		{
-			Recordset CurrRec = ((IMoMapLayer)(m_CurrLyr)).Records;
+			Recordset CurrRec = m_CurrLyr.Records;
 			// Saves with element type None and shape type Point, unlike
 			// CopyElementCutViewToLayers, which uses Drill and Area.
 			this.FunSaveNewObjInfo(CurrRec, this.m_DrillElip, this.m_ViewBase.DrawingID, "DInfo", EnumOIMSElmentShapeType.Point, this.m_ElementID,

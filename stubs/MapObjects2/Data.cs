@@ -18,9 +18,6 @@ namespace ESRI.MapObjects2.Core
     public enum ShapeTypeConstants { moShapeTypePoint = 21, moShapeTypeLine = 22, moShapeTypePolygon = 23 }
 
     public interface IMoMapLayer { Recordset Records { get; } Recordset SearchExpression(string expression); }
-    public interface IMoRecordset { void AddNew(); void Edit(); void Update(); void StopEditing(); bool Updatable { get; } Fields Fields { get; } }
-    public interface IMoFields { Field Item(object index); }
-    public interface IMoField { object Value { get; set; } }
 
     /// <summary>A folder workspace. FindGeoDataset connects by itself.</summary>
     public class DataConnection
@@ -385,7 +382,7 @@ namespace ESRI.MapObjects2.Core
     /// A forward cursor over a fixed list of records. AddNew/Edit open a buffer that Update writes
     /// to the dataset (and to disk); a pending new row is seen by no other cursor.
     /// </summary>
-    public class Recordset : IMoRecordset
+    public class Recordset
     {
         private readonly GeoDataset m_Dataset;
         private readonly List<GeoDataset.Row> m_Rows;
@@ -481,7 +478,7 @@ namespace ESRI.MapObjects2.Core
         }
     }
 
-    public class Fields : IMoFields
+    public class Fields
     {
         private readonly Recordset m_Recordset;
 
@@ -500,7 +497,7 @@ namespace ESRI.MapObjects2.Core
         public Field this[object index] { get { return Item(index); } }
     }
 
-    public class Field : IMoField
+    public class Field
     {
         private readonly Recordset m_Recordset;
         private readonly int m_Index;

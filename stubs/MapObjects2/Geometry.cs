@@ -15,7 +15,6 @@ namespace ESRI.MapObjects2.Core
     public interface IMoPoints { void Add(Point p); int Count { get; } Point Item(int index); void Remove(int index); }
     public interface IMoParts { void Add(Points points); int Count { get; } Points Item(int index); }
     public interface IMoLine { Parts Parts { get; } double DistanceTo(object shape); void SetMeasuresAsLength(); }
-    public interface IMoEllipse { double Left { get; set; } double Right { get; set; } double Top { get; set; } double Bottom { get; set; } Point Center { get; } }
 
     public class Point : IMoPoint
     {
@@ -206,7 +205,7 @@ namespace ESRI.MapObjects2.Core
     }
     public class RectangleClass : Rectangle { }
 
-    public class Ellipse : IMoEllipse
+    public class Ellipse
     {
         public double Left { get; set; }
         public double Right { get; set; }
