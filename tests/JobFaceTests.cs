@@ -49,6 +49,15 @@ namespace IXVOTEC.OIMS.Tests
             TestSetup.FunEdit(FunField<OIMSPropertyGrid>(ProEditor, "FacePropertyGrid").Controls[0].Controls.OfType<PropertyGrid>().First(), strLabel, strText);
         }
 
+        /// <summary>The face chosen and opened in the face editor on its plan view; returns the view's map.</summary>
+        private AxMap FunOpenPlanView(OIMSDugFaceInfo pFace)
+        {
+            m_Main.InitParameter(pFace.WorkFaceCode);
+            m_Main.ModiWorkFace();
+            m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform);
+            return ProEditor.ViewEditor.OIMSMapControl;
+        }
+
         /// <summary>A mouse press (two for the second press of a double click) on the map.</summary>
         private static void FunMouse(AxMap pMap, string strWhat, int x, int y, int nClicks = 1)
         {
@@ -144,10 +153,7 @@ namespace IXVOTEC.OIMS.Tests
         public void DesignTunnelDrawnWithTheMouseIsSavedAndShownAfterReopening()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
-            m_Main.InitParameter(pFace.WorkFaceCode);
-            m_Main.ModiWorkFace();
-            m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform);
-            AxMap pMap = ProEditor.ViewEditor.OIMSMapControl;
+            AxMap pMap = FunOpenPlanView(pFace);
             m_Main.FullExt();
             FunMouse(pMap, "OnMouseDown", 10, 10);
             m_Main.ZoomOut();
@@ -197,10 +203,7 @@ namespace IXVOTEC.OIMS.Tests
         public void ConstructionTunnelTakesTheClickedVertices()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
-            m_Main.InitParameter(pFace.WorkFaceCode);
-            m_Main.ModiWorkFace();
-            m_Main.ModifyFaceImage((int)EnumDrawingViewType.Planform);
-            AxMap pMap = ProEditor.ViewEditor.OIMSMapControl;
+            AxMap pMap = FunOpenPlanView(pFace);
             m_Main.DrawConstractTunnl();
             FunMouse(pMap, "OnMouseMove", 60, 60);
             FunMouse(pMap, "OnMouseDown", 100, 100);

@@ -112,6 +112,14 @@ namespace IXVOTEC.OIMS.Tests
             return pTable.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1] + "/" + r[2] + "=" + Convert.ToDouble(r[3])).ToList();
         }
 
+        /// <summary>The saved sheets of the report as "sheet number:bore count", in sheet order.</summary>
+        private static IEnumerable<string> FunSheetCounts(int nGeneralRID)
+        {
+            DataTable pSheets = FunQuery("SELECT SheetNum,CurBoreCount FROM " + ZipClassName.GetLayerFullName(EnumLayerName.e_SaftyFVCReportSheet)
+                + " WHERE GeneralRID=@RID ORDER BY SheetNum", "@RID", nGeneralRID);
+            return pSheets.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]);
+        }
+
         private static string FunTempFile(string strExt)
         {
             return Path.Combine(Path.GetTempPath(), "oims-report-" + Guid.NewGuid().ToString("N") + strExt);
@@ -173,9 +181,7 @@ namespace IXVOTEC.OIMS.Tests
 
             int nRID = FunGeneralRID(strCode, nCirLogID, nGroupID);
             Assert.Equal(new[] { "1/2/K1=0.33", "1/1/S=2.6", "14/4/K1=0.29" }, FunReadings(nRID));
-            DataTable pSheets = FunQuery("SELECT SheetNum,CurBoreCount FROM " + ZipClassName.GetLayerFullName(EnumLayerName.e_SaftyFVCReportSheet)
-                + " WHERE GeneralRID=@RID ORDER BY SheetNum", "@RID", nRID);
-            Assert.Equal(new[] { "0:13", "1:2" }, pSheets.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]));
+            Assert.Equal(new[] { "0:13", "1:2" }, FunSheetCounts(nRID));
             pMain.Dispose();
         }
 
@@ -193,9 +199,7 @@ namespace IXVOTEC.OIMS.Tests
 
             int nRID = FunGeneralRID(strCode, nCirLogID, nGroupID);
             Assert.Equal(new[] { "30/4/K1=0.29" }, FunReadings(nRID));
-            DataTable pSheets = FunQuery("SELECT SheetNum,CurBoreCount FROM " + ZipClassName.GetLayerFullName(EnumLayerName.e_SaftyFVCReportSheet)
-                + " WHERE GeneralRID=@RID ORDER BY SheetNum", "@RID", nRID);
-            Assert.Equal(new[] { "0:13", "1:13", "2:3", "3:19" }, pSheets.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]));
+            Assert.Equal(new[] { "0:13", "1:13", "2:3", "3:19" }, FunSheetCounts(nRID));
             pMain.Dispose();
         }
 
