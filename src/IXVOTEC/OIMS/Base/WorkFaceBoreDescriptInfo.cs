@@ -39,19 +39,11 @@ namespace IXVOTEC.OIMS.Base
     /// </summary>
     public class OIMSCoalFaceBoreDescriptInfo : IWorkFaceBoreDescriptInfo
     {
-        private IWorkFace m_WorkFace;
-        private SortedList<int, IDrill> m_DrillList;
-        private EnumBoreUseType m_BoreUseType;
-        private DateTime m_RecordTime;
         private double m_CalcMaxK1;
         private double m_CalcMaxS;
 
         public OIMSCoalFaceBoreDescriptInfo(IWorkFace pWorkFace, SortedList<int, IDrill> DrillList, EnumBoreUseType BoreUseType, DateTime RecordTime, double MaxK1, double MaxS)
         {
-            m_WorkFace = pWorkFace;
-            m_DrillList = DrillList;
-            m_BoreUseType = BoreUseType;
-            m_RecordTime = RecordTime;
             m_CalcMaxK1 = MaxK1;
             m_CalcMaxS = MaxS;
         }
