@@ -32,6 +32,7 @@ namespace IXVOTEC.OIMS.Drawing
                 // Existing elements reload the seam data by work face ID and also put the outline
                 // on the tracking layer. New elements do neither.
                 m_OIMSCoalBaseInfo = new OIMSCoalBaseInfo(this.m_ViewBase.WorkFaceID, false);
+                m_OIMSDugFaceInfo = new OIMSDugFaceInfo(this.m_ViewBase.WorkFaceID);
                 m_CoalCutViewLine = FunAddCoalCutViewLine(m_OIMSDugFaceInfo.StartX, m_OIMSDugFaceInfo.StartY, m_OIMSCoalBaseInfo.CoalObliquity);
                 Rectangle TempRect = m_CoalCutViewLine.Extent;
                 // Widens the extent by 20% so the outline does not touch the map border.

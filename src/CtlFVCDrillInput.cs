@@ -1358,6 +1358,8 @@ namespace IXVOTEC.OIMS.Drawing
                             int ChangHe = Convert.ToInt32(DistToMainTun) + Convert.ToInt32(DistToViceTun) + Convert.ToInt32(YiJianWeiZhi);
                             if (ChangHe > 1)
                                 msg = msg + "一组钻孔中非第一个孔只能选择以下三种方式之一:到机巷距离,到风巷距离,孔间距,";
+                            else if (DistToViceTun)
+                                boreWZ = 1;//从风巷开始打
                         }
                     }
                 }
@@ -1481,7 +1483,7 @@ namespace IXVOTEC.OIMS.Drawing
                             if (!(Math.Abs(TmpBore.BoreJJ - boreJJ) < 0.00001))
                             {
                                 UpdateType = EnumBoreUpdateType.Modify;
-                                TmpBore.BoreJJDirection = (TmpBore.BoreJJ >= 0 ? 0 : 1);
+                                TmpBore.BoreJJDirection = (boreJJ >= 0 ? 0 : 1);
                                 TmpBore.BoreJJ = boreJJ;
                             }
                             if (!(Math.Abs(TmpBore.ViewPoint - boreHSD) < 0.00001))
@@ -1517,7 +1519,7 @@ namespace IXVOTEC.OIMS.Drawing
                                 if (!(Math.Abs(TmpBore.BoreJJ - boreJJ) < 0.00001))
                                 {
                                     UpdateType = EnumBoreUpdateType.Modify;
-                                    TmpBore.BoreJJDirection = (TmpBore.BoreJJ >= 0 ? 0 : 1);
+                                    TmpBore.BoreJJDirection = (boreJJ >= 0 ? 0 : 1);
                                     TmpBore.BoreJJ = boreJJ;
                                 }
                                 //修改钻孔后视点
@@ -1894,12 +1896,15 @@ namespace IXVOTEC.OIMS.Drawing
                     }
                 }
             }
-            // Leaving the last input column (10) of the entry row works like choosing Add Bore, so
-            // typing across the row creates the next row.
+            // Leaving the last input column of the entry row (12 on the cross-measure sheet, 10 on
+            // the others) works like choosing Add Bore, so typing across the row creates the next
+            // row.
             if (e.Row == this.InputGrid.Rows - 1)
             {
                 int DataColLastIdx;
-                if (this.m_NowWorkFaceType == EnumWorkFaceType.CoalFace)
+                if (m_IsChuanCengBore)
+                    DataColLastIdx = CChuanCengStartNoInputColIdx - 1;
+                else if (this.m_NowWorkFaceType == EnumWorkFaceType.CoalFace)
                     DataColLastIdx = CCoalFaceStartNoInputColIdx - 1;
                 else
                     DataColLastIdx = CDugFaceStartNoInputColIdx - 1;

@@ -220,11 +220,12 @@ namespace IXVOTEC.OIMS.Drawing
         /// </summary>
         private void CreateElementDrawingInfo()
         {
-            // Creates a fresh feature even if one already exists, so the element ID is reassigned
-            // from the new ObjID.
+            // A feature already saved by the double-click is saved again in place, so the line is
+            // stored once; only an unsaved one gets a fresh feature and a new ObjID.
             try
             {
-                m_TunnlFea = new FeaTunnl(ref m_Map, Convert.ToInt32(m_ViewBase.DrawingID));
+                if (m_TunnlFea.ObjID == 0)
+                    m_TunnlFea = new FeaTunnl(ref m_Map, Convert.ToInt32(m_ViewBase.DrawingID));
                 m_TunnlFea.GeoName = m_DispText;
                 m_TunnlFea.ProApplyType = EnumOIMSElementType.ProDesignRoadway;
                 m_TunnlFea.ShapeType = EnumOIMSShapeType.LineZX;
@@ -235,7 +236,7 @@ namespace IXVOTEC.OIMS.Drawing
                 //绘制图元
                 m_TunnlFea.DrawToMap();
                 //添加到已有图元
-                m_ViewBase.OIMSDrawing.ProShapeClass[EnumOIMSElementType.ProDesignRoadway].Add(m_TunnlFea.ObjID, (IOIMSShape)m_TunnlFea);
+                m_ViewBase.OIMSDrawing.ProShapeClass[EnumOIMSElementType.ProDesignRoadway][m_TunnlFea.ObjID] = (IOIMSShape)m_TunnlFea;
                 //给图元ID赋值
                 m_ElementID = m_TunnlFea.ObjID.ToString();
 

@@ -67,11 +67,12 @@ namespace IXVOTEC.OIMS.Drawing
         {
             try
             {
-                // A cutaway view runs DrawCView and a planform view runs DrawPView. Every other
-                // view type, section included, falls through to DrawSView.
+                // A cutaway view runs DrawSView (the cross-section) and a planform view runs
+                // DrawPView. Every other view type, section included, falls through to DrawCView
+                // (the profile along the roadway).
                 if (m_View.DrawingViewType == EnumDrawingViewType.eDVTCutaway)
                 {
-                    DrawCView();
+                    DrawSView();
                 }
                 else if (m_View.DrawingViewType == EnumDrawingViewType.eDVTPlanform)
                 {
@@ -79,7 +80,7 @@ namespace IXVOTEC.OIMS.Drawing
                 }
                 else
                 {
-                    DrawSView();
+                    DrawCView();
                 }
 
             }
@@ -249,9 +250,9 @@ namespace IXVOTEC.OIMS.Drawing
                     // end point is then 25 left and 42.42 up from the start.
                     double dW = Math.Sqrt((dTempH * dTempH) - (dTempW * dTempW));
                     dEndBS = dStartBS - pDrill.BoreDepth * Math.Cos(dJJ);
-                    // dJJ / |dJJ| carries only the sign of JJ. A JJ of exactly zero gives 0/0 =
-                    // NaN for the end Y.
-                    dEndBH = dStartBH + ((dJJ / Math.Abs(dJJ)) * dW);
+                    // Math.Sign carries only the sign of JJ; a JJ of exactly zero keeps the end Y
+                    // on the start Y.
+                    dEndBH = dStartBH + (Math.Sign(dJJ) * dW);
                     DrawDrill(dStartBS, dStartBH, dEndBS, dEndBH);
                 }
             }
@@ -268,8 +269,9 @@ namespace IXVOTEC.OIMS.Drawing
         private bool IsPntInSideCoalFace(ESRI.MapObjects2.Core.Point pPnt, OIMSCoalBaseInfo pCoalFace)
         {
             // Builds a quadrilateral from the end vertices of the wind and machine tunnels, using
-            // only their first parts. The point list is closed back to the first vertex. The quad
-            // is simple only when both tunnels are digitized in the same direction.
+            // only their first parts. The machine tunnel is walked back from its end, so the quad
+            // is simple when both tunnels are digitized in the same direction. The point list is
+            // closed back to the first vertex.
             try
             {
                 //获取两侧巷道线对象
@@ -295,8 +297,8 @@ namespace IXVOTEC.OIMS.Drawing
                 ESRI.MapObjects2.Core.Points ops = new ESRI.MapObjects2.Core.Points();
                 ops.Add(ope1);
                 ops.Add(ope2);
-                ops.Add(ope3);
                 ops.Add(ope4);
+                ops.Add(ope3);
                 ops.Add(pOpeAdd);
                 pMachinePoly.Parts.Add(ops);
 
@@ -348,18 +350,19 @@ namespace IXVOTEC.OIMS.Drawing
                 ESRI.MapObjects2.Core.Points ops = new ESRI.MapObjects2.Core.Points();
                 ops.Add(ope11);
                 ops.Add(ope12);
-                ops.Add(ope21);
                 ops.Add(ope22);
+                ops.Add(ope21);
                 ops.Add(pOpeAdd);
                 pPoly.Parts.Add(ops);
 
                 if (!pPoly.IsPointIn(pPnt))
                 {
-                    Double d1 = pLineFeng.ReturnMeasure(pPnt);
-                    Double d2 = pLineJi.ReturnMeasure(pPnt);
+                    Double d1 = pLineFeng.DistanceTo(pPnt);
+                    Double d2 = pLineJi.DistanceTo(pPnt);
 
-                    // The point counts as on the wind side when its wind-tunnel measure is not
-                    // greater than its machine-tunnel measure, so ties go to the wind side.
+                    // The point counts as on the wind side when its distance to the wind tunnel is
+                    // not greater than its distance to the machine tunnel, so ties go to the wind
+                    // side.
                     if (d1 > d2)
                     {
                         return false;
@@ -545,7 +548,7 @@ namespace IXVOTEC.OIMS.Drawing
                 //计算得到的起始点
                 ESRI.MapObjects2.Core.Point oStartPointXLDBD = GetPntAlongLine(pLineXLDBD, dCutDistance);
                 //计算得到的风巷测量值
-                double dFengXiangDistance = pLineFeng.ReturnMeasure(oStartPointXLDBD);
+                double dFengXiangDistance = pLineFeng.DistanceTo(oStartPointXLDBD);
                 //点是否在采面内部
                 bool isPntInFace = IsPntInSideCoalFace(oStartPointXLDBD, (OIMSCoalBaseInfo)m_WorkFace);
                 bool isInNearWindTunnl = false;//是否在靠近风巷内侧
@@ -658,8 +661,8 @@ namespace IXVOTEC.OIMS.Drawing
                     double dTempH = pDrill.BoreDepth * Math.Cos(dJJ);
                     // The horizontal run is sqrt((depth·cos QJ)² − (depth·cos JJ)²). It is NaN
                     // when |cos JJ| > |cos QJ|. Its direction follows the sign of BoreJJ, and a
-                    // BoreJJ of zero gives NaN.
-                    dEndBS = dStartBS - (pDrill.BoreJJ / Math.Abs(pDrill.BoreJJ)) * (Math.Sqrt((dTempW * dTempW) - (dTempH * dTempH)));
+                    // BoreJJ of zero keeps the end X on the start X.
+                    dEndBS = dStartBS - Math.Sign(pDrill.BoreJJ) * (Math.Sqrt((dTempW * dTempW) - (dTempH * dTempH)));
                     dEndBH = dStartBH + pDrill.BoreDepth * Math.Sin(dQJ);
                     DrawDrill(dStartBS, dStartBH, dEndBS, dEndBH);
                 }
@@ -779,11 +782,11 @@ namespace IXVOTEC.OIMS.Drawing
                         {
                             if (OutMeasure == Math.PI / 2)//y=x
                             {
-                                ay = x1 + (Measured - Measure);
+                                ay = y1 + (Measure - MeasureAdd);
                             }
                             else//y=-x
                             {
-                                ay = x1 - (Measured - Measure);
+                                ay = y1 - (Measure - MeasureAdd);
                             }
                         }
                         retPnt.X = ax;

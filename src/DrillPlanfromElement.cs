@@ -542,9 +542,10 @@ namespace IXVOTEC.OIMS.Drawing
                         m_BoreMeaType = m_MeaInfo.MeasureType;
                     }
 
-                    // Concealed measurements are drawn from the turnaround chamber element. All
-                    // other types are drawn from the tunnel midline.
-                    if (m_BoreMeaType != EnumBoreMeaType.隐蔽)
+                    // Concealed measurements are drawn from the turnaround chamber element when
+                    // one was given. All other types, and a concealed one built from measure info
+                    // alone, are drawn from the tunnel midline.
+                    if (m_BoreMeaType != EnumBoreMeaType.隐蔽 || m_EleZhuanChang == null)
                     {
                         m_DrillLine = FunDrillForCoalDigFace(m_BaseXValue, m_BaseYValue, m_Drill);
                     }

@@ -103,12 +103,6 @@ namespace IXVOTEC.OIMS.Drawing
         {
             try
             {
-                if (OnItemBtnDown != null)
-                {
-                    // Setting the event to null drops every external subscriber, so callers must
-                    // subscribe again after each SetObject.
-                    OnItemBtnDown=null;
-                }
                 m_ProperCreator.CreatePropertyeByType(ref xProperGrid, ref pobj);
                 // The handler is detached before attaching, so it is registered only once.
                 this.m_ProperCreator.OnItemBtnDown -= new EVENT_ItemBtnDown(ProperCreator_OnItemBtnDown);

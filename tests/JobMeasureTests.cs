@@ -114,7 +114,8 @@ namespace IXVOTEC.OIMS.Tests
             Assert.Equal(new[] { "1#", "2#" }, pSaved.DrillList.Values.Select(d => d.BoreName).ToArray());
             Assert.Equal(-5, pSaved.DrillList[2].BoreJJ);
 
-            // modify: the site is locked, the limit distance changes and a third bore is added
+            // modify: the site is locked, the limit distance changes, bore 1 turns to the other
+            // side and a third bore is added
             pMain.FunModifyMea(CMeaType, nMeaGroup);
             CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)FunContentOf(pMain);
             OIMSPropertyGrid pProGrid = FunField<OIMSPropertyGrid>(pMeaInput, "ProGridBaseInfo");
@@ -124,6 +125,7 @@ namespace IXVOTEC.OIMS.Tests
             CtlFVCDrillInput pInput = FunField<CtlFVCDrillInput>(pMeaInput, "m_FVCDrillInput");
             FlexCell.Grid pGrid = FunField<FlexCell.Grid>(pInput, "InputGrid");
             Assert.Equal(6, pGrid.Rows);
+            pGrid.Cell(4, 7).Text = "-5";
             pGrid.Cell(5, 3).SetFocus();
             FunAnswer(delegate { FunClick(pInput, "ctmAddBore_Click"); });
             pGrid.Cell(6, 3).Text = "3#";
@@ -133,6 +135,8 @@ namespace IXVOTEC.OIMS.Tests
             Assert.Equal(8, pChanged.LimitDis);
             Assert.Equal(new[] { 1, 2, 3 }, pChanged.DrillList.Keys.ToArray());
             Assert.Equal(12, pChanged.DrillList[3].BoreDepth);
+            Assert.Equal(-5, pChanged.DrillList[1].BoreJJ);
+            Assert.Equal(1, ((Drill)pChanged.DrillList[1]).BoreJJDirection);
 
             // delete the open measure: its row, its group and its bores are gone
             int nBoreID = pChanged.DrillList[3].BoreID;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
 using IXVOTEC.OIMS.Drawing;
@@ -55,6 +57,28 @@ namespace IXVOTEC.OIMS.Tests
                 Assert.Equal(3.25, pBack.Length);
                 Assert.Equal(EnumKind.C, pBack.Kind);
                 Assert.False(pBack.Enabled);
+            }
+        }
+
+        [Fact]
+        public void ButtonPressIsReportedToASubscriberAfterAnObjectIsSet()
+        {
+            using (Form pForm = new Form())
+            {
+                OIMSPropertyGrid pGrid = new OIMSPropertyGrid();
+                pForm.Controls.Add(pGrid);
+                pForm.Show();
+                List<string> pPressed = new List<string>();
+                pGrid.OnItemBtnDown += (strKey, pPressedItem) => pPressed.Add(strKey);
+                object pObj = new Sample { Name = "钻孔1" };
+                pGrid.SetObject(ref pObj);
+                pGrid.SetItemFlag("Name", XtremePropertyGrid.PropertyItemFlags.PropertyItemHasComboButton);
+                Application.DoEvents();
+                GridItem pItem = FunFind<PropertyGrid>(pGrid).First().SelectedGridItem;
+                while (pItem.Parent != null) pItem = pItem.Parent;
+                pItem = pItem.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "名称");
+                ((UITypeEditor)pItem.PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(null, null, "钻孔1");
+                Assert.Contains("Name", pPressed);
             }
         }
     }

@@ -467,18 +467,22 @@ namespace IXVOTEC.OIMS.Base
                             CurCommand.Parameters["@SheetType"].Value = (int)EnumOutburstSheetType.UnStealBeltRecord;
                             CurCommand.ExecuteNonQuery();
                             // The second set of columns (BoreCount2, SourceSheet2, InputCell2,
-                            // NoInputRange2) fills the map row for CODE_GZMLX faces.
-                            BoreCount = Reader.GetInt32(2);
-                            SourceSheetContent = (byte[])Reader.GetValue(4);
-                            InputCellString = Reader.IsDBNull(6) ? "" : Reader.GetString(6);
-                            NoInputRangeString = Reader.IsDBNull(8) ? "" : Reader.GetString(8);
-                            CurCommand.Parameters["@SheetType"].Value = (int)EnumOutburstSheetType.UnStealBeltRecordMap;
-                            CurCommand.Parameters["@SheetNum"].Value = 1;
-                            CurCommand.Parameters["@CurBoreCount"].Value = BoreCount;
-                            CurCommand.Parameters["@SourceSheet"].Value = SourceSheetContent;
-                            CurCommand.Parameters["@InputCellList"].Value = InputCellString;
-                            CurCommand.Parameters["@NoInputRange"].Value = NoInputRangeString;
-                            CurCommand.ExecuteNonQuery();
+                            // NoInputRange2) fills the map row for CODE_GZMLX faces, when
+                            // SourceSheet2 is present.
+                            if (!Reader.IsDBNull(4))
+                            {
+                                BoreCount = Reader.GetInt32(2);
+                                SourceSheetContent = (byte[])Reader.GetValue(4);
+                                InputCellString = Reader.IsDBNull(6) ? "" : Reader.GetString(6);
+                                NoInputRangeString = Reader.IsDBNull(8) ? "" : Reader.GetString(8);
+                                CurCommand.Parameters["@SheetType"].Value = (int)EnumOutburstSheetType.UnStealBeltRecordMap;
+                                CurCommand.Parameters["@SheetNum"].Value = 1;
+                                CurCommand.Parameters["@CurBoreCount"].Value = BoreCount;
+                                CurCommand.Parameters["@SourceSheet"].Value = SourceSheetContent;
+                                CurCommand.Parameters["@InputCellList"].Value = InputCellString;
+                                CurCommand.Parameters["@NoInputRange"].Value = NoInputRangeString;
+                                CurCommand.ExecuteNonQuery();
+                            }
                         }
                         CurGISConnection.Close();
                     }
