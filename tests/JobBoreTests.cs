@@ -124,5 +124,34 @@ namespace IXVOTEC.OIMS.Tests
             Assert.NotNull(FunField<PictureBox>(FunField<CtlPreviewPic>(pPare, "ctlpfPre"), "PicPreView").Image);
             pMain.Dispose();
         }
+
+        [Fact]
+        public void CoalFaceBoresKeepTheTunnelTheirDistanceIsFrom()
+        {
+            string strCode = FunNewDugFace("J", "回采录入面", EnumWorkFaceType.CoalFace).WorkFaceCode;
+            OIMSActiveXMain pMain = FunNewMain(strCode);
+            pMain.FunSetFVCPara((int)EnumBoreUseType.YuCe, -1, -1, "admin");
+            pMain.LoadInput(0);
+            CtlFVCDrillInput pInput = (CtlFVCDrillInput)FunContentOf(pMain);
+            FlexCell.Grid pGrid = FunField<FlexCell.Grid>(pInput, "InputGrid");
+            // date, shift, name, diameter, depth, angle, to the floor, spacing, to the belt and to
+            // the ventilation tunnel: the first bore from the belt tunnel, the second from the other
+            string[][] pRows = { new[] { "2024-03-05", "", "1#", "42", "12", "3", "1.2", "", "20", "" },
+                new[] { "2024-03-05", "", "2#", "42", "12", "3", "1.2", "", "", "35" } };
+            pGrid.Rows = 6;
+            for (int r = 0; r < 2; r++)
+            {
+                pRows[r][1] = pGrid.ComboBox(2).Items[0].ToString();
+                for (int c = 0; c < 10; c++)
+                    pGrid.Cell(r + 4, c + 1).Text = pRows[r][c];
+                pGrid.Cell(r + 4, 12).Text = (r + 1).ToString();
+            }
+            Assert.Equal(new[] { "MessageBox" }, FunAnswer(pMain.SaveFVCReport));
+            FVCInfo pStored = new FVCInfo(FunField<int>(pInput, "m_BoreGroupID"), FunField<int>(pInput, "m_CircleLogID"), new WorkFaceBase(strCode));
+            Drill pFirst = (Drill)pStored.DrillList[1], pSecond = (Drill)pStored.DrillList[2];
+            Assert.Equal(new[] { 20.0, 0 }, new[] { pFirst.BoreWZ4, pFirst.CoalBoreDirection });
+            Assert.Equal(new[] { 35.0, 1 }, new[] { pSecond.BoreWZ4, pSecond.CoalBoreDirection });
+            pMain.Dispose();
+        }
     }
 }

@@ -154,6 +154,34 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
+        public void CrossMeasureBoreTurnedToTheOtherSideIsSavedWithItsNewDirection()
+        {
+            string strCode = FunNewFace();
+            OIMSActiveXMain pMain = FunNewMain(strCode);
+            int nType = (int)EnumBoreMeaType.ChuanCengDoc;
+            pMain.FunAddNewMea(-1, (int)EnumBoreUseType.YuCe, nType);
+            for (int nPass = 0; nPass < 2; nPass++)
+            {
+                CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)FunContentOf(pMain);
+                FunField<OIMSPropertyGrid>(pMeaInput, "ProGridBaseInfo").ProItemCol["HasBoreFy"].Value = 0;
+                FunAnswer(delegate { FunClick(pMeaInput, "BtInputDrill_Click"); });
+                FlexCell.Grid pGrid = FunField<FlexCell.Grid>(FunField<CtlFVCDrillInput>(pMeaInput, "m_FVCDrillInput"), "InputGrid");
+                // the cross-measure sheet: angle to the centre line, to the centre, the floor and
+                // the back-sight, then the lengths through the floor and to the coal
+                string[] pValues = { DateTime.Today.ToString("yyyy-MM-dd"), pGrid.ComboBox(2).Items[0].ToString(), "1#", "42", "30", "10", "5", "0.5", "1.2", "", "8", "12" };
+                pValues[6] = nPass == 0 ? "5" : "-5";
+                for (int c = 0; c < pValues.Length; c++)
+                    pGrid.Cell(4, c + 1).Text = pValues[c];
+                Assert.Equal(new[] { "MessageBox" }, FunAnswer(pMain.SaveFVCReport));
+                int nMeaGroup = FunField<FVCMeaInfo>(pMeaInput, "m_FVCMeaInfo").MeaGroupID;
+                Drill pBore = (Drill)new FVCMeaInfo(new WorkFaceBase(strCode), (EnumBoreMeaType)nType, nMeaGroup).DrillList[1];
+                Assert.Equal(new[] { 5.0 - 10 * nPass, nPass }, new[] { pBore.BoreJJ, pBore.BoreJJDirection });
+                pMain.FunModifyMea(nType, nMeaGroup);
+            }
+            pMain.Dispose();
+        }
+
+        [Fact]
         public void MeasureDrawingShowsItsBores()
         {
             string strCode = FunNewFace();
