@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ESRI.MapObjects2.Core;
+using IXVOTEC.MSRP.SystemConfig;
 using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.MetadataLib;
@@ -132,6 +134,22 @@ namespace IXVOTEC.OIMS.Tests
             Assert.NotNull(pPlan.Controls[0].Controls.OfType<PictureBox>().First().Image);
             Assert.Empty(FunAnswerTexts(() => m_Main.ModifyFaceImage((int)EnumDrawingViewType.Cut)));
             Assert.Equal(EnumDrawingViewType.Cut, ProEditor.ViewEditor.ProView.DrawingViewType);
+        }
+
+        [Fact]
+        public void CoalFaceOnATunnelDrawingOpensItsCutViewWithoutAnError()
+        {
+            OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试回采面", EnumWorkFaceType.CoalFace);
+            using (SqlConnection pConnection = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString))
+            {
+                pConnection.Open();
+                SqlCommand pCommand = new SqlCommand("UPDATE Drawing SET DrawingType=1 WHERE DrawingID=@DrawingID", pConnection);
+                pCommand.Parameters.AddWithValue("@DrawingID", Convert.ToInt32(pFace.DrawingID));
+                pCommand.ExecuteNonQuery();
+            }
+            m_Main.InitParameter(pFace.WorkFaceCode);
+            m_Main.ModiWorkFace();
+            Assert.Empty(FunAnswerTexts(() => m_Main.ModifyFaceImage((int)EnumDrawingViewType.Cut)));
         }
 
         [Fact]
