@@ -243,13 +243,14 @@ namespace IXVOTEC.OIMS.Drawing
                     double dQJ = pDrill.BoreQJ * Math.PI / 180;
                     // Both projections assume BoreDepth is in map units and that the angles are
                     // stored in degrees.
+                    // H is the bore's horizontal length and W its run along the roadway, so the
+                    // square root, the run across it, is always real. Example: depth 50, QJ 10°,
+                    // JJ 60° give H = 49.24, W = 24.62 and dW = 42.64. The end point is then 24.62
+                    // left and 42.64 up from the start.
                     double dTempH = pDrill.BoreDepth * Math.Cos(dQJ);
-                    double dTempW = pDrill.BoreDepth * Math.Cos(dJJ);
-                    // The square root is real only when |cos QJ| ≥ |cos JJ|; otherwise dW is NaN.
-                    // Example: depth 50, QJ 10°, JJ 60° give H = 49.24, W = 25 and dW = 42.42. The
-                    // end point is then 25 left and 42.42 up from the start.
+                    double dTempW = dTempH * Math.Cos(dJJ);
                     double dW = Math.Sqrt((dTempH * dTempH) - (dTempW * dTempW));
-                    dEndBS = dStartBS - pDrill.BoreDepth * Math.Cos(dJJ);
+                    dEndBS = dStartBS - dTempW;
                     // Math.Sign carries only the sign of JJ; a JJ of exactly zero keeps the end Y
                     // on the start Y.
                     dEndBH = dStartBH + (Math.Sign(dJJ) * dW);
@@ -658,10 +659,10 @@ namespace IXVOTEC.OIMS.Drawing
                         dJJ = Math.Abs(dJJ);
                     }
                     double dTempW = pDrill.BoreDepth * Math.Cos(dQJ);
-                    double dTempH = pDrill.BoreDepth * Math.Cos(dJJ);
-                    // The horizontal run is sqrt((depth·cos QJ)² − (depth·cos JJ)²). It is NaN
-                    // when |cos JJ| > |cos QJ|. Its direction follows the sign of BoreJJ, and a
-                    // BoreJJ of zero keeps the end X on the start X.
+                    double dTempH = dTempW * Math.Cos(dJJ);
+                    // The horizontal run across the roadway is sqrt((depth·cos QJ)² − (depth·cos
+                    // QJ·cos JJ)²). Its direction follows the sign of BoreJJ, and a BoreJJ of zero
+                    // keeps the end X on the start X.
                     dEndBS = dStartBS - Math.Sign(pDrill.BoreJJ) * (Math.Sqrt((dTempW * dTempW) - (dTempH * dTempH)));
                     dEndBH = dStartBH + pDrill.BoreDepth * Math.Sin(dQJ);
                     DrawDrill(dStartBS, dStartBH, dEndBS, dEndBH);

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using ESRI.MapObjects2.Core;
 using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.MetadataLib;
@@ -194,6 +195,87 @@ namespace IXVOTEC.OIMS.Tests
             Assert.Equal(new[] { "1#", "2#" }, pBores.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
             Assert.Equal("左5", pBores.Rows[1][4].ToString());
             Assert.Equal(-5, pEditor.ProFVCMeaInfo.DrillList[2].BoreJJ);
+            pMain.Dispose();
+        }
+
+        /// <summary>A two-point tunnel line saved on the drawing; returns its ObjID.</summary>
+        private static string FunTunnel(string strDrawingID, double x1, double y1, double x2, double y2)
+        {
+            AxMap pNoMap = null;
+            FeaTunnl pTunnel = new FeaTunnl(ref pNoMap, Convert.ToInt32(strDrawingID));
+            pTunnel.ProApplyType = EnumOIMSElementType.ProDesignRoadway;
+            Line pLine = new LineClass();
+            Points pPoints = new PointsClass();
+            pPoints.Add(new PointClass { X = x1, Y = y1 });
+            pPoints.Add(new PointClass { X = x2, Y = y2 });
+            pLine.Parts.Add(pPoints);
+            pTunnel.Shape = pLine;
+            pTunnel.Save();
+            return pTunnel.ObjID.ToString();
+        }
+
+        /// <summary>The outlines the open view of pEditor draws over its map, as lists of points.</summary>
+        private static List<Points> FunDrawnLines(CtlDrawingEditor pEditor)
+        {
+            AxMap pMap = pEditor.ViewEditor.OIMSMapControl;
+            return FunField<List<GeoEvent>>(pMap.TrackingLayer, "m_Events").Select(e => e.shape as Line)
+                .Where(l => l != null && l.Parts.Count > 0).Select(l => (Points)l.Parts.Item(0)).ToList();
+        }
+
+        [Fact]
+        public void FloorDrillDrawingPlacesTheSeamByTheSitesDistanceFromTheWindTunnel()
+        {
+            OIMSCoalBaseInfo pFace = new OIMSCoalBaseInfo(FunNewCode("M"));
+            pFace.WorkFaceName = "底抽测试面";
+            pFace.FaceWidth = 100;
+            pFace.FaceHeight = 3;
+            pFace.BevelLength = 200;
+            pFace.WindTunnlSide = EnumSide.eSRight;
+            ((WorkFaceBase)pFace).Save();
+            // the wind and belt tunnels are drawn the same way; the floor roadway runs up across them
+            pFace.WindTunID = FunTunnel(pFace.DrawingID, -200, 100, 500, 100);
+            pFace.MachineTunID = FunTunnel(pFace.DrawingID, 0, 0, 500, 0);
+            pFace.AddRelationBottomTunnl(FunTunnel(pFace.DrawingID, 450, -50, 450, 250));
+            ((WorkFaceBase)pFace).Save();
+            OIMSActiveXMain pMain = FunNewMain(pFace.WorkFaceCode);
+            int nType = (int)EnumBoreMeaType.ChuoSiDiBanKong;
+            // 110 along the floor roadway the site is in the face, 40 from the wind tunnel (seam
+            // centre 40 - 50 = 10 off the base line); at 170 it is outside, 20 beyond it (20 + 50)
+            foreach (double dCut in new[] { 110.0, 170.0 })
+            {
+                pMain.FunAddNewMea(-1, (int)EnumBoreUseType.YuCe, nType);
+                CtlMeaDrillInput pMeaInput = (CtlMeaDrillInput)FunContentOf(pMain);
+                OIMSPropertyGrid pGrid = FunField<OIMSPropertyGrid>(pMeaInput, "ProGridBaseInfo");
+                pGrid.ProItemCol["HasBoreFy"].Value = 1;
+                pGrid.ProItemCol["BoreFyName"].Value = "1号钻场";
+                pGrid.ProItemCol["BoreFyCutDis"].Value = dCut;
+                pGrid.ProItemCol["BoreFyHeight"].Value = 2.5;
+                pGrid.ProItemCol["BoreFyWidth"].Value = 3.0;
+                pGrid.ProItemCol["BoreFyDepth"].Value = 4.0;
+                FunAnswer(delegate { FunClick(pMeaInput, "BtInputDrill_Click"); });
+                // a bore of 30 rising 10° along the roadway, 20 from the belt tunnel
+                FlexCell.Grid pSheet = FunField<FlexCell.Grid>(FunField<CtlFVCDrillInput>(pMeaInput, "m_FVCDrillInput"), "InputGrid");
+                string[] pValues = { DateTime.Today.ToString("yyyy-MM-dd"), pSheet.ComboBox(2).Items[0].ToString(), "1#", "42", "30", "10", "1.2", "", "20", "" };
+                for (int c = 0; c < pValues.Length; c++)
+                    pSheet.Cell(4, c + 1).Text = pValues[c];
+                Assert.Equal(new[] { "MessageBox" }, FunAnswer(pMain.SaveFVCReport));
+                pMain.FunShowMeaImage(nType, FunField<FVCMeaInfo>(pMeaInput, "m_FVCMeaInfo").MeaGroupID);
+                CtlDrawingEditor pEditor = (CtlDrawingEditor)FunContentOf(pMain);
+
+                pEditor.ModiView(EnumDrawingViewType.Planform);
+                List<Points> pLines = FunDrawnLines(pEditor);
+                Points pSeam = pLines.Single(p => p.Count == 4 && Math.Abs(p.Item(0).Y - p.Item(2).Y) == 100);
+                Assert.Equal(3712618 + (dCut == 110 ? 10 : 70), (pSeam.Item(0).Y + pSeam.Item(2).Y) / 2, 6);
+                Assert.Contains(pLines, p => p.Count == 2 && Math.Abs(p.Item(0).X - p.Item(1).X - 30 * Math.Cos(Math.PI / 18)) < 1e-6 && p.Item(0).Y == p.Item(1).Y);
+
+                // the cross-section shows the bore rising and the seam band across the roadway, 10
+                // off its axis
+                pEditor.ModiView(EnumDrawingViewType.Cut);
+                pLines = FunDrawnLines(pEditor);
+                Assert.Contains(pLines, p => p.Count == 2 && p.Item(0).X == p.Item(1).X && Math.Abs(p.Item(1).Y - p.Item(0).Y - 30 * Math.Sin(Math.PI / 18)) < 1e-6);
+                if (dCut == 110)
+                    Assert.Equal(10, pLines.Single(p => p.Count == 5 && Math.Abs(p.Item(2).X - p.Item(3).X - 100) < 1e-6).Item(3).X + 50, 6);
+            }
             pMain.Dispose();
         }
 
