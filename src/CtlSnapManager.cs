@@ -155,9 +155,11 @@ namespace IXVOTEC.OIMS.Drawing
             // feature that spans several cells is added to each of them.
             GridForSnap.FunGetFeatGridMN(CurrFeatExt, m_Map.Extent, GridLen, out iMinX, out iMaxX, out iMinY, out iMaxY);
 
-            for (int i = iMinX; i <= iMaxX; i++)
+            // Only the cells of the grid are walked: the part of a feature outside the map extent
+            // has no cell.
+            for (int i = Math.Max(iMinX, 0); i <= Math.Min(iMaxX, GridForSnapCol.Length - 1); i++)
             {
-                for (int j = iMinY; j <= iMaxY; j++)
+                for (int j = Math.Max(iMinY, 0); j <= Math.Min(iMaxY, GridForSnapCol[i].Length - 1); j++)
                 {
                     // The feature goes into every cell its extent touches. Grouping features by
                     // cell lets a click look only at the cell under the cursor instead of testing
@@ -173,9 +175,9 @@ namespace IXVOTEC.OIMS.Drawing
 
             GridForSnap.FunGetFeatGridMN(CurrFeatExt, m_Map.Extent, GridLen, out iMinX, out iMaxX, out iMinY, out iMaxY);
 
-            for (int i = iMinX; i <= iMaxX; i++)
+            for (int i = Math.Max(iMinX, 0); i <= Math.Min(iMaxX, GridForSnapCol.Length - 1); i++)
             {
-                for (int j = iMinY; j <= iMaxY; j++)
+                for (int j = Math.Max(iMinY, 0); j <= Math.Min(iMaxY, GridForSnapCol[i].Length - 1); j++)
                 {
                     GridForSnapCol[i][j].FunRemoveShpFromGrid(CurrFeat);
                 }

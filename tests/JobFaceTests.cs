@@ -235,6 +235,20 @@ namespace IXVOTEC.OIMS.Tests
         }
 
         [Fact]
+        public void SnapPanelTakesALayerLyingOutsideTheView()
+        {
+            FunOpenPlanView(FunNewDugFace("JF", "测试掘进面"));
+            m_Main.DrawConstractTunnl();
+            // the reference lines of a new face lie far outside its first view
+            ToolStrip pStrip = FunField<ToolStrip>(ProEditor.ViewEditor, "m_tspElementDraw");
+            pStrip.Items["Snap"].PerformClick();
+            CtlSnapManager pSnap = FunField<CtlSnapManager>(ProEditor.ViewEditor.CsToolEleDrawing, "m_CtlSnapMngr");
+            ListViewItem pLayer = FunField<ListView>(pSnap, "lvSnapManager").Items["PlanformViewReferenceLine"];
+            pLayer.Checked = true;
+            Assert.True(pLayer.Checked);
+        }
+
+        [Fact]
         public void TunnelRoleSetOnTheMapIsKeptWhenTheFaceIsSaved()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
