@@ -491,8 +491,9 @@ namespace IXVOTEC.OIMS.Drawing
                         dJJ = Math.Abs(dJJ);
                     }
 
-                    dEndBS = dStartBS - pDrill.BoreDepth * Math.Cos(dJJ);
-                    // The rise comes from QJ alone, and the horizontal run from JJ alone.
+                    dEndBS = dStartBS - pDrill.BoreDepth * Math.Cos(dQJ) * Math.Cos(dJJ);
+                    // The rise comes from QJ alone; the run along the roadway is the bore's
+                    // horizontal length (depth·cos QJ) taken along JJ.
                     dEndBH = dStartBH + pDrill.BoreDepth * Math.Sin(dQJ);
 
                     DrawDrill(dStartBS, dStartBH, dEndBS, dEndBH);

@@ -268,6 +268,11 @@ namespace IXVOTEC.OIMS.Tests
                 Assert.Equal(3712618 + (dCut == 110 ? 10 : 70), (pSeam.Item(0).Y + pSeam.Item(2).Y) / 2, 6);
                 Assert.Contains(pLines, p => p.Count == 2 && Math.Abs(p.Item(0).X - p.Item(1).X - 30 * Math.Cos(Math.PI / 18)) < 1e-6 && p.Item(0).Y == p.Item(1).Y);
 
+                // the profile along the roadway shows the bore's run and rise
+                pEditor.ModiView(EnumDrawingViewType.SectionView);
+                Assert.Contains(FunDrawnLines(pEditor), p => p.Count == 2 && Math.Abs(p.Item(0).X - p.Item(1).X - 30 * Math.Cos(Math.PI / 18)) < 1e-6
+                    && Math.Abs(p.Item(1).Y - p.Item(0).Y - 30 * Math.Sin(Math.PI / 18)) < 1e-6);
+
                 // the cross-section shows the bore rising and the seam band across the roadway, 10
                 // off its axis
                 pEditor.ModiView(EnumDrawingViewType.Cut);
