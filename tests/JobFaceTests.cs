@@ -252,17 +252,7 @@ namespace IXVOTEC.OIMS.Tests
         public void TunnelRoleSetOnTheMapIsKeptWhenTheFaceIsSaved()
         {
             OIMSDugFaceInfo pFace = FunNewDugFace("JF", "测试掘进面");
-            AxMap pNoMap = null;
-            FeaTunnl pTunnel = new FeaTunnl(ref pNoMap, Convert.ToInt32(pFace.DrawingID));
-            pTunnel.ProApplyType = EnumOIMSElementType.ProDesignRoadway;
-            pTunnel.GeoName = "设计巷A";
-            Line pLine = new LineClass();
-            Points pPoints = new PointsClass();
-            pPoints.Add(new PointClass { X = 39514000, Y = 3713000 });
-            pPoints.Add(new PointClass { X = 39514300, Y = 3713100 });
-            pLine.Parts.Add(pPoints);
-            pTunnel.Shape = pLine;
-            pTunnel.Save();
+            FeaTunnl pTunnel = FunTunnel(pFace.DrawingID, "设计巷A", 39514000, 3713000, 39514300, 3713100);
             m_Main.InitParameter(pFace.WorkFaceCode);
             m_Main.ModiWorkFace();
             m_Main.IsLoadFaceEditToolStrip(true);

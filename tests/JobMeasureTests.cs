@@ -198,22 +198,6 @@ namespace IXVOTEC.OIMS.Tests
             pMain.Dispose();
         }
 
-        /// <summary>A two-point tunnel line saved on the drawing; returns its ObjID.</summary>
-        private static string FunTunnel(string strDrawingID, double x1, double y1, double x2, double y2)
-        {
-            AxMap pNoMap = null;
-            FeaTunnl pTunnel = new FeaTunnl(ref pNoMap, Convert.ToInt32(strDrawingID));
-            pTunnel.ProApplyType = EnumOIMSElementType.ProDesignRoadway;
-            Line pLine = new LineClass();
-            Points pPoints = new PointsClass();
-            pPoints.Add(new PointClass { X = x1, Y = y1 });
-            pPoints.Add(new PointClass { X = x2, Y = y2 });
-            pLine.Parts.Add(pPoints);
-            pTunnel.Shape = pLine;
-            pTunnel.Save();
-            return pTunnel.ObjID.ToString();
-        }
-
         /// <summary>The outlines the open view of pEditor draws over its map, as lists of points.</summary>
         private static List<Points> FunDrawnLines(CtlDrawingEditor pEditor)
         {
@@ -233,9 +217,9 @@ namespace IXVOTEC.OIMS.Tests
             pFace.WindTunnlSide = EnumSide.eSRight;
             ((WorkFaceBase)pFace).Save();
             // the wind and belt tunnels are drawn the same way; the floor roadway runs up across them
-            pFace.WindTunID = FunTunnel(pFace.DrawingID, -200, 100, 500, 100);
-            pFace.MachineTunID = FunTunnel(pFace.DrawingID, 0, 0, 500, 0);
-            pFace.AddRelationBottomTunnl(FunTunnel(pFace.DrawingID, 450, -50, 450, 250));
+            pFace.WindTunID = FunTunnel(pFace.DrawingID, "风巷", -200, 100, 500, 100).ObjID.ToString();
+            pFace.MachineTunID = FunTunnel(pFace.DrawingID, "机巷", 0, 0, 500, 0).ObjID.ToString();
+            pFace.AddRelationBottomTunnl(FunTunnel(pFace.DrawingID, "底板巷", 450, -50, 450, 250).ObjID.ToString());
             ((WorkFaceBase)pFace).Save();
             OIMSActiveXMain pMain = FunNewMain(pFace.WorkFaceCode);
             int nType = (int)EnumBoreMeaType.ChuoSiDiBanKong;

@@ -74,9 +74,7 @@ namespace IXVOTEC.OIMS.Tests
                 pGrid.SetObject(ref pObj);
                 pGrid.SetItemFlag("Name", XtremePropertyGrid.PropertyItemFlags.PropertyItemHasComboButton);
                 Application.DoEvents();
-                GridItem pItem = FunFind<PropertyGrid>(pGrid).First().SelectedGridItem;
-                while (pItem.Parent != null) pItem = pItem.Parent;
-                pItem = pItem.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "名称");
+                GridItem pItem = FunGridItem(FunFind<PropertyGrid>(pGrid).First(), "名称");
                 ((UITypeEditor)pItem.PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(null, null, "钻孔1");
                 Assert.Contains("Name", pPressed);
             }

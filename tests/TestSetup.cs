@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using ESRI.MapObjects2.Core;
 using IXVOTEC.OIMS.Base;
 using IXVOTEC.OIMS.Drawing;
 using IXVOTEC.OIMS.MetadataLib;
@@ -89,12 +90,35 @@ namespace IXVOTEC.OIMS.Tests
             return pFound;
         }
 
-        /// <summary>Finds the shown row strLabel, returns its text and enters strText as the grid does.</summary>
-        internal static string FunEdit(PropertyGrid pView, string strLabel, string strText)
+        /// <summary>A design-roadway line of two points saved on the drawing strDrawingID, named strName.</summary>
+        internal static FeaTunnl FunTunnel(string strDrawingID, string strName, double x1, double y1, double x2, double y2)
+        {
+            AxMap pNoMap = null;
+            FeaTunnl pTunnel = new FeaTunnl(ref pNoMap, Convert.ToInt32(strDrawingID));
+            pTunnel.ProApplyType = EnumOIMSElementType.ProDesignRoadway;
+            pTunnel.GeoName = strName;
+            Line pLine = new LineClass();
+            Points pPoints = new PointsClass();
+            pPoints.Add(new PointClass { X = x1, Y = y1 });
+            pPoints.Add(new PointClass { X = x2, Y = y2 });
+            pLine.Parts.Add(pPoints);
+            pTunnel.Shape = pLine;
+            pTunnel.Save();
+            return pTunnel;
+        }
+
+        /// <summary>The shown row strLabel of a property grid.</summary>
+        internal static GridItem FunGridItem(PropertyGrid pView, string strLabel)
         {
             GridItem pItem = pView.SelectedGridItem;
             while (pItem.Parent != null) pItem = pItem.Parent;
-            pItem = pItem.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == strLabel);
+            return pItem.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == strLabel);
+        }
+
+        /// <summary>Finds the shown row strLabel, returns its text and enters strText as the grid does.</summary>
+        internal static string FunEdit(PropertyGrid pView, string strLabel, string strText)
+        {
+            GridItem pItem = FunGridItem(pView, strLabel);
             TypeConverter pConverter = pItem.PropertyDescriptor.Converter;
             string strShown = pConverter.ConvertToString(null, CultureInfo.InvariantCulture, pItem.Value);
             pItem.PropertyDescriptor.SetValue(pView.SelectedObject, pConverter.ConvertFromString(null, CultureInfo.InvariantCulture, strText));
